@@ -15,6 +15,7 @@ using com.lanritro.foundation;
 using com.lanritro.foundation.collections;
 using System.Collections.Generic;
 using nChannelAttributes = com.lanritro.nirvana.nbase.nChannelAttributes;
+using nAuditEvent = com.lanritro.nirvana.nAdmin.events.nAuditEvent;
 
 
 namespace com.lanritro.nirvana.nAdmin

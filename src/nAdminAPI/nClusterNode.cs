@@ -190,8 +190,8 @@ public sealed class nClusterNode : nContainer, nPkgCloseListener {
         // Step 4 ensure all realm have near realm interface
         // Check all realms for near realm interfaces
         for (int i = 0; i < realms.Length; i++) {
-            nRealmNode node = realms[i].getNode();
-            nInterfaceManager im = node.getInterfaceManager();
+            nRealmNode realmNode = realms[i].getNode();
+            nInterfaceManager im = realmNode.getInterfaceManager();
             ArrayList arr = im.getInterfaces();
             bool isOk = false;
             for (int j = 0; j < arr.Count; j++) {
@@ -1155,12 +1155,12 @@ public sealed class nClusterNode : nContainer, nPkgCloseListener {
                         IEnumerator nodeEnum = site.getEnumerator();
                         while (nodeEnum.MoveNext()) {
                             String realm = (String)nodeEnum.Current;
-                            nClusterStatus stat = findStatus(realm);
-                            if (stat != null) {
-                                stat.setSite(updateSite(cfg.getSiteName(),realm,cfg.isPrimeSite()));
+                            nClusterStatus siteStat = findStatus(realm);
+                            if (siteStat != null) {
+                                siteStat.setSite(updateSite(cfg.getSiteName(),realm,cfg.isPrimeSite()));
                                 for (int j = 0; j < myListeners.Count; j++) {
                                     nClusterEventListener cl = (nClusterEventListener)myListeners[j];
-                                    cl.statusUpdate(stat);
+                                    cl.statusUpdate(siteStat);
                                 }
                             }
                         }

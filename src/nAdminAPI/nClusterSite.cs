@@ -88,7 +88,7 @@ namespace com.lanritro.nirvana.nAdminAPI{
                 // told.
                 addNode(name);
                 
-                nClusterRequest request = new nClusterRequest(nClusterRequest.ADDSITEMEMBER, myClusterNode.Name);
+                nClusterRequest request = new nClusterRequest(nClusterRequest.sUpdate, myClusterNode.Name);
                 request.setSiteName(myName);
                 request.setRemoteRealmName(name);
                 // Each membership request carries the site's current prime flag, so adding a
@@ -126,7 +126,7 @@ namespace com.lanritro.nirvana.nAdminAPI{
 
                     // Removal reuses the ADDSITEMEMBER request with a null site name and prime set
                     // to false, which detaches the realm from any site.
-                    nClusterRequest request = new nClusterRequest(nClusterRequest.ADDSITEMEMBER, myClusterNode.Name);
+                    nClusterRequest request = new nClusterRequest(nClusterRequest.sUpdate, myClusterNode.Name);
                     request.setSiteName(null);              
                     request.setRemoteRealmName(realmName);
                     request.setPrimeSite(false);
@@ -162,7 +162,7 @@ namespace com.lanritro.nirvana.nAdminAPI{
                 {
                     _isPrime = flag;
 
-                    nClusterRequest request = new nClusterRequest(nClusterRequest.ADDSITEMEMBER, myClusterNode.Name);
+                    nClusterRequest request = new nClusterRequest(nClusterRequest.sUpdate, myClusterNode.Name);
                     request.setSiteName(myName);
                     // "*" goes in place of a realm name because a prime change applies to the site
                     // as a whole rather than to one member.

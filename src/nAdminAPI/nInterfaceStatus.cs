@@ -21,10 +21,11 @@ namespace com.lanritro.nirvana.nAdminAPI
 	public class nInterfaceStatus : Observable
 	{
 		/// <summary>
-		/// Status codes as reported by the server. Value 2 is not defined here.
+		/// Status codes as reported by the server.
 		/// </summary>
 		public const int s_stopped = 0;
 		public const int s_started = 1;
+		public const int s_paused = 2;
 		/// <summary>
 		/// A status of s_error makes the manager schedule a reload to fetch the error message.
 		/// </summary>

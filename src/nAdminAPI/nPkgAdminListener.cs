@@ -182,14 +182,14 @@ namespace com.lanritro.nirvana.nAdminAPI
             }
             switch (cl.getCommand())
             {
-                case nClusterEvent.CLUSTER_REMOVE_NODE:
+                case nClusterEvent.sMaster:
                     myRealm.getCluster().setMaster(cl.Name);
                     break;
-                case nClusterEvent.CLUSTER_STATUS_UPDATE:
+                case nClusterEvent.sStatus:
                     if (myRealm.getCluster() != null)
                         myRealm.getCluster().statusUpdate(cl.getUpdate());
                     break;
-                case nClusterEvent.CLUSTER_SET_STATE:
+                case nClusterEvent.sStateChange:
                     if (myRealm.getCluster() != null)
                     {
                         myRealm.getCluster().setState(cl.getSource(), cl.Name);
@@ -215,10 +215,10 @@ namespace com.lanritro.nirvana.nAdminAPI
             }
             switch (cl.getCommand())
             {
-                case nClusterRequest.REGISTER_NODE_TYPE:
+                case nClusterRequest.sCreate:
                     nClusterNode.registerCluster(cl);
                     break;
-                case nClusterRequest.REQUEST_ADD_NODE:
+                case nClusterRequest.sAddMember:
                     nClusterNode c = nClusterNode.find(cl.getClusterName());
                     if (c != null)
                     {
@@ -239,7 +239,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                         }
                     }
                     break;
-                case nClusterRequest.DESTROY_CLUSTER:
+                case nClusterRequest.sDestroy:
                     fLogger.log.report(fLog.DEBUG, "Realm " + myRealm.Name + " Got destroy cluster event for cluster " + cl.getClusterName());
                     if (cl.getClusterName() != null)
                     {
@@ -263,7 +263,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                         
                     }
                     break;
-                case nClusterRequest.REQUEST_MODIFY_NODE:
+                case nClusterRequest.sInsertRequest:
                     nClusterNode c3 = nClusterNode.find(cl.getClusterName());
                     if (c3 != null)
                     {
@@ -284,7 +284,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                         }
                     }
                     break;
-                case nClusterRequest.REQUEST_MODIFY_CONFIG:
+                case nClusterRequest.sUpdate:
                     nClusterNode c4 = nClusterNode.find(cl.getClusterName());
                     if (c4 != null)
                     {
@@ -644,16 +644,16 @@ namespace com.lanritro.nirvana.nAdminAPI
                 switch (command)
 				{
 
-					case nManageAdapters.ADD_ADAPTER:
+					case nManageAdapters.ADD:
                         myRealm.getInterfaceManager().addInterface(driverConfig, manage.getStatus());
 
 
                         break;
-					case nManageAdapters.DELETE_ADAPTER:
+					case nManageAdapters.DEL:
 						myRealm.getInterfaceManager().delInterface(driverConfig);
 
 					break;
-					case nManageAdapters.MODIFY_ADAPTER:
+					case nManageAdapters.MOD:
 						myRealm.getInterfaceManager().modInterface(driverConfig, manage.getStatus());
 					break;
 				}
@@ -682,20 +682,20 @@ namespace com.lanritro.nirvana.nAdminAPI
 					switch (command)
 					{
 
-						case nControlAdapters.STOP_ADAPTER:
-							status.setStatus(nInterfaceStatus.STOPPED);
+						case nControlAdapters.STOP:
+							status.setStatus(nInterfaceStatus.s_stopped);
 						break;
-						case nControlAdapters.START_ADAPTER:
-							status.setStatus(nInterfaceStatus.STARTED);
+						case nControlAdapters.START:
+							status.setStatus(nInterfaceStatus.s_started);
 						break;
-						case nControlAdapters.PAUSE_ADAPTER:
-							status.setStatus(nInterfaceStatus.PAUSED);
+						case nControlAdapters.PAUSE:
+							status.setStatus(nInterfaceStatus.s_paused);
 						break;
-						case nControlAdapters.RESUME_ADAPTER:
-							status.setStatus(nInterfaceStatus.RESUMED);
+						case nControlAdapters.RESUME:
+							status.setStatus(nInterfaceStatus.s_started);
 						break;
-						case nControlAdapters.RESTART_ADAPTER:
-							status.setStatus(nInterfaceStatus.STARTED);
+						case nControlAdapters.RESTART:
+							status.setStatus(nInterfaceStatus.s_started);
 							myRealm.getInterfaceManager().reloadInterface(name);
 						break;
 					}
@@ -880,7 +880,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			{
 				if (myRealm.myACLs == null)
 					myRealm.getACLs();
-                if (requests.getCommand() == nACLEntryRequests.REVOKE)
+                if (requests.getCommand() == nACLEntryRequests.sDel)
                 {
                     lock (myRealm.myACLs)
                     {
@@ -982,7 +982,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 					nLeafNode chan = (nLeafNode) node;
                     if ((chan.isChannel() && contAcl.setChannels()) || (chan.isQueue() && contAcl.setQueues()))
                     {
-                        if (contAcl.getCommand() == nACLEntryRequests.GRANT)
+                        if (contAcl.getCommand() == nACLEntryRequests.sAdd)
                         {
                             fAclList acl = new fAclList();
                             foreach (fAclEntry fe in contAcl.getEntries())
@@ -1003,7 +1003,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                             for (int x = 0; x < entries.Length; x++)
                             {
                                 nACLEntry entry = chan.convertToAdminAPI(entries[x]);
-                                if (contAcl.getCommand() == nACLEntryRequests.REVOKE)
+                                if (contAcl.getCommand() == nACLEntryRequests.sDel)
                                 {
                                     chan.getACLs().remove(entry);
                                     chan.getACLs().sendToObservers(entry);
@@ -1119,8 +1119,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 			{
                 lock (myRealm.myNamespaceLock)
                 {
-                    nSchedulerConfig schedConfig;
-                    if (schedule.getCommand() == nSchedulerRequest.ADD_SCHEDULER)
+                    string schedConfig;
+                    if (schedule.getCommand() == nSchedulerRequest.sAdd)
                     {
                         schedConfig = schedule.getScheduler();
                     }
@@ -1296,11 +1296,11 @@ namespace com.lanritro.nirvana.nAdminAPI
 			int type = zoneEvent.getCommand();
 			switch (type)
 			{
-				case nZoneEvent.SET_ZONE_EVENT:
-				case nZoneEvent.UPDATE_ZONE_EVENT:
+				case nZoneEvent.ZONE_SET:
+				case nZoneEvent.ZONE_REPLACE:
 					myRealm.getZoneManager().setZone(new nZone(zoneEvent.getZoneName(), zoneEvent.getUniqueIdentifier()));
 					break;
-				case nZoneEvent.REMOVE_ZONE_EVENT:
+				case nZoneEvent.ZONE_REMOVE:
 					myRealm.getZoneManager().removeZone(new nZone(zoneEvent.getZoneName(), zoneEvent.getUniqueIdentifier()));
 					break;
 				default:
@@ -1318,14 +1318,14 @@ namespace com.lanritro.nirvana.nAdminAPI
 			int type = remoteInterestEvent.getCommand();
 			switch (type)
 			{
-				case nRemoteInterestEvent.REMOTE_INTEREST_ADD:
-				case nRemoteInterestEvent.REMOTE_INTEREST_UPDATE:
+				case nRemoteInterestEvent.ADD:
+				case nRemoteInterestEvent.REPLACE:
 					myRealm.getRemoteInterestManager().update((System.Collections.Generic.IEnumerator<nRemoteInterestEntry>)remoteInterestEvent.GetEnumerator());
 					break;
-				case nRemoteInterestEvent.REMOTE_INTEREST_REMOVED:
+				case nRemoteInterestEvent.DELETE:
 					myRealm.getRemoteInterestManager().del((System.Collections.Generic.IEnumerator<nRemoteInterestEntry>)remoteInterestEvent.GetEnumerator());
 					break;
-				case nRemoteInterestEvent.REMOTE_INTEREST_CYCLE:
+				case nRemoteInterestEvent.GET:
 					myRealm.getRemoteInterestManager().update((System.Collections.Generic.IEnumerator<nRemoteInterestEntry>)remoteInterestEvent.GetEnumerator());
 					break;
 				default:

@@ -342,7 +342,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				    System.Collections.ArrayList t = new System.Collections.ArrayList();
 				    for (int c = 0; c < noOfInterfaces; c++)
 				    {
-					    nInterfaceStatus l = new nInterfaceStatus();
+					    com.lanritro.nirvana.nbase.nInterfaceStatus l = new com.lanritro.nirvana.nbase.nInterfaceStatus();
 					    l.readExternal(myInputStream);
 					    t.Add(l);
 				    }

@@ -84,7 +84,7 @@ namespace com.lanritro.nirvana.nAdminAPI
             {
                 var url = constructSessionURL(realm);
                 attr = new nSessionAttributes(url);
-                myWorkingRealm = new nRealmNode(attr, null);
+                myWorkingRealm = new nRealmNode(attr, (nNode) null);
                 myWorkingRealm.addCloseListener(this);
                 // The working node takes its credentials from the local node, so it connects as
                 // the same identity.

@@ -14,6 +14,7 @@ using com.lanritro.nirvana.nAdmin;
 using com.lanritro.nirvana.nbase;
 using com.lanritro.nirvana.nbase.events;
 using com.lanritro.nirvana.nAdmin.events;
+using nChannelAttributes = com.lanritro.nirvana.client.nChannelAttributes;
 
 namespace com.lanritro.nirvana.nAdminAPI
 {

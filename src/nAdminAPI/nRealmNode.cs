@@ -14,6 +14,7 @@ using com.lanritro.nirvana.client;
 using com.lanritro.nirvana.nAdmin;
 using com.lanritro.nirvana.nAdmin.events;
 using com.lanritro.nirvana.nbase.events;
+using fDefaultSecureObject = com.lanritro.foundation.io.fDefaultSecureObject;
 
 namespace com.lanritro.nirvana.nAdminAPI
 {

@@ -200,7 +200,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		{
 			// A single-name group list makes this the one-group case of the same ADD_GRP_MEMBER
 			// event the multi-group overload sends.
-			nGroupEvent newGroup = new nGroupEvent(nGroupEvent.STATE_ADD_GRP_MEMBER);
+			nGroupEvent newGroup = new nGroupEvent(nGroupEvent.ADD_GROUP_MEMBER);
 			newGroup.setGroupNames(new string[]{name});
 			newGroup.setMembers(members);
 			mySession.AddAclGroupMember(newGroup);
@@ -227,7 +227,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// @since 3.3 </exception>
 		public virtual void registerGroupMember(string group, nSubject member)
 		{
-			nGroupEvent ev = new nGroupEvent(nGroupEvent.STATE_ADD_GRP_MEMBER);
+			nGroupEvent ev = new nGroupEvent(nGroupEvent.ADD_GROUP_MEMBER);
 			ev.setGroupNames(new string[] {group});
 			List<fSubject> lst = new List<fSubject>();
 			lst.Add(member.getSubject());
@@ -244,7 +244,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// @since 3.3 </exception>
 		public virtual void registerGroupMembers(IList<nSecurityGroup> groups, IList<nSubject> subs)
 		{
-			nGroupEvent ev = new nGroupEvent(nGroupEvent.STATE_ADD_GRP_MEMBER);
+			nGroupEvent ev = new nGroupEvent(nGroupEvent.ADD_GROUP_MEMBER);
 			string[] names = new string[groups.Count];
 			int i = 0;
 			foreach (nSecurityGroup grp in groups)
@@ -305,19 +305,19 @@ namespace com.lanritro.nirvana.nAdminAPI
 		{
 			switch (grpEvt.getType())
 			{
-				case nGroupEvent.STATE_NEW_GROUP:
+				case nGroupEvent.ADD_GROUP:
 					store.addGroups(grpEvt.getGroups());
 					break;
-				case nGroupEvent.STATE_ADD_GRP_MEMBER:
+				case nGroupEvent.ADD_GROUP_MEMBER:
 					store.addGroupMembers(grpEvt.getGroupNames(), grpEvt.getMembers());
 					break;
-				case nGroupEvent.STATE_DEL_GROUP:
+				case nGroupEvent.REMOVE_GROUP:
 					store.deleteGroups(grpEvt.getGroupNames());
 					// Local references are removed after the store deletes the groups, so both
 					// views drop them together.
 					myNode.removeLocalGroupReferences(grpEvt.getGroupNames());
 					break;
-				case nGroupEvent.STATE_DEL_GRP_MEMBER:
+				case nGroupEvent.REMOVE_GROUP_MEMBER:
 					store.deleteGroupMembers(grpEvt.getGroupNames(), grpEvt.getMemberNames());
 					break;
 			}

@@ -43,7 +43,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			{
 				// If the lookup fails, the error is only logged and myZone stays null until
 				// setZone is called.
-				myZone = ((nSession) myRealmNode.mySession).getZone();
+				myZone = ((com.lanritro.nirvana.nAdmin.nAdminSession) myRealmNode.mySession).getZone();
 			}
 			catch (nBaseClientException)
 			{
@@ -115,7 +115,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// <throws>  nAdminException If there is a communication problem </throws>
 		public bool joinZone(nZone zone)
 		{
-			((nSession) myRealmNode.mySession).joinZone(zone);
+			((com.lanritro.nirvana.nAdmin.nAdminSession) myRealmNode.mySession).joinZone(zone);
 			// Always returns true; any failure surfaces only as an exception thrown by the session
 			// call.
 			return true;
@@ -130,7 +130,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// </returns>
 		public bool leaveZone(nZone zone)
 		{
-			((nSession) myRealmNode.mySession).leaveZone(zone);
+			((com.lanritro.nirvana.nAdmin.nAdminSession) myRealmNode.mySession).leaveZone(zone);
 			// Always returns true, as joinZone does; failures come out as exceptions.
 			return true;
 		}

@@ -17,6 +17,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 		public  const int PAUSE = 2;
 		public  const int RESUME = 3;
 		public  const int ERROR = 4;
+		public  const int RESTART = 5;
 		
 		private string myName;
 		private int myCommand;

@@ -1,6 +1,7 @@
 using com.lanritro.foundation.io;
 using com.lanritro.nirvana.nbase.events;
 using com.lanritro.nirvana.nbase;
+using nRealm = com.lanritro.nirvana.client.nRealm;
 
 namespace com.lanritro.nirvana.nAdmin.events
 {

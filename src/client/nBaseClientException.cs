@@ -1,0 +1,20 @@
+// PLACEHOLDER generated skeleton
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Globalization;
+
+namespace com.lanritro.nirvana.client
+{
+	public class nBaseClientException : System.Exception
+	{
+		public nBaseClientException() : base()
+		{
+		}
+		public nBaseClientException(string message) : base(message)
+		{
+		}
+	}
+}

@@ -1,0 +1,18 @@
+// PLACEHOLDER generated skeleton
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Globalization;
+
+namespace com.lanritro.nirvana.client
+{
+	public static class nExceptionFactory
+	{
+		public static nBaseClientException getException(int id, string message)
+		{
+			throw new System.NotImplementedException();
+		}
+	}
+}

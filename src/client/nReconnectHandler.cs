@@ -1,0 +1,16 @@
+// PLACEHOLDER generated skeleton
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Globalization;
+
+namespace com.lanritro.nirvana.client
+{
+	public interface nReconnectHandler
+	{
+		void disconnected(nSession anSession);
+		void reconnected(nSession anSession);
+	}
+}

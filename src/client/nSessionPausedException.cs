@@ -1,0 +1,17 @@
+// PLACEHOLDER generated skeleton
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Globalization;
+
+namespace com.lanritro.nirvana.client
+{
+	public class nSessionPausedException : global::com.lanritro.nirvana.client.nBaseClientException
+	{
+		public nSessionPausedException(string message) : base(message)
+		{
+		}
+	}
+}

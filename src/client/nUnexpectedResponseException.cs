@@ -1,0 +1,17 @@
+// PLACEHOLDER generated skeleton
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Globalization;
+
+namespace com.lanritro.nirvana.client
+{
+	public class nUnexpectedResponseException : global::com.lanritro.nirvana.client.nBaseClientException
+	{
+		public nUnexpectedResponseException(string message) : base(message)
+		{
+		}
+	}
+}

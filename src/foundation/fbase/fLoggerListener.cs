@@ -1,0 +1,15 @@
+// PLACEHOLDER generated skeleton
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Globalization;
+
+namespace com.lanritro.foundation.fbase
+{
+	public interface fLoggerListener
+	{
+		void report(string message);
+	}
+}

@@ -1,0 +1,18 @@
+// PLACEHOLDER generated skeleton
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Globalization;
+
+namespace com.lanritro.nirvana.nbase.events
+{
+	public class nDeleteChannel : global::com.lanritro.nirvana.nbase.events.nEvent
+	{
+		public virtual global::com.lanritro.nirvana.nbase.nChannelAttributes getChannelAttributes()
+		{
+			throw new System.NotImplementedException();
+		}
+	}
+}

@@ -1,0 +1,22 @@
+// PLACEHOLDER generated skeleton
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Globalization;
+
+namespace com.lanritro.nirvana.nbase.events
+{
+	public class nExceptionEvent : global::com.lanritro.nirvana.nbase.events.nEvent
+	{
+		public virtual string getMessage()
+		{
+			throw new System.NotImplementedException();
+		}
+		public virtual int getExceptionId()
+		{
+			throw new System.NotImplementedException();
+		}
+	}
+}

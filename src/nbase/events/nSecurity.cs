@@ -1,0 +1,18 @@
+// PLACEHOLDER generated skeleton
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Globalization;
+
+namespace com.lanritro.nirvana.nbase.events
+{
+	public class nSecurity : global::com.lanritro.nirvana.nbase.events.nEvent
+	{
+		public virtual string getMessage()
+		{
+			throw new System.NotImplementedException();
+		}
+	}
+}

@@ -1,0 +1,21 @@
+// PLACEHOLDER generated skeleton
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Globalization;
+
+namespace com.lanritro.nirvana.nbase.events
+{
+	public class nUserFind : global::com.lanritro.nirvana.nbase.events.nEvent
+	{
+		public nUserFind(global::com.lanritro.nirvana.nbase.nChannelAttributes nca)
+		{
+		}
+		public virtual global::com.lanritro.nirvana.nbase.nChannelAttributes getChannelAttributes()
+		{
+			throw new System.NotImplementedException();
+		}
+	}
+}

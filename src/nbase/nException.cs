@@ -1,0 +1,20 @@
+// PLACEHOLDER generated skeleton
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Globalization;
+
+namespace com.lanritro.nirvana.nbase
+{
+	public class nException : System.Exception
+	{
+		public nException() : base()
+		{
+		}
+		public nException(string message) : base(message)
+		{
+		}
+	}
+}

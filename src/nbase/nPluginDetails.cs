@@ -1,0 +1,28 @@
+// PLACEHOLDER generated skeleton
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Globalization;
+
+namespace com.lanritro.nirvana.nbase
+{
+	public class nPluginDetails
+	{
+		public virtual void readExternal(global::com.lanritro.foundation.io.fEventInputStream ois)
+		{
+			throw new System.NotImplementedException();
+		}
+		public virtual void writeExternal(global::com.lanritro.foundation.io.fEventOutputStream oos)
+		{
+			throw new System.NotImplementedException();
+		}
+		public string Name { get; set; }
+		public string Description { get; set; }
+		public virtual Hashtable getConfig()
+		{
+			throw new System.NotImplementedException();
+		}
+	}
+}

@@ -1,0 +1,31 @@
+// PLACEHOLDER generated skeleton
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Globalization;
+
+namespace com.lanritro.nirvana.nbase
+{
+	public class nSecureChannel : global::com.lanritro.foundation.io.fDefaultSecureObject
+	{
+		public virtual void readExternal(global::com.lanritro.foundation.io.fEventInputStream ois)
+		{
+			throw new System.NotImplementedException();
+		}
+		public virtual void writeExternal(global::com.lanritro.foundation.io.fEventOutputStream oos)
+		{
+			throw new System.NotImplementedException();
+		}
+		public virtual nChannelAttributes getAttributes()
+		{
+			throw new System.NotImplementedException();
+		}
+		public string Name { get; set; }
+		public virtual global::com.lanritro.nirvana.client.nChannelAttributes getClientChannelAttributes()
+		{
+			throw new System.NotImplementedException();
+		}
+	}
+}
