@@ -50,7 +50,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 			return _sendReset;
 		}
 		
-		public virtual bool isSynchronous()
+		public override bool isSynchronous()
 		{
 			return false;
 		}

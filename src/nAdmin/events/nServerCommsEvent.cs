@@ -106,7 +106,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 		/// Should this event be passed in an existing thread
 		/// </summary>
 		/// <returns></returns>
-		public virtual bool isSynchronous()
+		public override bool isSynchronous()
 		{
 			// False when no event is carried, so control commands are never treated as
 			// synchronous.

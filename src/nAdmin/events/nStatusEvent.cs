@@ -37,7 +37,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 		/// Should this event be passed in an existing thread
 		/// </summary>
 		/// <returns></returns>
-		public virtual bool isSynchronous()
+		public override bool isSynchronous()
 		{
 			// Status replies are always handled asynchronously.
 			return false;

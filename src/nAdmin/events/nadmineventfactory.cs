@@ -233,7 +233,7 @@ namespace com.lanritro.nirvana.nAdmin.events
         /// </summary>
         /// <param name="id">The id of the event</param>
         /// <returns>The new event, or null if there is none for the id</returns>
-        protected virtual nEvent getObject(int id)
+        protected override nEvent getObject(int id)
         {
             switch (id)
             {

@@ -19,7 +19,7 @@ namespace com.lanritro.nirvana.nbase.events
 			throw new System.NotImplementedException();
 		}
 		public static int sTracerMask;
-		public virtual nEvent getObject(int id)
+		protected virtual nEvent getObject(int id)
 		{
 			throw new System.NotImplementedException();
 		}
