@@ -1,18 +1,17 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.client
 {
+	/// <summary>
+	/// Root of the exceptions the client library throws: a request the server refused or failed, or a
+	/// session that cannot reach its server.
+	/// </summary>
 	public class nBaseClientException : System.Exception
 	{
 		public nBaseClientException() : base()
 		{
 		}
+
 		public nBaseClientException(string message) : base(message)
 		{
 		}

@@ -1,33 +1,81 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.client
 {
+	/// <summary>
+	/// One event of a channel, a queue or the data stream: a tag, the data bytes and optional
+	/// properties. Events a caller builds (to publish or push) have no event id until the server
+	/// stores them; events received carry the id the server gave them and the channel they came from.
+	/// </summary>
 	public class nConsumeEvent
 	{
-		public virtual nEventProperties getProperties()
+		private readonly string myTag;
+		private readonly byte[] myData;
+		private nEventProperties myProperties;
+		private readonly long myEventId;
+		private readonly string myChannelName;
+
+		/// <summary>
+		/// An event to publish or push.
+		/// </summary>
+		public nConsumeEvent(string tag, byte[] data) : this(tag, data, null, -1, null)
 		{
-			throw new System.NotImplementedException();
 		}
-		public virtual string getChannelName()
-		{
-			throw new System.NotImplementedException();
-		}
-		public nConsumeEvent(string tag, byte[] data)
+
+		public nConsumeEvent(string tag, byte[] data, nEventProperties properties) : this(tag, data, properties, -1, null)
 		{
 		}
+
+		/// <summary>
+		/// An event as received from the server.
+		/// </summary>
+		public nConsumeEvent(string tag, byte[] data, nEventProperties properties, long eventId, string channelName)
+		{
+			myTag = tag;
+			myData = data;
+			myProperties = properties;
+			myEventId = eventId;
+			myChannelName = channelName;
+		}
+
+		public virtual string getEventTag()
+		{
+			return myTag;
+		}
+
 		public virtual byte[] getEventData()
 		{
-			throw new System.NotImplementedException();
+			return myData;
 		}
+
+		/// <summary>
+		/// The properties, or null when the event has none.
+		/// </summary>
+		public virtual nEventProperties getProperties()
+		{
+			return myProperties;
+		}
+
+		public virtual void setProperties(nEventProperties properties)
+		{
+			myProperties = properties;
+		}
+
+		/// <summary>
+		/// The id the server stored the event under; -1 for an event not received from the server.
+		/// </summary>
 		public virtual long getEventID()
 		{
-			throw new System.NotImplementedException();
+			return myEventId;
+		}
+
+		/// <summary>
+		/// The name of the channel or queue the event came from; null for the data stream and for
+		/// events built by the caller.
+		/// </summary>
+		public virtual string getChannelName()
+		{
+			return myChannelName;
 		}
 	}
 }

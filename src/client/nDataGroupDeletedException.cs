@@ -1,14 +1,11 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.client
 {
-	public class nDataGroupDeletedException : global::com.lanritro.nirvana.client.nBaseClientException
+	/// <summary>
+	/// The data group a request named has been deleted on the server.
+	/// </summary>
+	public class nDataGroupDeletedException : nBaseClientException
 	{
 		public nDataGroupDeletedException(string message) : base(message)
 		{

@@ -1,13 +1,10 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.client
 {
+	/// <summary>
+	/// Receives the events the server sends on the session's data stream (see nSession.init).
+	/// </summary>
 	public interface nDataStreamListener
 	{
 		void onMessage(nConsumeEvent evt);

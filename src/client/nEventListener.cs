@@ -1,13 +1,10 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.client
 {
+	/// <summary>
+	/// A channel subscriber: receives each event of the channel (see nChannel.addSubscriber).
+	/// </summary>
 	public interface nEventListener
 	{
 		void go(nConsumeEvent evt);

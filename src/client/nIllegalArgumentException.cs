@@ -1,14 +1,11 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.client
 {
-	public class nIllegalArgumentException : global::com.lanritro.nirvana.client.nBaseClientException
+	/// <summary>
+	/// A request was given an argument the library or the server cannot accept.
+	/// </summary>
+	public class nIllegalArgumentException : nBaseClientException
 	{
 		public nIllegalArgumentException(string message) : base(message)
 		{

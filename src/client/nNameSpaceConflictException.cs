@@ -1,14 +1,11 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.client
 {
-	public class nNameSpaceConflictException : global::com.lanritro.nirvana.client.nBaseClientException
+	/// <summary>
+	/// The server already holds a channel, queue or realm under the name a request wanted to create.
+	/// </summary>
+	public class nNameSpaceConflictException : nBaseClientException
 	{
 		public nNameSpaceConflictException(string message) : base(message)
 		{

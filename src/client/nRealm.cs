@@ -1,44 +1,95 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
+using com.lanritro.foundation.io;
 
 namespace com.lanritro.nirvana.client
 {
+	/// <summary>
+	/// A realm as one server knows another: its name, the URLs it can be reached on
+	/// ("protocol://host:port") and, for a realm mounted in another's namespace, its mount point.
+	/// </summary>
 	public class nRealm
 	{
-		public virtual void readExternal(global::com.lanritro.foundation.io.fEventInputStream ois)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void writeExternal(global::com.lanritro.foundation.io.fEventOutputStream oos)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getMountPoint()
-		{
-			throw new System.NotImplementedException();
-		}
-		public nRealm(string name, string[] protocols)
-		{
-		}
+		private string myName;
+		private string[] myProtocols;
+		private string myMountPoint;
+
+		/// <summary>
+		/// For reading from a stream.
+		/// </summary>
 		public nRealm()
 		{
 		}
+
+		public nRealm(string name, string[] protocols)
+		{
+			myName = name;
+			myProtocols = protocols;
+		}
+
 		public virtual string getName()
 		{
-			throw new System.NotImplementedException();
+			return myName;
 		}
+
 		public virtual string[] getProtocols()
 		{
-			throw new System.NotImplementedException();
+			return myProtocols;
 		}
+
+		/// <summary>
+		/// The path the realm is mounted at in another realm's namespace; null (or "/") for a realm at
+		/// the root.
+		/// </summary>
+		public virtual string getMountPoint()
+		{
+			return myMountPoint;
+		}
+
 		public virtual void setMountPoint(string mountPoint)
 		{
-			throw new System.NotImplementedException();
+			myMountPoint = mountPoint;
+		}
+
+		/// <summary>
+		/// Order: name, int count of URLs (-1 for none) and the URLs, mount point.
+		/// </summary>
+		public virtual void writeExternal(fEventOutputStream oos)
+		{
+			oos.writeString(myName);
+			if (myProtocols == null)
+			{
+				oos.writeInt(-1);
+			}
+			else
+			{
+				oos.writeInt(myProtocols.Length);
+				foreach (string protocol in myProtocols)
+				{
+					oos.writeString(protocol);
+				}
+			}
+			oos.writeString(myMountPoint);
+		}
+
+		public virtual void readExternal(fEventInputStream ois)
+		{
+			myName = ois.readString();
+			int count = ois.readInt();
+			myProtocols = null;
+			if (count >= 0)
+			{
+				myProtocols = new string[count];
+				for (int i = 0; i < count; i++)
+				{
+					myProtocols[i] = ois.readString();
+				}
+			}
+			myMountPoint = ois.readString();
+		}
+
+		public override string ToString()
+		{
+			return myName + (myProtocols == null ? "" : " [" + string.Join(",", myProtocols) + "]");
 		}
 	}
 }

@@ -1,14 +1,11 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.client
 {
-	public class nRealmAlreadyBoundException : global::com.lanritro.nirvana.client.nBaseClientException
+	/// <summary>
+	/// The realm a request wanted to add is already known to the server.
+	/// </summary>
+	public class nRealmAlreadyBoundException : nBaseClientException
 	{
 		public nRealmAlreadyBoundException(string message) : base(message)
 		{

@@ -1,14 +1,11 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.client
 {
-	public class nRealmUnreachableException : global::com.lanritro.nirvana.client.nBaseClientException
+	/// <summary>
+	/// None of the session's URLs could be connected to.
+	/// </summary>
+	public class nRealmUnreachableException : nBaseClientException
 	{
 		public nRealmUnreachableException(string message) : base(message)
 		{

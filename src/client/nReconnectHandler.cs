@@ -1,16 +1,23 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.client
 {
+	/// <summary>
+	/// Told by a session when its connection drops and when it has logged in again.
+	/// </summary>
 	public interface nReconnectHandler
 	{
 		void disconnected(nSession anSession);
+
 		void reconnected(nSession anSession);
+
+		/// <summary>
+		/// Asked before each reconnect attempt; false stops the session trying (it then stays
+		/// disconnected). A handler without its own tryAgain lets the session keep trying.
+		/// </summary>
+		bool tryAgain(nSession anSession)
+		{
+			return true;
+		}
 	}
 }

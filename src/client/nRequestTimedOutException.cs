@@ -1,14 +1,11 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.client
 {
-	public class nRequestTimedOutException : global::com.lanritro.nirvana.client.nBaseClientException
+	/// <summary>
+	/// No reply arrived for a request within the session's timeout.
+	/// </summary>
+	public class nRequestTimedOutException : nBaseClientException
 	{
 		public nRequestTimedOutException(string message) : base(message)
 		{

@@ -1,14 +1,11 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.client
 {
-	public class nSecurityException : global::com.lanritro.nirvana.client.nBaseClientException
+	/// <summary>
+	/// The server refused a request (or the login) for lack of permission.
+	/// </summary>
+	public class nSecurityException : nBaseClientException
 	{
 		public nSecurityException(string message) : base(message)
 		{

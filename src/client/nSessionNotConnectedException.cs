@@ -1,14 +1,11 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.client
 {
-	public class nSessionNotConnectedException : global::com.lanritro.nirvana.client.nBaseClientException
+	/// <summary>
+	/// The session has no connection to its server (not yet initialised, closed, or lost and not yet reconnected).
+	/// </summary>
+	public class nSessionNotConnectedException : nBaseClientException
 	{
 		public nSessionNotConnectedException(string message) : base(message)
 		{

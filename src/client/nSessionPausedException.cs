@@ -1,14 +1,11 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.client
 {
-	public class nSessionPausedException : global::com.lanritro.nirvana.client.nBaseClientException
+	/// <summary>
+	/// The server has paused the session and does not accept the request now.
+	/// </summary>
+	public class nSessionPausedException : nBaseClientException
 	{
 		public nSessionPausedException(string message) : base(message)
 		{

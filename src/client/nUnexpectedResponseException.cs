@@ -1,14 +1,11 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.client
 {
-	public class nUnexpectedResponseException : global::com.lanritro.nirvana.client.nBaseClientException
+	/// <summary>
+	/// The server answered a request with an event of a kind the request does not expect.
+	/// </summary>
+	public class nUnexpectedResponseException : nBaseClientException
 	{
 		public nUnexpectedResponseException(string message) : base(message)
 		{

@@ -1,15 +1,12 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.nAdminAPI
 {
+	/// <summary>
+	/// Marks the interfaces that accept SSL connections (nSSLInterface, nHTTPSInterface). Nothing is
+	/// called through it.
+	/// </summary>
 	public interface nSSLInterfaceAPI
 	{
-
 	}
 }

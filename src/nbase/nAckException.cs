@@ -1,15 +1,14 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.nbase
 {
-	public class nAckException
+	/// <summary>
+	/// An event was not acknowledged.
+	/// </summary>
+	public class nAckException : nException
 	{
-
+		public nAckException(string message) : base(message)
+		{
+		}
 	}
 }

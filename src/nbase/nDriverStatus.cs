@@ -1,40 +1,71 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
+using com.lanritro.foundation.io;
+using com.lanritro.foundation.drivers.configuration;
 
 namespace com.lanritro.nirvana.nbase
 {
+	/// <summary>
+	/// An interface (driver) of the realm as nGetAdapters lists it: its configuration, its status
+	/// (nAdminAPI.nInterfaceStatus.s_stopped, s_started, s_error) and the error of a failed start.
+	/// </summary>
 	public class nDriverStatus
 	{
-		public virtual void readExternal(global::com.lanritro.foundation.io.fEventInputStream ois)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void writeExternal(global::com.lanritro.foundation.io.fEventOutputStream oos)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual int getStatus()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getErrorMessage()
-		{
-			throw new System.NotImplementedException();
-		}
-		public nDriverStatus(global::com.lanritro.foundation.drivers.configuration.fDriverConfig cfg)
-		{
-		}
+		private fDriverConfig myConfig;
+		private int myStatus;
+		private string myErrorMessage;
+
 		public nDriverStatus()
 		{
 		}
-		public virtual global::com.lanritro.foundation.drivers.configuration.fDriverConfig getConfig()
+
+		/// <summary>
+		/// A stopped interface with the given configuration.
+		/// </summary>
+		public nDriverStatus(fDriverConfig cfg)
 		{
-			throw new System.NotImplementedException();
+			myConfig = cfg;
+		}
+
+		public nDriverStatus(fDriverConfig cfg, int status, string errorMessage)
+		{
+			myConfig = cfg;
+			myStatus = status;
+			myErrorMessage = errorMessage;
+		}
+
+		public virtual fDriverConfig getConfig()
+		{
+			return myConfig;
+		}
+
+		public virtual int getStatus()
+		{
+			return myStatus;
+		}
+
+		/// <summary>
+		/// Why the interface failed to start, or null.
+		/// </summary>
+		public virtual string getErrorMessage()
+		{
+			return myErrorMessage;
+		}
+
+		/// <summary>
+		/// Order: configuration (fStreamHelper), status, error message.
+		/// </summary>
+		public virtual void writeExternal(fEventOutputStream oos)
+		{
+			fStreamHelper.write(myConfig, oos);
+			oos.writeInt(myStatus);
+			oos.writeString(myErrorMessage);
+		}
+
+		public virtual void readExternal(fEventInputStream ois)
+		{
+			myConfig = fStreamHelper.read(ois);
+			myStatus = ois.readInt();
+			myErrorMessage = ois.readString();
 		}
 	}
 }

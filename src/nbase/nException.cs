@@ -1,19 +1,21 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.nbase
 {
-	public class nException : System.Exception
+	/// <summary>
+	/// Base of the exceptions of the client library's base layer.
+	/// </summary>
+	public class nException : Exception
 	{
 		public nException() : base()
 		{
 		}
+
 		public nException(string message) : base(message)
+		{
+		}
+
+		public nException(string message, Exception cause) : base(message, cause)
 		{
 		}
 	}

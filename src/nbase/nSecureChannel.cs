@@ -1,31 +1,72 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
+using com.lanritro.foundation.io;
+using com.lanritro.foundation.security;
 
 namespace com.lanritro.nirvana.nbase
 {
-	public class nSecureChannel : global::com.lanritro.foundation.io.fDefaultSecureObject
+	/// <summary>
+	/// A channel or queue as the channel map (nChannelMap) lists it: its attributes (a queue has channel
+	/// mode nChannelAttributes.QUEUE_TYPE) and its ACL.
+	/// </summary>
+	public class nSecureChannel : fDefaultSecureObject
 	{
-		public virtual void readExternal(global::com.lanritro.foundation.io.fEventInputStream ois)
+		private nChannelAttributes myAttributes;
+
+		public nSecureChannel()
 		{
-			throw new System.NotImplementedException();
+			myAttributes = new nChannelAttributes();
 		}
-		public virtual void writeExternal(global::com.lanritro.foundation.io.fEventOutputStream oos)
+
+		public nSecureChannel(nChannelAttributes attributes, fAclList acl)
 		{
-			throw new System.NotImplementedException();
+			myAttributes = attributes;
+			setACL(acl);
 		}
+
+		/// <summary>
+		/// The channel's full name (that of its attributes).
+		/// </summary>
+		public string Name
+		{
+			get
+			{
+				return myAttributes.getName();
+			}
+			set
+			{
+				myAttributes.setName(value);
+			}
+		}
+
 		public virtual nChannelAttributes getAttributes()
 		{
-			throw new System.NotImplementedException();
+			return myAttributes;
 		}
-		public string Name { get; set; }
+
+		/// <summary>
+		/// A client copy of the channel's attributes.
+		/// </summary>
 		public virtual global::com.lanritro.nirvana.client.nChannelAttributes getClientChannelAttributes()
 		{
-			throw new System.NotImplementedException();
+			global::com.lanritro.nirvana.client.nChannelAttributes attributes = new global::com.lanritro.nirvana.client.nChannelAttributes();
+			attributes.copy(myAttributes);
+			return attributes;
+		}
+
+		/// <summary>
+		/// Order: attributes, ACL.
+		/// </summary>
+		public virtual void writeExternal(fEventOutputStream oos)
+		{
+			myAttributes.writeExternal(oos);
+			getACL().writeExternal(oos);
+		}
+
+		public virtual void readExternal(fEventInputStream ois)
+		{
+			myAttributes = new nChannelAttributes();
+			myAttributes.readExternal(ois);
+			getACL().readExternal(ois);
 		}
 	}
 }

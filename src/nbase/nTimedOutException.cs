@@ -1,15 +1,14 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.nbase
 {
-	public class nTimedOutException
+	/// <summary>
+	/// A request got no reply in time.
+	/// </summary>
+	public class nTimedOutException : nException
 	{
-
+		public nTimedOutException(string message) : base(message)
+		{
+		}
 	}
 }

@@ -1,13 +1,11 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.foundation.collections
 {
+	/// <summary>
+	/// Receives the differences fSortedList.merge finds: entries added, entries deleted, and entries
+	/// present on both sides (merge(original, new), which folds the new value into the original).
+	/// </summary>
 	public interface MergeManager
 	{
 		void merge(object original, object newObj);

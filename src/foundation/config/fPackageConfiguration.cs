@@ -1,18 +1,19 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
+using com.lanritro.foundation.drivers;
 
 namespace com.lanritro.foundation.config
 {
+	/// <summary>
+	/// Package-wide configuration helpers.
+	/// </summary>
 	public class fPackageConfiguration
 	{
+		/// <summary>
+		/// The URL scheme of a protocol type (drivers.configuration.fConstants: 0 "nsp", 2 "nsps", ...).
+		/// </summary>
 		public static string getProtocolString(int protocol)
 		{
-			throw new System.NotImplementedException();
+			return fConnectionDetails.getProtocolString(protocol);
 		}
 	}
 }

@@ -1,13 +1,10 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.foundation.fbase
 {
+	/// <summary>
+	/// Receives the server's audit events; each carries its details in getDictionary().
+	/// </summary>
 	public interface fAuditListener
 	{
 		void report(global::com.lanritro.foundation.io.fBaseEvent evt);

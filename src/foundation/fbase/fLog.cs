@@ -1,18 +1,16 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.foundation.fbase
 {
+	/// <summary>
+	/// Log levels for fLogger: the higher the number, the more severe. Callers also pass the plain
+	/// numbers 1 to 6 on the same scale.
+	/// </summary>
 	public static class fLog
 	{
-		public const int CRIT = 0;
-		public const int ERR = 1;
-		public const int WARN = 2;
-		public const int DEBUG = 3;
+		public const int DEBUG = 1;
+		public const int WARN = 4;
+		public const int ERR = 5;
+		public const int CRIT = 6;
 	}
 }

@@ -1,39 +1,77 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
+using System.Diagnostics;
 
 namespace com.lanritro.foundation.fbase
 {
+	/// <summary>
+	/// The library's logger. fLogger.log is the shared instance; a message is written (to the error
+	/// console and to System.Diagnostics.Trace) only when its level is at or above the current level
+	/// (fLog: higher is more severe; default fLog.WARN).
+	/// </summary>
 	public class fLogger
 	{
+		/// <summary>
+		/// The shared logger.
+		/// </summary>
+		public static fLogger log = new fLogger();
+
+		private static volatile int sLevel = fLog.WARN;
+
+		/// <summary>
+		/// Sets the lowest level that is written.
+		/// </summary>
+		public static void setLevel(int level)
+		{
+			sLevel = level;
+		}
+
+		/// <summary>
+		/// True if a message of this level would be written.
+		/// </summary>
 		public static bool canLog(int level)
 		{
-			throw new System.NotImplementedException();
+			return level >= sLevel;
 		}
-		public static void println(Exception e)
-		{
-			throw new System.NotImplementedException();
-		}
-		public static fLogger log;
+
 		public virtual void report(int level, string message)
 		{
-			throw new System.NotImplementedException();
+			println(level, message);
 		}
+
 		public virtual void report(int level, Exception e)
 		{
-			throw new System.NotImplementedException();
+			println(level, e);
 		}
+
 		public static void println(int level, string message)
 		{
-			throw new System.NotImplementedException();
+			if (canLog(level))
+			{
+				write(level, message);
+			}
 		}
+
 		public static void println(int level, Exception e)
 		{
-			throw new System.NotImplementedException();
+			if (canLog(level))
+			{
+				write(level, e == null ? "null" : e.ToString());
+			}
+		}
+
+		/// <summary>
+		/// Writes the exception at level fLog.ERR.
+		/// </summary>
+		public static void println(Exception e)
+		{
+			println(fLog.ERR, e);
+		}
+
+		private static void write(int level, string message)
+		{
+			string line = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + " [" + level + "] " + message;
+			Console.Error.WriteLine(line);
+			Trace.WriteLine(line);
 		}
 	}
 }

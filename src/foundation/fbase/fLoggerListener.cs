@@ -1,13 +1,10 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.foundation.fbase
 {
+	/// <summary>
+	/// Receives the lines of a server log (log, access, error or plugin log).
+	/// </summary>
 	public interface fLoggerListener
 	{
 		void report(string message);

@@ -1,15 +1,15 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.foundation.fbase
 {
+	/// <summary>
+	/// Base of a unit of work that runs once on a thread-pool thread; the subclass queues its own
+	/// work (nPkgThreadUpdate queues itself from its constructor).
+	/// </summary>
 	public class fTask
 	{
-
+		protected fTask()
+		{
+		}
 	}
 }

@@ -1,28 +1,43 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.foundation.fbase
 {
+	/// <summary>
+	/// A zone: a name and the unique identifier of the system it belongs to.
+	/// </summary>
 	public class fZone
 	{
-		public fZone(string zoneName)
+		/// <summary>
+		/// The system unique identifier a zone gets when none is given.
+		/// </summary>
+		public const string sDefaultUniqueIdentifier = "default";
+
+		private readonly string myName;
+		private readonly string myUniqueIdentifier;
+
+		public fZone(string zoneName) : this(zoneName, sDefaultUniqueIdentifier)
 		{
 		}
+
 		public fZone(string zoneName, string uniqueIdentifier)
 		{
+			myName = zoneName;
+			myUniqueIdentifier = uniqueIdentifier;
 		}
+
 		public virtual string getName()
 		{
-			throw new System.NotImplementedException();
+			return myName;
 		}
+
 		public virtual string getUniqueIdentifier()
 		{
-			throw new System.NotImplementedException();
+			return myUniqueIdentifier;
+		}
+
+		public override string ToString()
+		{
+			return myName + "(" + myUniqueIdentifier + ")";
 		}
 	}
 }

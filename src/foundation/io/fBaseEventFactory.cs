@@ -1,22 +1,33 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.foundation.io
 {
+	/// <summary>
+	/// Builds empty events from their type ids. The factory in sCurrent is the one
+	/// fEventInputStream.readEvent decodes with (nEventFactory.setInstance installs it).
+	/// </summary>
 	public class fBaseEventFactory
 	{
+		/// <summary>
+		/// The factory that fEventInputStream.readEvent uses.
+		/// </summary>
+		public static fBaseEventFactory sCurrent;
+
+		/// <summary>
+		/// Returns a new, empty event of the given type, or null if this factory does not know the id.
+		/// The base factory knows no event types; nEventFactory overrides this.
+		/// </summary>
 		public virtual fBaseEvent getEvent(int typeId)
 		{
-			throw new System.NotImplementedException();
+			return null;
 		}
+
+		/// <summary>
+		/// The type id of the event.
+		/// </summary>
 		public virtual int getEventId(fBaseEvent evt)
 		{
-			throw new System.NotImplementedException();
+			return evt.getId();
 		}
 	}
 }

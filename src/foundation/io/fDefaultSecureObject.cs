@@ -1,18 +1,29 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
+using com.lanritro.foundation.security;
 
 namespace com.lanritro.foundation.io
 {
+	/// <summary>
+	/// An object protected by an access control list (a realm, a channel).
+	/// </summary>
 	public class fDefaultSecureObject
 	{
-		public virtual global::com.lanritro.foundation.security.fAclList getACL()
+		/// <summary>
+		/// The object's ACL; never null.
+		/// </summary>
+		protected internal fAclList myACL = new fAclList();
+
+		public virtual fAclList getACL()
 		{
-			throw new System.NotImplementedException();
+			return myACL;
+		}
+
+		/// <summary>
+		/// Replaces the ACL (null gives an empty one).
+		/// </summary>
+		public virtual void setACL(fAclList acl)
+		{
+			myACL = acl ?? new fAclList();
 		}
 	}
 }

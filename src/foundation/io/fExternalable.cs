@@ -1,13 +1,11 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.foundation.io
 {
+	/// <summary>
+	/// An object that writes itself to an fEventOutputStream and reads itself back from an
+	/// fEventInputStream.
+	/// </summary>
 	public interface fExternalable
 	{
 		void readExternal(fEventInputStream eis);

@@ -1,36 +1,81 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
+using com.lanritro.foundation.io;
 
 namespace com.lanritro.foundation.security
 {
-	public class fAclEntry : global::com.lanritro.foundation.io.fBaseTransportObject
+	/// <summary>
+	/// One ACL entry: a subject (user or group) and its privileges as a bit mask (bit i = 1L &lt;&lt; i).
+	/// Wire form: the subject (fSubject.writeExternal, so a group comes back as an fAclGroup), then
+	/// long privileges.
+	/// </summary>
+	public class fAclEntry : fBaseTransportObject
 	{
-		public virtual long getPriv()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual fSubject getSubject()
-		{
-			throw new System.NotImplementedException();
-		}
+		private fSubject mySubject;
+		private long myPriv;
+
 		public fAclEntry()
 		{
 		}
+
 		public fAclEntry(fSubject subject, long priv)
 		{
+			mySubject = subject;
+			myPriv = priv;
 		}
-		public virtual void readExternal(global::com.lanritro.foundation.io.fEventInputStream eis)
+
+		public virtual fSubject getSubject()
 		{
-			throw new System.NotImplementedException();
+			return mySubject;
 		}
-		public virtual void writeExternal(global::com.lanritro.foundation.io.fEventOutputStream eos)
+
+		public virtual long getPriv()
 		{
-			throw new System.NotImplementedException();
+			return myPriv;
+		}
+
+		public virtual void setPriv(long priv)
+		{
+			myPriv = priv;
+		}
+
+		/// <summary>
+		/// True if privilege bit number bit is set.
+		/// </summary>
+		public virtual bool hasPrivilege(int bit)
+		{
+			return (myPriv & (1L << bit)) != 0;
+		}
+
+		/// <summary>
+		/// Sets or clears privilege bit number bit.
+		/// </summary>
+		public virtual void setPrivilege(int bit, bool value)
+		{
+			if (value)
+			{
+				myPriv |= 1L << bit;
+			}
+			else
+			{
+				myPriv &= ~(1L << bit);
+			}
+		}
+
+		public virtual void writeExternal(fEventOutputStream eos)
+		{
+			mySubject.writeExternal(eos);
+			eos.writeLong(myPriv);
+		}
+
+		public virtual void readExternal(fEventInputStream eis)
+		{
+			mySubject = fSubject.parseFromExternal(eis);
+			myPriv = eis.readLong();
+		}
+
+		public override string ToString()
+		{
+			return mySubject + "=" + myPriv;
 		}
 	}
 }

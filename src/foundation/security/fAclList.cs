@@ -1,38 +1,183 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
+using com.lanritro.foundation.io;
 
 namespace com.lanritro.foundation.security
 {
+	/// <summary>
+	/// An access control list: entries in the order added, at most one per subject (subjects are
+	/// keyed by fSubject.getKey(), so case is ignored). A subject's privileges are the union of every
+	/// entry that applies to it: its own, wildcard entries ("*@host", "user@*", "*@*") and the groups
+	/// it belongs to.
+	/// Wire form: int count, then each entry's writeExternal.
+	/// </summary>
 	public class fAclList
 	{
-		public virtual void writeExternal(global::com.lanritro.foundation.io.fEventOutputStream oos)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void readExternal(global::com.lanritro.foundation.io.fEventInputStream ois)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual IEnumerator<fAclEntry> getIterator()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void add(fSubject subject, long priv)
-		{
-			throw new System.NotImplementedException();
-		}
+		/// <summary>
+		/// Message of the exception add throws for a subject already in the list.
+		/// </summary>
+		public const string sDuplicateMessage = "Duplicates not allowed";
+
+		private readonly List<fAclEntry> myEntries = new List<fAclEntry>();
+
+		/// <summary>
+		/// Adds an entry; throws if the list already holds one for the same subject.
+		/// </summary>
 		public virtual void add(fAclEntry fe)
 		{
-			throw new System.NotImplementedException();
+			if (fe == null || fe.getSubject() == null)
+			{
+				throw new ArgumentNullException("fe");
+			}
+			lock (myEntries)
+			{
+				if (indexOf(fe.getSubject().getKey()) >= 0)
+				{
+					throw new Exception(sDuplicateMessage);
+				}
+				myEntries.Add(fe);
+			}
 		}
+
+		public virtual void add(fSubject subject, long priv)
+		{
+			add(new fAclEntry(subject, priv));
+		}
+
+		/// <summary>
+		/// The entry for exactly this subject name (case ignored), or null.
+		/// </summary>
+		public virtual fAclEntry find(string subjectName)
+		{
+			if (subjectName == null)
+			{
+				return null;
+			}
+			lock (myEntries)
+			{
+				int index = indexOf(subjectName.ToLowerInvariant());
+				return index < 0 ? null : myEntries[index];
+			}
+		}
+
+		/// <summary>
+		/// Removes the entry for this subject name (case ignored); returns it, or null if none.
+		/// </summary>
+		public virtual fAclEntry remove(string subjectName)
+		{
+			if (subjectName == null)
+			{
+				return null;
+			}
+			lock (myEntries)
+			{
+				int index = indexOf(subjectName.ToLowerInvariant());
+				if (index < 0)
+				{
+					return null;
+				}
+				fAclEntry removed = myEntries[index];
+				myEntries.RemoveAt(index);
+				return removed;
+			}
+		}
+
+		/// <summary>
+		/// The union of the privileges of every entry that applies to the named subject ("user@host").
+		/// </summary>
+		public virtual long getPrivileges(string subjectName)
+		{
+			long priv = 0;
+			foreach (fAclEntry e in snapshot())
+			{
+				if (e.getSubject().appliesTo(subjectName))
+				{
+					priv |= e.getPriv();
+				}
+			}
+			return priv;
+		}
+
+		/// <summary>
+		/// True if the named subject holds privilege bit number bit through any entry.
+		/// </summary>
+		public virtual bool hasPrivilege(string subjectName, int bit)
+		{
+			return (getPrivileges(subjectName) & (1L << bit)) != 0;
+		}
+
+		public virtual int size()
+		{
+			lock (myEntries)
+			{
+				return myEntries.Count;
+			}
+		}
+
 		public virtual void clear()
 		{
-			throw new System.NotImplementedException();
+			lock (myEntries)
+			{
+				myEntries.Clear();
+			}
+		}
+
+		/// <summary>
+		/// Iterates over a copy of the entries, so the list may change meanwhile.
+		/// </summary>
+		public virtual IEnumerator<fAclEntry> getIterator()
+		{
+			return ((IEnumerable<fAclEntry>)snapshot()).GetEnumerator();
+		}
+
+		public virtual void writeExternal(fEventOutputStream oos)
+		{
+			fAclEntry[] entries = snapshot();
+			oos.writeInt(entries.Length);
+			foreach (fAclEntry e in entries)
+			{
+				e.writeExternal(oos);
+			}
+		}
+
+		/// <summary>
+		/// Replaces the entries with those read.
+		/// </summary>
+		public virtual void readExternal(fEventInputStream ois)
+		{
+			int count = ois.readInt();
+			List<fAclEntry> read = new List<fAclEntry>(Math.Max(count, 0));
+			for (int i = 0; i < count; i++)
+			{
+				fAclEntry e = new fAclEntry();
+				e.readExternal(ois);
+				read.Add(e);
+			}
+			lock (myEntries)
+			{
+				myEntries.Clear();
+				myEntries.AddRange(read);
+			}
+		}
+
+		private fAclEntry[] snapshot()
+		{
+			lock (myEntries)
+			{
+				return myEntries.ToArray();
+			}
+		}
+
+		private int indexOf(string key)
+		{
+			for (int i = 0; i < myEntries.Count; i++)
+			{
+				if (myEntries[i].getSubject().getKey() == key)
+				{
+					return i;
+				}
+			}
+			return -1;
 		}
 	}
 }

@@ -1,18 +1,25 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.foundation.security
 {
+	/// <summary>
+	/// The notice an fAclGroup sends its observers when it is deregistered.
+	/// </summary>
 	public class fDeregisterGroupUpdate
 	{
+		private readonly fAclGroup myGroup;
+
+		public fDeregisterGroupUpdate(fAclGroup group)
+		{
+			myGroup = group;
+		}
+
+		/// <summary>
+		/// The group that was deregistered.
+		/// </summary>
 		public virtual fAclGroup getfAclGroup()
 		{
-			throw new System.NotImplementedException();
+			return myGroup;
 		}
 	}
 }

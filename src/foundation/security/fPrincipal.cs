@@ -1,21 +1,27 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.foundation.security
 {
+	/// <summary>
+	/// One identity of a subject, named "user@host".
+	/// </summary>
 	public class fPrincipal
 	{
-		public virtual string getName()
-		{
-			throw new System.NotImplementedException();
-		}
+		private readonly string myName;
+
 		public fPrincipal(string name)
 		{
+			myName = name;
+		}
+
+		public virtual string getName()
+		{
+			return myName;
+		}
+
+		public override string ToString()
+		{
+			return myName;
 		}
 	}
 }

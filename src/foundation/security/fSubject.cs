@@ -1,55 +1,211 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
+using com.lanritro.foundation.io;
 
 namespace com.lanritro.foundation.security
 {
+	/// <summary>
+	/// A user subject, named "user@host" and carried as its principals; fAclGroup derives from it
+	/// for groups. Names compare without regard to case, and either side of the '@' may be the
+	/// wildcard "*".
+	/// Wire form: byte kind (0 subject, 1 group); string name; int principal count; string name per
+	/// principal; a group then adds its members (see fAclGroup).
+	/// </summary>
 	public class fSubject
 	{
-		public virtual bool isGroup()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void readExternal(global::com.lanritro.foundation.io.fEventInputStream ois)
-		{
-			throw new System.NotImplementedException();
-		}
-		public static fSubject parseFromExternal(global::com.lanritro.foundation.io.fEventInputStream ois)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void writeExternal(global::com.lanritro.foundation.io.fEventOutputStream oos)
-		{
-			throw new System.NotImplementedException();
-		}
-		public fSubject(string name, string host)
-		{
-		}
-		public fSubject(string subject)
-		{
-		}
-		public string Name { get; set; }
+		/// <summary>Kind byte of a plain subject.</summary>
+		public const byte sSubjectKind = 0;
+		/// <summary>Kind byte of a group.</summary>
+		public const byte sGroupKind = 1;
+		/// <summary>Wildcard that matches any user or any host.</summary>
+		public const string sWildcard = "*";
+
+		private string myName;
+		private List<fPrincipal> myPrincipals = new List<fPrincipal>();
+
 		public fSubject()
 		{
 		}
-		public fSubject(List<fPrincipal> principals, string p1, string p2)
+
+		/// <summary>
+		/// A subject with a single principal of the given name, e.g. "user@host".
+		/// </summary>
+		public fSubject(string subject)
+		{
+			myName = subject;
+			myPrincipals.Add(new fPrincipal(subject));
+		}
+
+		/// <summary>
+		/// The subject "name@host".
+		/// </summary>
+		public fSubject(string name, string host) : this(name + "@" + host)
 		{
 		}
-		public virtual List<fPrincipal> getPrincipals()
+
+		/// <summary>
+		/// A subject made of the given principals, named after the first. The two credential
+		/// arguments are not carried by this library (callers pass null).
+		/// </summary>
+		public fSubject(List<fPrincipal> principals, string publicCredential, string privateCredential)
 		{
-			throw new System.NotImplementedException();
+			if (principals != null)
+			{
+				myPrincipals.AddRange(principals);
+			}
+			myName = myPrincipals.Count > 0 ? myPrincipals[0].getName() : null;
 		}
+
+		virtual public string Name
+		{
+			get
+			{
+				return myName;
+			}
+			set
+			{
+				myName = value;
+			}
+		}
+
 		public virtual string getName()
 		{
-			throw new System.NotImplementedException();
+			return myName;
 		}
+
+		/// <summary>
+		/// The key the subject is stored under in an ACL: its name in lower case.
+		/// </summary>
 		public virtual string getKey()
 		{
-			throw new System.NotImplementedException();
+			return myName == null ? null : myName.ToLowerInvariant();
+		}
+
+		public virtual List<fPrincipal> getPrincipals()
+		{
+			return myPrincipals;
+		}
+
+		public virtual bool isGroup()
+		{
+			return false;
+		}
+
+		/// <summary>
+		/// True if this subject applies to the subject named subjectName: the names are equal, or the
+		/// user and host parts each equal or are "*".
+		/// </summary>
+		public virtual bool appliesTo(string subjectName)
+		{
+			return matches(myName, subjectName);
+		}
+
+		/// <summary>
+		/// True if pattern ("user@host", either part may be "*") names the subject subjectName.
+		/// Case is ignored.
+		/// </summary>
+		public static bool matches(string pattern, string subjectName)
+		{
+			if (pattern == null || subjectName == null)
+			{
+				return false;
+			}
+			if (string.Equals(pattern, subjectName, StringComparison.OrdinalIgnoreCase))
+			{
+				return true;
+			}
+			int p = pattern.IndexOf('@');
+			int s = subjectName.IndexOf('@');
+			if (p < 0 || s < 0)
+			{
+				return false;
+			}
+			return partMatches(pattern.Substring(0, p), subjectName.Substring(0, s))
+				&& partMatches(pattern.Substring(p + 1), subjectName.Substring(s + 1));
+		}
+
+		private static bool partMatches(string pattern, string value)
+		{
+			return pattern == sWildcard || string.Equals(pattern, value, StringComparison.OrdinalIgnoreCase);
+		}
+
+		/// <summary>
+		/// Writes the kind byte, then the subject's fields.
+		/// </summary>
+		public virtual void writeExternal(fEventOutputStream oos)
+		{
+			oos.writeByte(isGroup() ? sGroupKind : sSubjectKind);
+			writeFields(oos);
+		}
+
+		/// <summary>
+		/// Reads what writeExternal wrote into this instance (the kind byte is read and checked).
+		/// </summary>
+		public virtual void readExternal(fEventInputStream ois)
+		{
+			byte kind = ois.readByte();
+			if (kind != (isGroup() ? sGroupKind : sSubjectKind))
+			{
+				throw new System.IO.IOException("Subject kind " + kind + " read into a " + GetType().Name);
+			}
+			readFields(ois);
+		}
+
+		/// <summary>
+		/// Reads a subject written by writeExternal, building an fAclGroup or an fSubject as the kind
+		/// byte says.
+		/// </summary>
+		public static fSubject parseFromExternal(fEventInputStream ois)
+		{
+			byte kind = ois.readByte();
+			fSubject subject;
+			if (kind == sGroupKind)
+			{
+				subject = new fAclGroup();
+			}
+			else if (kind == sSubjectKind)
+			{
+				subject = new fSubject();
+			}
+			else
+			{
+				throw new System.IO.IOException("Unknown subject kind " + kind);
+			}
+			subject.readFields(ois);
+			return subject;
+		}
+
+		/// <summary>
+		/// Writes the name and the principals.
+		/// </summary>
+		protected internal virtual void writeFields(fEventOutputStream oos)
+		{
+			oos.writeString(myName);
+			oos.writeInt(myPrincipals.Count);
+			foreach (fPrincipal p in myPrincipals)
+			{
+				oos.writeString(p.getName());
+			}
+		}
+
+		/// <summary>
+		/// Reads the name and the principals.
+		/// </summary>
+		protected internal virtual void readFields(fEventInputStream ois)
+		{
+			myName = ois.readString();
+			int count = ois.readInt();
+			List<fPrincipal> principals = new List<fPrincipal>(Math.Max(count, 0));
+			for (int i = 0; i < count; i++)
+			{
+				principals.Add(new fPrincipal(ois.readString()));
+			}
+			myPrincipals = principals;
+		}
+
+		public override string ToString()
+		{
+			return myName;
 		}
 	}
 }

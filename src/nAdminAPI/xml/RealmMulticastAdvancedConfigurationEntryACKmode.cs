@@ -1,15 +1,14 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.nAdminAPI.xml
 {
+	/// <summary>
+	/// The acknowledgement mode of a multicast interface
+	/// (RealmMulticastAdvancedConfigurationEntry.ACKmode); the model names only its default.
+	/// </summary>
+	[Serializable]
 	public enum RealmMulticastAdvancedConfigurationEntryACKmode
 	{
-		ACKWINDOW = 0,
+		ACKWINDOW,
 	}
 }

@@ -1,15 +1,14 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.nAdminAPI.xml
 {
+	/// <summary>
+	/// The packet signature type of a multicast interface
+	/// (RealmMulticastSecurityConfigurationEntry.CRCtype); the model names only its default.
+	/// </summary>
+	[Serializable]
 	public enum RealmMulticastSecurityConfigurationEntryCRCtype
 	{
-		NONE = 0,
+		NONE,
 	}
 }

@@ -1,15 +1,13 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.nAdminAPI.xml
 {
+	/// <summary>
+	/// A subject in a security group (RealmSecurityGroup.SecurityGroupSubjectEntry). The export model names
+	/// no content for it, so it serializes as an empty element.
+	/// </summary>
+	[Serializable]
 	public class SecurityGroupSubjectEntry
 	{
-
 	}
 }

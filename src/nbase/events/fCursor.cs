@@ -1,15 +1,12 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.nbase.events
 {
+	/// <summary>
+	/// A position in a channel's events. Named by nChannelMap's imports only; nothing in the library
+	/// reads one.
+	/// </summary>
 	public class fCursor
 	{
-
 	}
 }

@@ -1,19 +1,18 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.nbase.events
 {
-	public class nBaseUser : global::com.lanritro.nirvana.nbase.events.nCachedChannelAttributes
+	/// <summary>
+	/// Base of the events a user sends about one channel: the channel is named by the unique id of its
+	/// attributes.
+	/// </summary>
+	public class nBaseUser : nCachedChannelAttributes
 	{
-		public nBaseUser(int id, global::com.lanritro.nirvana.nbase.nChannelAttributes attrib)
+		public nBaseUser()
 		{
 		}
-		public nBaseUser()
+
+		public nBaseUser(int id, nChannelAttributes attrib) : base(id, attrib.getUniqueId())
 		{
 		}
 	}

@@ -1,18 +1,41 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
+using com.lanritro.foundation.io;
 
 namespace com.lanritro.nirvana.nbase.events
 {
-	public class nDelJoin : global::com.lanritro.nirvana.nbase.events.nCachedChannelAttributes
+	/// <summary>
+	/// Pushed by the server when the join from the source channel (the attributes id) to the destination
+	/// has been deleted.
+	/// </summary>
+	public class nDelJoin : nCachedChannelAttributes
 	{
-		public virtual global::com.lanritro.nirvana.nbase.nChannelAttributes getDestinationAttributes()
+		private nChannelAttributes myDestination;
+
+		public nDelJoin() : base(nId.DELETE_JOIN_ID, 0)
 		{
-			throw new System.NotImplementedException();
+		}
+
+		public nDelJoin(nChannelAttributes source, nChannelAttributes destination) : base(nId.DELETE_JOIN_ID, source.getUniqueId())
+		{
+			myDestination = destination;
+		}
+
+		public virtual nChannelAttributes getDestinationAttributes()
+		{
+			return myDestination;
+		}
+
+		public override void performRead(fEventInputStream eis)
+		{
+			base.performRead(eis);
+			myDestination = new nChannelAttributes();
+			myDestination.readExternal(eis);
+		}
+
+		public override void performWrite(fEventOutputStream eos)
+		{
+			base.performWrite(eos);
+			myDestination.writeExternal(eos);
 		}
 	}
 }

@@ -1,18 +1,40 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
+using com.lanritro.foundation.io;
 
 namespace com.lanritro.nirvana.nbase.events
 {
-	public class nDeleteChannel : global::com.lanritro.nirvana.nbase.events.nEvent
+	/// <summary>
+	/// Pushed by the server when a channel or queue has been deleted; carries its attributes.
+	/// </summary>
+	public class nDeleteChannel : nEvent
 	{
-		public virtual global::com.lanritro.nirvana.nbase.nChannelAttributes getChannelAttributes()
+		private nChannelAttributes myAttributes;
+
+		public nDeleteChannel() : base(nId.CHANNEL_DELETED_ID)
 		{
-			throw new System.NotImplementedException();
+		}
+
+		public nDeleteChannel(nChannelAttributes attributes) : base(nId.CHANNEL_DELETED_ID)
+		{
+			myAttributes = attributes;
+		}
+
+		public virtual nChannelAttributes getChannelAttributes()
+		{
+			return myAttributes;
+		}
+
+		public override void performRead(fEventInputStream eis)
+		{
+			base.performRead(eis);
+			myAttributes = new nChannelAttributes();
+			myAttributes.readExternal(eis);
+		}
+
+		public override void performWrite(fEventOutputStream eos)
+		{
+			base.performWrite(eos);
+			myAttributes.writeExternal(eos);
 		}
 	}
 }

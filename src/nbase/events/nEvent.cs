@@ -1,65 +1,96 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
+using com.lanritro.foundation.fbase;
+using com.lanritro.foundation.io;
 
 namespace com.lanritro.nirvana.nbase.events
 {
-	public class nEvent : global::com.lanritro.foundation.io.fBaseEvent
+	/// <summary>
+	/// Base of every protocol event between a session and a realm server. On the wire an event is its
+	/// id followed by what writeExternal writes; writeExternal and readExternal hand over to
+	/// performWrite and performRead, which subclasses extend (calling base first) with their fields.
+	/// </summary>
+	public class nEvent : fBaseEvent
 	{
+		/// <summary>
+		/// The name/value dictionary some events carry (audit events). Not written by nEvent itself.
+		/// </summary>
+		protected internal fEventDictionary myDictionary;
+
+		/// <summary>
+		/// Set when the event was received with the tracer bit (nEventFactory.sTracerMask) in its id.
+		/// </summary>
+		private bool myMarked;
+
+		/// <summary>
+		/// For the factory: the id is set by nEventFactory.getEvent.
+		/// </summary>
 		public nEvent()
 		{
 		}
-		public nEvent(int id)
+
+		public nEvent(int id) : base(id)
 		{
 		}
+
+		/// <summary>
+		/// Returns a new, empty event of the same runtime type; the factory fills it from the stream.
+		/// Subclasses without a parameterless constructor must override this.
+		/// </summary>
 		public virtual nEvent createInstance()
 		{
-			throw new System.NotImplementedException();
+			return (nEvent) Activator.CreateInstance(GetType(), true);
 		}
-		public virtual void performRead(global::com.lanritro.foundation.io.fEventInputStream eis)
+
+		/// <summary>
+		/// Reads the fields written by performWrite. nEvent has none of its own.
+		/// </summary>
+		public virtual void performRead(fEventInputStream eis)
 		{
-			throw new System.NotImplementedException();
 		}
-		public virtual void performWrite(global::com.lanritro.foundation.io.fEventOutputStream eos)
+
+		/// <summary>
+		/// Writes the event's fields, base class fields first. nEvent has none of its own.
+		/// </summary>
+		public virtual void performWrite(fEventOutputStream eos)
 		{
-			throw new System.NotImplementedException();
 		}
-		public virtual void readExternal(global::com.lanritro.foundation.io.fEventInputStream eis)
+
+		public override void readExternal(fEventInputStream eis)
 		{
-			throw new System.NotImplementedException();
+			performRead(eis);
 		}
-		public virtual void writeExternal(global::com.lanritro.foundation.io.fEventOutputStream eos)
+
+		public override void writeExternal(fEventOutputStream eos)
 		{
-			throw new System.NotImplementedException();
+			performWrite(eos);
 		}
+
+		/// <summary>
+		/// True when the sender waits for a reply carrying the same request id (see nSynchronous).
+		/// </summary>
 		public virtual bool isSynchronous()
 		{
-			throw new System.NotImplementedException();
+			return false;
 		}
+
 		public virtual bool isMarked()
 		{
-			throw new System.NotImplementedException();
+			return myMarked;
 		}
-		public virtual int getId()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setDictionary(global::com.lanritro.foundation.fbase.fEventDictionary p_info)
-		{
-			throw new System.NotImplementedException();
-		}
-		protected internal global::com.lanritro.foundation.fbase.fEventDictionary myDictionary;
-		public virtual void setId(int id)
-		{
-			throw new System.NotImplementedException();
-		}
+
 		public virtual void setMarked()
 		{
-			throw new System.NotImplementedException();
+			myMarked = true;
+		}
+
+		public override fEventDictionary getDictionary()
+		{
+			return myDictionary;
+		}
+
+		public virtual void setDictionary(fEventDictionary p_info)
+		{
+			myDictionary = p_info;
 		}
 	}
 }

@@ -1,22 +1,55 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
+using com.lanritro.foundation.io;
 
 namespace com.lanritro.nirvana.nbase.events
 {
-	public class nExceptionEvent : global::com.lanritro.nirvana.nbase.events.nEvent
+	/// <summary>
+	/// The reply to a request the server could not carry out: it carries the request's id, an exception
+	/// id (which nExceptionFactory turns into the client exception) and the message.
+	/// </summary>
+	public class nExceptionEvent : nSynchronous
 	{
-		public virtual string getMessage()
+		private int myExceptionId;
+		private string myMessage;
+
+		public nExceptionEvent() : base(nId.EXCEPTION_ID)
 		{
-			throw new System.NotImplementedException();
 		}
+
+		/// <summary>
+		/// A failure; the server sets the request id of the failed request.
+		/// </summary>
+		public nExceptionEvent(int exceptionId, string message) : base(nId.EXCEPTION_ID)
+		{
+			myExceptionId = exceptionId;
+			myMessage = message;
+		}
+
 		public virtual int getExceptionId()
 		{
-			throw new System.NotImplementedException();
+			return myExceptionId;
+		}
+
+		public virtual string getMessage()
+		{
+			return myMessage;
+		}
+
+		/// <summary>
+		/// Order: exception id, message.
+		/// </summary>
+		public override void performRead(fEventInputStream eis)
+		{
+			base.performRead(eis);
+			myExceptionId = eis.readInt();
+			myMessage = eis.readString();
+		}
+
+		public override void performWrite(fEventOutputStream eos)
+		{
+			base.performWrite(eos);
+			eos.writeInt(myExceptionId);
+			eos.writeString(myMessage);
 		}
 	}
 }

@@ -1,15 +1,21 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.nbase.events
 {
-	public class nPublishedJoin : global::com.lanritro.nirvana.nbase.events.nPublished
+	/// <summary>
+	/// An event that reached its channel through a join; same form as nPublished.
+	/// </summary>
+	public class nPublishedJoin : nPublished
 	{
+		public nPublishedJoin()
+		{
+		}
 
+		/// <summary>
+		/// The joined copy of an event.
+		/// </summary>
+		public nPublishedJoin(nPublished evt) : base(nId.PUBLISHED_JOIN_ID, evt)
+		{
+		}
 	}
 }

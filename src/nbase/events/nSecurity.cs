@@ -1,18 +1,43 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
+using com.lanritro.foundation.io;
 
 namespace com.lanritro.nirvana.nbase.events
 {
-	public class nSecurity : global::com.lanritro.nirvana.nbase.events.nEvent
+	/// <summary>
+	/// The reply to a request the caller has no permission for; it carries the request's id and the
+	/// server's message. The session turns it into an nSecurityException.
+	/// </summary>
+	public class nSecurity : nSynchronous
 	{
+		private string myMessage;
+
+		public nSecurity() : base(nId.SECURITY_ID)
+		{
+		}
+
+		/// <summary>
+		/// A refusal; the server sets the request id of the refused request.
+		/// </summary>
+		public nSecurity(string message) : base(nId.SECURITY_ID)
+		{
+			myMessage = message;
+		}
+
 		public virtual string getMessage()
 		{
-			throw new System.NotImplementedException();
+			return myMessage;
+		}
+
+		public override void performRead(fEventInputStream eis)
+		{
+			base.performRead(eis);
+			myMessage = eis.readString();
+		}
+
+		public override void performWrite(fEventOutputStream eos)
+		{
+			base.performWrite(eos);
+			eos.writeString(myMessage);
 		}
 	}
 }

@@ -1,21 +1,41 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
+using com.lanritro.foundation.io;
 
 namespace com.lanritro.nirvana.nbase.events
 {
-	public class nUserFind : global::com.lanritro.nirvana.nbase.events.nEvent
+	/// <summary>
+	/// Looks a channel up by name: the request carries attributes with the name, the reply (the same
+	/// event) the channel's full attributes, unique id included.
+	/// </summary>
+	public class nUserFind : nSynchronous
 	{
-		public nUserFind(global::com.lanritro.nirvana.nbase.nChannelAttributes nca)
+		private nChannelAttributes myAttributes;
+
+		public nUserFind() : base(nId.USER_FIND_ID)
 		{
 		}
-		public virtual global::com.lanritro.nirvana.nbase.nChannelAttributes getChannelAttributes()
+
+		public nUserFind(nChannelAttributes nca) : base(nId.USER_FIND_ID)
 		{
-			throw new System.NotImplementedException();
+			myAttributes = nca;
+		}
+
+		public virtual nChannelAttributes getChannelAttributes()
+		{
+			return myAttributes;
+		}
+
+		public override void performRead(fEventInputStream eis)
+		{
+			base.performRead(eis);
+			myAttributes = new nChannelAttributes();
+			myAttributes.readExternal(eis);
+		}
+
+		public override void performWrite(fEventOutputStream eos)
+		{
+			base.performWrite(eos);
+			myAttributes.writeExternal(eos);
 		}
 	}
 }

@@ -1,15 +1,14 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.nbase.session
 {
-	public class nIsClosedException
+	/// <summary>
+	/// The session was used after it had been closed.
+	/// </summary>
+	public class nIsClosedException : com.lanritro.nirvana.nbase.nException
 	{
-
+		public nIsClosedException(string message) : base(message)
+		{
+		}
 	}
 }

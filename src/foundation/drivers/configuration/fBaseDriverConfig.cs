@@ -1,112 +1,178 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
+using com.lanritro.foundation.io;
 
 namespace com.lanritro.foundation.drivers.configuration
 {
-	public class fBaseDriverConfig : global::com.lanritro.foundation.drivers.configuration.fDriverConfig
+	/// <summary>
+	/// Settings shared by the connection-accepting drivers (socket, SSL, HTTP, HTTPS, shared memory):
+	/// accept threads, backlog, authentication time-out, advertising, alias, buffer sizes and what the
+	/// driver lets in. A new configuration starts with the same defaults as a new nInterface.
+	/// </summary>
+	public abstract class fBaseDriverConfig : fDriverConfig
 	{
+		private int myThreadCount = 4;
+		private int myBacklog = 100;
+		private int myAuthTimeOut = 10000;
+		private bool myAdvertise = true;
+		private string myAlias;
+		private int myWriteBufferSize = fConstants.sDefaultBufferSize;
+		private int myReadBufferSize = fConstants.sDefaultBufferSize;
+		private bool myAllowInterRealm = true;
+		private bool myAllowClientConnections = true;
+		private bool myAllowNIO = true;
+		private int mySelectorPoolSize = 8;
+
 		public fBaseDriverConfig(string name, string adapter, int port) : base(name, adapter, port)
 		{
 		}
+
 		public fBaseDriverConfig()
 		{
 		}
+
 		public virtual int getThreadCount()
 		{
-			throw new System.NotImplementedException();
+			return myThreadCount;
 		}
-		public virtual int getBacklog()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual int getAuthTimeOut()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual bool canAdvertise()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual bool getAutoStart()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getAlias()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual int getWriteBufferSize()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual int getReadBufferSize()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual bool isAllowInterRealm()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual bool isAllowClientConnections()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual bool isAllowNIO()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual int getSelectorPoolSize()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setBacklog(int backlog)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setAuthTimeOut(int authTimeOut)
-		{
-			throw new System.NotImplementedException();
-		}
+
 		public virtual void setThreadCount(int poolSize)
 		{
-			throw new System.NotImplementedException();
+			myThreadCount = poolSize;
 		}
+
+		public virtual int getBacklog()
+		{
+			return myBacklog;
+		}
+
+		public virtual void setBacklog(int backlog)
+		{
+			myBacklog = backlog;
+		}
+
+		public virtual int getAuthTimeOut()
+		{
+			return myAuthTimeOut;
+		}
+
+		public virtual void setAuthTimeOut(int authTimeOut)
+		{
+			myAuthTimeOut = authTimeOut;
+		}
+
+		public virtual bool canAdvertise()
+		{
+			return myAdvertise;
+		}
+
 		public virtual void setAdvertise(bool advertise)
 		{
-			throw new System.NotImplementedException();
+			myAdvertise = advertise;
 		}
+
+		/// <summary>
+		/// The host name the driver advertises in place of its adapter; null when none.
+		/// </summary>
+		public virtual string getAlias()
+		{
+			return myAlias;
+		}
+
 		public virtual void setAlias(string alias)
 		{
-			throw new System.NotImplementedException();
+			myAlias = alias;
 		}
+
+		public virtual int getWriteBufferSize()
+		{
+			return myWriteBufferSize;
+		}
+
 		public virtual void setWriteBufferSize(int sendBufferSize)
 		{
-			throw new System.NotImplementedException();
+			myWriteBufferSize = sendBufferSize;
 		}
+
+		public virtual int getReadBufferSize()
+		{
+			return myReadBufferSize;
+		}
+
 		public virtual void setReadBufferSize(int recvBufferSize)
 		{
-			throw new System.NotImplementedException();
+			myReadBufferSize = recvBufferSize;
 		}
+
+		public virtual bool isAllowInterRealm()
+		{
+			return myAllowInterRealm;
+		}
+
 		public virtual void setAllowInterRealm(bool allowForInterRealmComms)
 		{
-			throw new System.NotImplementedException();
+			myAllowInterRealm = allowForInterRealmComms;
 		}
+
+		public virtual bool isAllowClientConnections()
+		{
+			return myAllowClientConnections;
+		}
+
 		public virtual void setAllowClientConnections(bool allowClientConnections)
 		{
-			throw new System.NotImplementedException();
+			myAllowClientConnections = allowClientConnections;
 		}
+
+		public virtual bool isAllowNIO()
+		{
+			return myAllowNIO;
+		}
+
 		public virtual void setAllowNIO(bool allowNIO)
 		{
-			throw new System.NotImplementedException();
+			myAllowNIO = allowNIO;
 		}
+
+		public virtual int getSelectorPoolSize()
+		{
+			return mySelectorPoolSize;
+		}
+
 		public virtual void setSelectorPoolSize(int selectThreadSize)
 		{
-			throw new System.NotImplementedException();
+			mySelectorPoolSize = selectThreadSize;
+		}
+
+		public override void writeExternal(fEventOutputStream oos)
+		{
+			base.writeExternal(oos);
+			oos.writeInt(myThreadCount);
+			oos.writeInt(myBacklog);
+			oos.writeInt(myAuthTimeOut);
+			oos.writeBoolean(myAdvertise);
+			oos.writeString(myAlias);
+			oos.writeInt(myWriteBufferSize);
+			oos.writeInt(myReadBufferSize);
+			oos.writeBoolean(myAllowInterRealm);
+			oos.writeBoolean(myAllowClientConnections);
+			oos.writeBoolean(myAllowNIO);
+			oos.writeInt(mySelectorPoolSize);
+		}
+
+		public override void readExternal(fEventInputStream ois)
+		{
+			base.readExternal(ois);
+			myThreadCount = ois.readInt();
+			myBacklog = ois.readInt();
+			myAuthTimeOut = ois.readInt();
+			myAdvertise = ois.readBoolean();
+			myAlias = ois.readString();
+			myWriteBufferSize = ois.readInt();
+			myReadBufferSize = ois.readInt();
+			myAllowInterRealm = ois.readBoolean();
+			myAllowClientConnections = ois.readBoolean();
+			myAllowNIO = ois.readBoolean();
+			mySelectorPoolSize = ois.readInt();
 		}
 	}
 }

@@ -1,37 +1,47 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.foundation.drivers.configuration
 {
+	/// <summary>
+	/// An HTTP header an HTTP driver adds to its responses: its name, value and the semicolon-separated
+	/// User-Agent patterns it is sent to. The name is fixed; value and agents can change.
+	/// </summary>
 	public class fCustomHeader
 	{
+		private readonly string myKey;
+		private string myValue;
+		private string myUserAgents;
+
 		public fCustomHeader(string key, string value, string userAgents)
 		{
+			myKey = key;
+			myValue = value;
+			myUserAgents = userAgents;
 		}
+
 		public virtual string getMyKey()
 		{
-			throw new System.NotImplementedException();
+			return myKey;
 		}
+
 		public virtual string getMyValue()
 		{
-			throw new System.NotImplementedException();
+			return myValue;
 		}
-		public virtual string getMyUserAgents()
-		{
-			throw new System.NotImplementedException();
-		}
+
 		public virtual void setMyValue(string value)
 		{
-			throw new System.NotImplementedException();
+			myValue = value;
 		}
+
+		public virtual string getMyUserAgents()
+		{
+			return myUserAgents;
+		}
+
 		public virtual void setMyUserAgents(string userAgents)
 		{
-			throw new System.NotImplementedException();
+			myUserAgents = userAgents;
 		}
 	}
 }

@@ -1,133 +1,190 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
+using com.lanritro.foundation.io;
 
 namespace com.lanritro.foundation.drivers.configuration
 {
-	public class fHTTPSConfig : global::com.lanritro.foundation.drivers.configuration.fHTTPConfig
+	/// <summary>
+	/// Configuration of an HTTPS driver ("nhps"): the HTTP settings plus the same SSL settings an
+	/// fSSLConfig carries.
+	/// </summary>
+	public class fHTTPSConfig : fHTTPConfig
 	{
-		public virtual bool getCertRequired()
+		private readonly fSSLSettings mySSL = new fSSLSettings();
+
+		public fHTTPSConfig()
 		{
-			throw new System.NotImplementedException();
 		}
-		public virtual string getKeyStore()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getKeyStorePassword()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getTrustStore()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getTrustStorePassword()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getPrivateKeyPassword()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string[] getEnabledCiphers()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string[] getConfiguredCiphers()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getRandomProvider()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getRandomAlgorithm()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getCRL()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getCRLClassName()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getProvider()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getPKCS11ConfigFile()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getPKCS11NSSName()
-		{
-			throw new System.NotImplementedException();
-		}
+
 		public fHTTPSConfig(string name, string adapter, int port) : base(name, adapter, port)
 		{
 		}
+
+		public override int getType()
+		{
+			return fConstants.sHTTPSType;
+		}
+
+		public virtual bool getCertRequired()
+		{
+			return mySSL.myCertRequired;
+		}
+
 		public virtual void setCertRequired(bool clientCertRequired)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myCertRequired = clientCertRequired;
 		}
+
+		public virtual string getKeyStore()
+		{
+			return mySSL.myKeyStore;
+		}
+
 		public virtual void setKeyStore(string keyStore)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myKeyStore = keyStore;
 		}
+
+		public virtual string getKeyStorePassword()
+		{
+			return mySSL.myKeyStorePassword;
+		}
+
 		public virtual void setKeyStorePassword(string keyStorePassword)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myKeyStorePassword = keyStorePassword;
 		}
+
+		public virtual string getPrivateKeyPassword()
+		{
+			return mySSL.myPrivateKeyPassword;
+		}
+
 		public virtual void setPrivateKeyPassword(string privatePassword)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myPrivateKeyPassword = privatePassword;
 		}
+
+		public virtual string getTrustStore()
+		{
+			return mySSL.myTrustStore;
+		}
+
 		public virtual void setTrustStore(string truststore)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myTrustStore = truststore;
 		}
+
+		public virtual string getTrustStorePassword()
+		{
+			return mySSL.myTrustStorePassword;
+		}
+
 		public virtual void setTrustStorePassword(string truststorePassword)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myTrustStorePassword = truststorePassword;
 		}
+
+		/// <summary>
+		/// The ciphers the driver enables; null when it uses the platform's defaults.
+		/// </summary>
+		public virtual string[] getEnabledCiphers()
+		{
+			return mySSL.myEnabledCiphers;
+		}
+
 		public virtual void setEnabledCiphers(string[] ciphers)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myEnabledCiphers = ciphers;
 		}
-		public virtual void setRandomAlgorithm(string rndAlg)
+
+		/// <summary>
+		/// The ciphers the server can enable; the list nSSLInterface.setEnabledCiphers checks against.
+		/// </summary>
+		public virtual string[] getConfiguredCiphers()
 		{
-			throw new System.NotImplementedException();
+			return mySSL.myConfiguredCiphers;
 		}
+
+		public virtual string getRandomProvider()
+		{
+			return mySSL.myRandomProvider;
+		}
+
 		public virtual void setRandomProvider(string rndProv)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myRandomProvider = rndProv;
 		}
+
+		public virtual string getRandomAlgorithm()
+		{
+			return mySSL.myRandomAlgorithm;
+		}
+
+		public virtual void setRandomAlgorithm(string rndAlg)
+		{
+			mySSL.myRandomAlgorithm = rndAlg;
+		}
+
+		public virtual string getCRL()
+		{
+			return mySSL.myCRL;
+		}
+
 		public virtual void setCRL(string cRL)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myCRL = cRL;
 		}
+
+		public virtual string getCRLClassName()
+		{
+			return mySSL.myCRLClassName;
+		}
+
 		public virtual void setCRLClassName(string cRLClassName)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myCRLClassName = cRLClassName;
 		}
+
+		public virtual string getProvider()
+		{
+			return mySSL.myProvider;
+		}
+
 		public virtual void setProvider(string provider)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myProvider = provider;
 		}
+
+		public virtual string getPKCS11ConfigFile()
+		{
+			return mySSL.myPKCS11ConfigFile;
+		}
+
 		public virtual void setPKCS11ConfigFile(string pKCS11Location)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myPKCS11ConfigFile = pKCS11Location;
 		}
+
+		public virtual string getPKCS11NSSName()
+		{
+			return mySSL.myPKCS11NSSName;
+		}
+
 		public virtual void setPKCS11NSSName(string pKCS11NSSName)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myPKCS11NSSName = pKCS11NSSName;
+		}
+
+		public override void writeExternal(fEventOutputStream oos)
+		{
+			base.writeExternal(oos);
+			mySSL.writeExternal(oos);
+		}
+
+		public override void readExternal(fEventInputStream ois)
+		{
+			base.readExternal(ois);
+			mySSL.readExternal(ois);
 		}
 	}
 }

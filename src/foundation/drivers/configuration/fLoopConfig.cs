@@ -1,15 +1,20 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.foundation.drivers.configuration
 {
-	public class fLoopConfig
+	/// <summary>
+	/// Configuration of the server's in-process loop driver ("loop"). The admin API lists it among the
+	/// drivers but skips it: it is never shown or changed as an interface.
+	/// </summary>
+	public class fLoopConfig : fDriverConfig
 	{
+		public fLoopConfig()
+		{
+		}
 
+		public override int getType()
+		{
+			return fConstants.sLoopType;
+		}
 	}
 }

@@ -1,217 +1,364 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
+using com.lanritro.foundation.io;
 
 namespace com.lanritro.foundation.drivers.configuration
 {
-	public class fMulticastConfig : global::com.lanritro.foundation.drivers.configuration.fDriverConfig
+	/// <summary>
+	/// Configuration of a multicast driver ("multicast"): the group address and the window, packet,
+	/// peak-detection, security and use settings that nMulticastConfiguration edits. The signature type
+	/// and encryption level are indexes into sDigestNames and sEncryptionName; the use is a set of the
+	/// s*Use bits; the mode is one of sAckMode, sNackMode, sBroadcast (consecutive, in that order).
+	/// </summary>
+	public class fMulticastConfig : fDriverConfig
 	{
-		public virtual void writeExternal(global::com.lanritro.foundation.io.fEventOutputStream oos)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void readExternal(global::com.lanritro.foundation.io.fEventInputStream ois)
-		{
-			throw new System.NotImplementedException();
-		}
-		public static string[] sDigestNames;
-		public static string[] sEncryptionName;
-		public virtual string getMulticastAddress()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual int getAckWindowSize()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual int getUnAckedWindowSize()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual int getRotateEncryptionKeyCount()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual int getRotateEncryptionKeyTime()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual byte getSignatureType()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual byte getEncryptionLevel()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual int getFlushInterval()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual int getKeepAliveTime()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual int getMaxOutstandingPackets()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual int getPeakTime()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual int getPeakTimeIntervals()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual int getPeakTimeDelay()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual byte getMulticastUse()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual int getPeakTimeThreshold()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual int getPacketSize()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual byte getQOS()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual int getAdapeterBufferSize()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual int getUniqueSessionIdSize()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual long getClientEstablishmentTimeout()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual int getOutstandingPacketsQueueSize()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual short getTTL()
-		{
-			throw new System.NotImplementedException();
-		}
-		public static byte sAckMode;
-		public static byte sBroadcast;
-		public static byte sClusterUse;
-		public static byte sDataGroupUse;
-		public static byte sStatusUpdateUse;
-		public static byte sChannelUse;
-		public virtual void setMulticastAddress(string multicastAddress)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setOutstandingPacketsQueueSize(int outstandingPacketsQueueSize)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setAckWindowSize(int ackWindowSize)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setUnAckedWindowSize(int serverUnAckedWindowSize)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setRotateEncryptionKeyCount(int rotateEncryptionKeyCount)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setRotateEncryptionKeyTime(int rotateEncryptionKeyTime)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setSignatureType(byte cRCType)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setsEncryptionLevel(byte encryptionLevel)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setFlushInterval(int flusherInterval)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setKeepAliveTime(int keepAliveInterval)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setMaxOutstandingPackets(int maxOutstandingPackets)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setPeakTime(int peakTime)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setPeakTimeIntervals(int peakTimeIntervals)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setPeakTimeDelay(int peakTimeDelay)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setPeakTimeThreshold(int peakTimeThreshold)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setMulticastUse(byte multicastUse)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setPacketSize(int packetSize)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setQOS(byte qOS)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setUniqueSessionIdSize(int uniqueSessionIDSize)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setClientEstablishmentTimeout(long clientEstablishmentTimeout)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setTTL(short tTL)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setMode(byte mode)
-		{
-			throw new System.NotImplementedException();
-		}
-		public static byte sNackMode;
+		/// <summary>Names of the packet signature (CRC) types, indexed by signature type.</summary>
+		public static readonly string[] sDigestNames = { "None", "MD5", "SHA1", "SHA256" };
+		/// <summary>Names of the encryption levels, indexed by encryption level.</summary>
+		public static readonly string[] sEncryptionName = { "None", "AES128", "AES192", "AES256" };
+
+		public static readonly byte sAckMode = 0;
+		public static readonly byte sNackMode = 1;
+		public static readonly byte sBroadcast = 2;
+
+		public static readonly byte sClusterUse = 1;
+		public static readonly byte sDataGroupUse = 2;
+		public static readonly byte sStatusUpdateUse = 4;
+		public static readonly byte sChannelUse = 8;
+
+		private string myMulticastAddress;
+		private int myOutstandingPacketsQueueSize;
+		private int myAckWindowSize;
+		private int myUnAckedWindowSize;
+		private int myRotateEncryptionKeyCount;
+		private int myRotateEncryptionKeyTime;
+		private byte mySignatureType;
+		private byte myEncryptionLevel;
+		private int myFlushInterval;
+		private int myKeepAliveTime;
+		private int myMaxOutstandingPackets;
+		private int myPeakTime;
+		private int myPeakTimeIntervals;
+		private int myPeakTimeDelay;
+		private int myPeakTimeThreshold;
+		private byte myMulticastUse;
+		private int myPacketSize;
+		private byte myQOS;
+		private int myAdapterBufferSize;
+		private int myUniqueSessionIdSize;
+		private long myClientEstablishmentTimeout;
+		private short myTTL;
+		private byte myMode = sNackMode;
+
 		public fMulticastConfig()
 		{
 		}
+
 		public fMulticastConfig(string name, string adapter, int port) : base(name, adapter, port)
 		{
 		}
+
+		public override int getType()
+		{
+			return fConstants.sMulticastType;
+		}
+
+		public virtual string getMulticastAddress()
+		{
+			return myMulticastAddress;
+		}
+
+		public virtual void setMulticastAddress(string multicastAddress)
+		{
+			myMulticastAddress = multicastAddress;
+		}
+
+		public virtual int getOutstandingPacketsQueueSize()
+		{
+			return myOutstandingPacketsQueueSize;
+		}
+
+		public virtual void setOutstandingPacketsQueueSize(int outstandingPacketsQueueSize)
+		{
+			myOutstandingPacketsQueueSize = outstandingPacketsQueueSize;
+		}
+
+		public virtual int getAckWindowSize()
+		{
+			return myAckWindowSize;
+		}
+
+		public virtual void setAckWindowSize(int ackWindowSize)
+		{
+			myAckWindowSize = ackWindowSize;
+		}
+
+		public virtual int getUnAckedWindowSize()
+		{
+			return myUnAckedWindowSize;
+		}
+
+		public virtual void setUnAckedWindowSize(int serverUnAckedWindowSize)
+		{
+			myUnAckedWindowSize = serverUnAckedWindowSize;
+		}
+
+		public virtual int getRotateEncryptionKeyCount()
+		{
+			return myRotateEncryptionKeyCount;
+		}
+
+		public virtual void setRotateEncryptionKeyCount(int rotateEncryptionKeyCount)
+		{
+			myRotateEncryptionKeyCount = rotateEncryptionKeyCount;
+		}
+
+		public virtual int getRotateEncryptionKeyTime()
+		{
+			return myRotateEncryptionKeyTime;
+		}
+
+		public virtual void setRotateEncryptionKeyTime(int rotateEncryptionKeyTime)
+		{
+			myRotateEncryptionKeyTime = rotateEncryptionKeyTime;
+		}
+
+		/// <summary>
+		/// Index into sDigestNames.
+		/// </summary>
+		public virtual byte getSignatureType()
+		{
+			return mySignatureType;
+		}
+
+		public virtual void setSignatureType(byte cRCType)
+		{
+			mySignatureType = cRCType;
+		}
+
+		/// <summary>
+		/// Index into sEncryptionName.
+		/// </summary>
+		public virtual byte getEncryptionLevel()
+		{
+			return myEncryptionLevel;
+		}
+
+		public virtual void setsEncryptionLevel(byte encryptionLevel)
+		{
+			myEncryptionLevel = encryptionLevel;
+		}
+
+		public virtual int getFlushInterval()
+		{
+			return myFlushInterval;
+		}
+
+		public virtual void setFlushInterval(int flusherInterval)
+		{
+			myFlushInterval = flusherInterval;
+		}
+
+		public virtual int getKeepAliveTime()
+		{
+			return myKeepAliveTime;
+		}
+
+		public virtual void setKeepAliveTime(int keepAliveInterval)
+		{
+			myKeepAliveTime = keepAliveInterval;
+		}
+
+		public virtual int getMaxOutstandingPackets()
+		{
+			return myMaxOutstandingPackets;
+		}
+
+		public virtual void setMaxOutstandingPackets(int maxOutstandingPackets)
+		{
+			myMaxOutstandingPackets = maxOutstandingPackets;
+		}
+
+		public virtual int getPeakTime()
+		{
+			return myPeakTime;
+		}
+
+		public virtual void setPeakTime(int peakTime)
+		{
+			myPeakTime = peakTime;
+		}
+
+		public virtual int getPeakTimeIntervals()
+		{
+			return myPeakTimeIntervals;
+		}
+
+		public virtual void setPeakTimeIntervals(int peakTimeIntervals)
+		{
+			myPeakTimeIntervals = peakTimeIntervals;
+		}
+
+		public virtual int getPeakTimeDelay()
+		{
+			return myPeakTimeDelay;
+		}
+
+		public virtual void setPeakTimeDelay(int peakTimeDelay)
+		{
+			myPeakTimeDelay = peakTimeDelay;
+		}
+
+		public virtual int getPeakTimeThreshold()
+		{
+			return myPeakTimeThreshold;
+		}
+
+		public virtual void setPeakTimeThreshold(int peakTimeThreshold)
+		{
+			myPeakTimeThreshold = peakTimeThreshold;
+		}
+
+		/// <summary>
+		/// A set of the s*Use bits.
+		/// </summary>
+		public virtual byte getMulticastUse()
+		{
+			return myMulticastUse;
+		}
+
+		public virtual void setMulticastUse(byte multicastUse)
+		{
+			myMulticastUse = multicastUse;
+		}
+
+		public virtual int getPacketSize()
+		{
+			return myPacketSize;
+		}
+
+		public virtual void setPacketSize(int packetSize)
+		{
+			myPacketSize = packetSize;
+		}
+
+		/// <summary>
+		/// The traffic class of the outgoing packets.
+		/// </summary>
+		public virtual byte getQOS()
+		{
+			return myQOS;
+		}
+
+		public virtual void setQOS(byte qOS)
+		{
+			myQOS = qOS;
+		}
+
+		public virtual int getAdapeterBufferSize()
+		{
+			return myAdapterBufferSize;
+		}
+
 		public virtual void setAdapterBufferSize(int adapterBufferSize)
 		{
-			throw new System.NotImplementedException();
+			myAdapterBufferSize = adapterBufferSize;
+		}
+
+		public virtual int getUniqueSessionIdSize()
+		{
+			return myUniqueSessionIdSize;
+		}
+
+		public virtual void setUniqueSessionIdSize(int uniqueSessionIDSize)
+		{
+			myUniqueSessionIdSize = uniqueSessionIDSize;
+		}
+
+		public virtual long getClientEstablishmentTimeout()
+		{
+			return myClientEstablishmentTimeout;
+		}
+
+		public virtual void setClientEstablishmentTimeout(long clientEstablishmentTimeout)
+		{
+			myClientEstablishmentTimeout = clientEstablishmentTimeout;
+		}
+
+		public virtual short getTTL()
+		{
+			return myTTL;
+		}
+
+		public virtual void setTTL(short tTL)
+		{
+			myTTL = tTL;
+		}
+
+		/// <summary>
+		/// One of sAckMode, sNackMode, sBroadcast.
+		/// </summary>
+		public virtual void setMode(byte mode)
+		{
+			myMode = mode;
+		}
+
+		/// <summary>
+		/// After the shared driver fields, every multicast setting in declaration order, the mode last.
+		/// </summary>
+		public override void writeExternal(fEventOutputStream oos)
+		{
+			base.writeExternal(oos);
+			oos.writeString(myMulticastAddress);
+			oos.writeInt(myOutstandingPacketsQueueSize);
+			oos.writeInt(myAckWindowSize);
+			oos.writeInt(myUnAckedWindowSize);
+			oos.writeInt(myRotateEncryptionKeyCount);
+			oos.writeInt(myRotateEncryptionKeyTime);
+			oos.writeByte(mySignatureType);
+			oos.writeByte(myEncryptionLevel);
+			oos.writeInt(myFlushInterval);
+			oos.writeInt(myKeepAliveTime);
+			oos.writeInt(myMaxOutstandingPackets);
+			oos.writeInt(myPeakTime);
+			oos.writeInt(myPeakTimeIntervals);
+			oos.writeInt(myPeakTimeDelay);
+			oos.writeInt(myPeakTimeThreshold);
+			oos.writeByte(myMulticastUse);
+			oos.writeInt(myPacketSize);
+			oos.writeByte(myQOS);
+			oos.writeInt(myAdapterBufferSize);
+			oos.writeInt(myUniqueSessionIdSize);
+			oos.writeLong(myClientEstablishmentTimeout);
+			oos.writeShort(myTTL);
+			oos.writeByte(myMode);
+		}
+
+		public override void readExternal(fEventInputStream ois)
+		{
+			base.readExternal(ois);
+			myMulticastAddress = ois.readString();
+			myOutstandingPacketsQueueSize = ois.readInt();
+			myAckWindowSize = ois.readInt();
+			myUnAckedWindowSize = ois.readInt();
+			myRotateEncryptionKeyCount = ois.readInt();
+			myRotateEncryptionKeyTime = ois.readInt();
+			mySignatureType = ois.readByte();
+			myEncryptionLevel = ois.readByte();
+			myFlushInterval = ois.readInt();
+			myKeepAliveTime = ois.readInt();
+			myMaxOutstandingPackets = ois.readInt();
+			myPeakTime = ois.readInt();
+			myPeakTimeIntervals = ois.readInt();
+			myPeakTimeDelay = ois.readInt();
+			myPeakTimeThreshold = ois.readInt();
+			myMulticastUse = ois.readByte();
+			myPacketSize = ois.readInt();
+			myQOS = ois.readByte();
+			myAdapterBufferSize = ois.readInt();
+			myUniqueSessionIdSize = ois.readInt();
+			myClientEstablishmentTimeout = ois.readLong();
+			myTTL = ois.readShort();
+			myMode = ois.readByte();
 		}
 	}
 }

@@ -1,133 +1,287 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
+using System.Net.Security;
+using com.lanritro.foundation.io;
 
 namespace com.lanritro.foundation.drivers.configuration
 {
-	public class fSSLConfig : global::com.lanritro.foundation.drivers.configuration.fSocketConfig
+	/// <summary>
+	/// Configuration of an SSL socket driver ("nsps"): the socket settings plus key store, trust store,
+	/// cipher, random source, CRL and provider settings (the same set fHTTPSConfig carries).
+	/// </summary>
+	public class fSSLConfig : fSocketConfig
 	{
-		public virtual bool getCertRequired()
+		private readonly fSSLSettings mySSL = new fSSLSettings();
+
+		public fSSLConfig()
 		{
-			throw new System.NotImplementedException();
 		}
-		public virtual string getKeyStore()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getKeyStorePassword()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getTrustStore()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getTrustStorePassword()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getPrivateKeyPassword()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string[] getEnabledCiphers()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string[] getConfiguredCiphers()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getRandomProvider()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getRandomAlgorithm()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getCRL()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getCRLClassName()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getProvider()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getPKCS11ConfigFile()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual string getPKCS11NSSName()
-		{
-			throw new System.NotImplementedException();
-		}
+
 		public fSSLConfig(string name, string adapter, int port) : base(name, adapter, port)
 		{
 		}
+
+		public override int getType()
+		{
+			return fConstants.sSSLType;
+		}
+
+		public virtual bool getCertRequired()
+		{
+			return mySSL.myCertRequired;
+		}
+
 		public virtual void setCertRequired(bool clientCertRequired)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myCertRequired = clientCertRequired;
 		}
+
+		public virtual string getKeyStore()
+		{
+			return mySSL.myKeyStore;
+		}
+
 		public virtual void setKeyStore(string keyStore)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myKeyStore = keyStore;
 		}
+
+		public virtual string getKeyStorePassword()
+		{
+			return mySSL.myKeyStorePassword;
+		}
+
 		public virtual void setKeyStorePassword(string keyStorePassword)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myKeyStorePassword = keyStorePassword;
 		}
+
+		public virtual string getPrivateKeyPassword()
+		{
+			return mySSL.myPrivateKeyPassword;
+		}
+
 		public virtual void setPrivateKeyPassword(string privatePassword)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myPrivateKeyPassword = privatePassword;
 		}
+
+		public virtual string getTrustStore()
+		{
+			return mySSL.myTrustStore;
+		}
+
 		public virtual void setTrustStore(string truststore)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myTrustStore = truststore;
 		}
+
+		public virtual string getTrustStorePassword()
+		{
+			return mySSL.myTrustStorePassword;
+		}
+
 		public virtual void setTrustStorePassword(string truststorePassword)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myTrustStorePassword = truststorePassword;
 		}
+
+		/// <summary>
+		/// The ciphers the driver enables; null when it uses the platform's defaults.
+		/// </summary>
+		public virtual string[] getEnabledCiphers()
+		{
+			return mySSL.myEnabledCiphers;
+		}
+
 		public virtual void setEnabledCiphers(string[] ciphers)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myEnabledCiphers = ciphers;
 		}
-		public virtual void setRandomAlgorithm(string rndAlg)
+
+		/// <summary>
+		/// The ciphers the server can enable; the list nSSLInterface.setEnabledCiphers checks against.
+		/// </summary>
+		public virtual string[] getConfiguredCiphers()
 		{
-			throw new System.NotImplementedException();
+			return mySSL.myConfiguredCiphers;
 		}
+
+		public virtual string getRandomProvider()
+		{
+			return mySSL.myRandomProvider;
+		}
+
 		public virtual void setRandomProvider(string rndProv)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myRandomProvider = rndProv;
 		}
+
+		public virtual string getRandomAlgorithm()
+		{
+			return mySSL.myRandomAlgorithm;
+		}
+
+		public virtual void setRandomAlgorithm(string rndAlg)
+		{
+			mySSL.myRandomAlgorithm = rndAlg;
+		}
+
+		public virtual string getCRL()
+		{
+			return mySSL.myCRL;
+		}
+
 		public virtual void setCRL(string cRL)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myCRL = cRL;
 		}
+
+		public virtual string getCRLClassName()
+		{
+			return mySSL.myCRLClassName;
+		}
+
 		public virtual void setCRLClassName(string cRLClassName)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myCRLClassName = cRLClassName;
 		}
+
+		public virtual string getProvider()
+		{
+			return mySSL.myProvider;
+		}
+
 		public virtual void setProvider(string provider)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myProvider = provider;
 		}
+
+		public virtual string getPKCS11ConfigFile()
+		{
+			return mySSL.myPKCS11ConfigFile;
+		}
+
 		public virtual void setPKCS11ConfigFile(string pKCS11Location)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myPKCS11ConfigFile = pKCS11Location;
 		}
+
+		public virtual string getPKCS11NSSName()
+		{
+			return mySSL.myPKCS11NSSName;
+		}
+
 		public virtual void setPKCS11NSSName(string pKCS11NSSName)
 		{
-			throw new System.NotImplementedException();
+			mySSL.myPKCS11NSSName = pKCS11NSSName;
+		}
+
+		public override void writeExternal(fEventOutputStream oos)
+		{
+			base.writeExternal(oos);
+			mySSL.writeExternal(oos);
+		}
+
+		public override void readExternal(fEventInputStream ois)
+		{
+			base.readExternal(ois);
+			mySSL.readExternal(ois);
+		}
+	}
+
+	/// <summary>
+	/// The SSL settings that fSSLConfig and fHTTPSConfig both hold, with their wire form.
+	/// </summary>
+	internal sealed class fSSLSettings
+	{
+		internal bool myCertRequired;
+		internal string myKeyStore;
+		internal string myKeyStorePassword;
+		internal string myPrivateKeyPassword;
+		internal string myTrustStore;
+		internal string myTrustStorePassword;
+		internal string[] myEnabledCiphers;
+		/// <summary>
+		/// Starts as every TLS cipher suite this platform names; a configuration read from the wire
+		/// carries the server's list instead.
+		/// </summary>
+		internal string[] myConfiguredCiphers = Enum.GetNames(typeof(TlsCipherSuite));
+		internal string myRandomProvider;
+		internal string myRandomAlgorithm;
+		internal string myCRL;
+		internal string myCRLClassName;
+		internal string myProvider;
+		internal string myPKCS11ConfigFile;
+		internal string myPKCS11NSSName;
+
+		internal void writeExternal(fEventOutputStream oos)
+		{
+			oos.writeBoolean(myCertRequired);
+			oos.writeString(myKeyStore);
+			oos.writeString(myKeyStorePassword);
+			oos.writeString(myPrivateKeyPassword);
+			oos.writeString(myTrustStore);
+			oos.writeString(myTrustStorePassword);
+			writeStrings(myEnabledCiphers, oos);
+			writeStrings(myConfiguredCiphers, oos);
+			oos.writeString(myRandomProvider);
+			oos.writeString(myRandomAlgorithm);
+			oos.writeString(myCRL);
+			oos.writeString(myCRLClassName);
+			oos.writeString(myProvider);
+			oos.writeString(myPKCS11ConfigFile);
+			oos.writeString(myPKCS11NSSName);
+		}
+
+		internal void readExternal(fEventInputStream ois)
+		{
+			myCertRequired = ois.readBoolean();
+			myKeyStore = ois.readString();
+			myKeyStorePassword = ois.readString();
+			myPrivateKeyPassword = ois.readString();
+			myTrustStore = ois.readString();
+			myTrustStorePassword = ois.readString();
+			myEnabledCiphers = readStrings(ois);
+			myConfiguredCiphers = readStrings(ois);
+			myRandomProvider = ois.readString();
+			myRandomAlgorithm = ois.readString();
+			myCRL = ois.readString();
+			myCRLClassName = ois.readString();
+			myProvider = ois.readString();
+			myPKCS11ConfigFile = ois.readString();
+			myPKCS11NSSName = ois.readString();
+		}
+
+		/// <summary>
+		/// int count (-1 for null), then each string.
+		/// </summary>
+		private static void writeStrings(string[] values, fEventOutputStream oos)
+		{
+			if (values == null)
+			{
+				oos.writeInt(-1);
+				return;
+			}
+			oos.writeInt(values.Length);
+			for (int i = 0; i < values.Length; i++)
+			{
+				oos.writeString(values[i]);
+			}
+		}
+
+		private static string[] readStrings(fEventInputStream ois)
+		{
+			int count = ois.readInt();
+			if (count < 0)
+			{
+				return null;
+			}
+			string[] values = new string[count];
+			for (int i = 0; i < count; i++)
+			{
+				values[i] = ois.readString();
+			}
+			return values;
 		}
 	}
 }

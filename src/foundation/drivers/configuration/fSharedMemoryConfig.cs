@@ -1,25 +1,37 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.foundation.drivers.configuration
 {
-	public class fSharedMemoryConfig : global::com.lanritro.foundation.drivers.configuration.fBaseDriverConfig
+	/// <summary>
+	/// Configuration of a shared memory driver ("shm"). As in nSharedMemoryInterface, the directory path
+	/// is the adapter, the buffer size is the read buffer size and the time-out is the authentication
+	/// time-out, so nothing is added to the shared settings on the wire.
+	/// </summary>
+	public class fSharedMemoryConfig : fBaseDriverConfig
 	{
+		public fSharedMemoryConfig()
+		{
+		}
+
+		public fSharedMemoryConfig(string name, string directoryPath, int bufferSize, int timeout) : base(name, directoryPath, 0)
+		{
+			setReadBufferSize(bufferSize);
+			setAuthTimeOut(timeout);
+		}
+
+		public override int getType()
+		{
+			return fConstants.sSharedMemoryType;
+		}
+
 		public virtual int getBufferSize()
 		{
-			throw new System.NotImplementedException();
+			return getReadBufferSize();
 		}
+
 		public virtual int getTimeout()
 		{
-			throw new System.NotImplementedException();
-		}
-		public fSharedMemoryConfig(string name, string directoryPath, int bufferSize, int timeout)
-		{
+			return getAuthTimeOut();
 		}
 	}
 }

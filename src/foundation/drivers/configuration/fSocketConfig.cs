@@ -1,20 +1,23 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.foundation.drivers.configuration
 {
-	public class fSocketConfig : global::com.lanritro.foundation.drivers.configuration.fBaseDriverConfig
+	/// <summary>
+	/// Configuration of a plain socket driver ("nsp"); it has only the shared driver settings.
+	/// </summary>
+	public class fSocketConfig : fBaseDriverConfig
 	{
 		public fSocketConfig()
 		{
 		}
+
 		public fSocketConfig(string name, string adapter, int port) : base(name, adapter, port)
 		{
+		}
+
+		public override int getType()
+		{
+			return fConstants.sSocketType;
 		}
 	}
 }
