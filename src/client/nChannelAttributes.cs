@@ -1,53 +1,39 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.client
 {
+	/// <summary>
+	/// The attributes a caller gives to create, find or delete a channel or queue (see
+	/// nbase.nChannelAttributes for the fields), with the dead-event store named by its handle.
+	/// </summary>
 	public class nChannelAttributes : global::com.lanritro.nirvana.nbase.nChannelAttributes
 	{
 		public nChannelAttributes()
 		{
 		}
-		public virtual int getMaxEvents()
+
+		/// <summary>
+		/// A copy of attributes the server sent.
+		/// </summary>
+		public nChannelAttributes(global::com.lanritro.nirvana.nbase.nChannelAttributes from)
 		{
-			throw new System.NotImplementedException();
+			copy(from);
 		}
-		public virtual long getTTL()
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual int getType()
-		{
-			throw new System.NotImplementedException();
-		}
+
+		/// <summary>
+		/// Sends this channel's dead events to the given channel or queue (null for none).
+		/// </summary>
 		public virtual void setDeadEventHandler(nAbstractChannel deadStore)
 		{
-			throw new System.NotImplementedException();
+			setDeadEventHandler(deadStore == null ? 0 : deadStore.getAttributes().getUniqueId());
 		}
+
+		/// <summary>
+		/// The name, with "@realm" appended when the channel lives in another realm than the session's.
+		/// </summary>
 		public virtual string getFullName()
 		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setTTL(long ttl)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setMaxEvents(int maxEvents)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setType(int type)
-		{
-			throw new System.NotImplementedException();
-		}
-		public virtual void setChannelMode(int mode)
-		{
-			throw new System.NotImplementedException();
+			return getRealm() == null ? getName() : getName() + "@" + getRealm().getName();
 		}
 	}
 }

@@ -1,30 +1,31 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.client
 {
-	public class nQueue : global::com.lanritro.nirvana.client.nAbstractChannel
+	/// <summary>
+	/// A handle on a queue of the session's server. Events are pushed onto it with a transaction
+	/// (nTransactionFactory) and read with a reader (createReader).
+	/// </summary>
+	public class nQueue : nAbstractChannel
 	{
-		public virtual string getName()
+		public nQueue(nChannelImpl channel) : base(channel)
 		{
-			throw new System.NotImplementedException();
 		}
+
+		/// <summary>
+		/// A copy of the queue's attributes.
+		/// </summary>
 		public virtual nChannelAttributes getQueueAttributes()
 		{
-			throw new System.NotImplementedException();
+			return new nChannelAttributes(getAttributes());
 		}
+
+		/// <summary>
+		/// A reader that peeks at the queue's events (it does not take them).
+		/// </summary>
 		public virtual nQueueSyncReader createReader(nQueueReaderContext context)
 		{
-			throw new System.NotImplementedException();
-		}
-		public virtual nSession getSession()
-		{
-			throw new System.NotImplementedException();
+			return new nQueueSyncReader(this, context);
 		}
 	}
 }

@@ -1,15 +1,12 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.client
 {
+	/// <summary>
+	/// The settings a queue reader is made with (nQueue.createReader). The readers of this library
+	/// read every event of the queue in order and need no settings, so it carries none.
+	/// </summary>
 	public class nQueueReaderContext
 	{
-
 	}
 }

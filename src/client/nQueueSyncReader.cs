@@ -1,15 +1,14 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.client
 {
-	public class nQueueSyncReader : global::com.lanritro.nirvana.client.nQueueReader
+	/// <summary>
+	/// A queue reader whose calls return the events the queue holds at once, without waiting for more.
+	/// </summary>
+	public class nQueueSyncReader : nQueueReader
 	{
-
+		public nQueueSyncReader(nQueue queue, nQueueReaderContext context) : base(queue, context)
+		{
+		}
 	}
 }

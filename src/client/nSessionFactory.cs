@@ -1,19 +1,33 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.client
 {
+	/// <summary>
+	/// Keeps the sessions made by the factories (nAdminSessionFactory adds to sessionList) and closes
+	/// them.
+	/// </summary>
 	public class nSessionFactory
 	{
-		public static List<nSession> sessionList;
+		/// <summary>
+		/// The open sessions the factories made; lock it while using it.
+		/// </summary>
+		public static List<nSession> sessionList = new List<nSession>();
+
+		/// <summary>
+		/// Closes the session and drops it from sessionList. nIllegalArgumentException for null.
+		/// </summary>
 		public static void close(nSession session)
 		{
-			throw new System.NotImplementedException();
+			if (session == null)
+			{
+				throw new nIllegalArgumentException("Null session supplied");
+			}
+			lock (sessionList)
+			{
+				sessionList.Remove(session);
+			}
+			session.close();
 		}
 	}
 }

@@ -1,18 +1,22 @@
-// PLACEHOLDER generated skeleton
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Globalization;
 
 namespace com.lanritro.nirvana.client
 {
+	/// <summary>
+	/// Makes transactions.
+	/// </summary>
 	public class nTransactionFactory
 	{
+		/// <summary>
+		/// A new, empty transaction on the attributes' channel or queue.
+		/// </summary>
 		public static nTransaction create(nTransactionAttributes TXAttrib)
 		{
-			throw new System.NotImplementedException();
+			if (TXAttrib == null)
+			{
+				throw new nIllegalArgumentException("No transaction attributes supplied");
+			}
+			return new nTransaction(TXAttrib);
 		}
 	}
 }

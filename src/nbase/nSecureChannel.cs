@@ -48,9 +48,7 @@ namespace com.lanritro.nirvana.nbase
 		/// </summary>
 		public virtual global::com.lanritro.nirvana.client.nChannelAttributes getClientChannelAttributes()
 		{
-			global::com.lanritro.nirvana.client.nChannelAttributes attributes = new global::com.lanritro.nirvana.client.nChannelAttributes();
-			attributes.copy(myAttributes);
-			return attributes;
+			return new global::com.lanritro.nirvana.client.nChannelAttributes(myAttributes);
 		}
 
 		/// <summary>

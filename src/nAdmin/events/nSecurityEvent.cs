@@ -275,6 +275,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 			}
 			else
 			{
+				ois.readInt();
 				myEntry = new fAclEntry();
 				((fBaseTransportObject)myEntry).readExternal(ois);
 			}

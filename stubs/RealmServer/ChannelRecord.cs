@@ -1,0 +1,209 @@
+// A stand-in for the realm server: one channel or queue of its realm, with its stored events.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using com.lanritro.nirvana.client;
+using com.lanritro.nirvana.nAdmin.events;
+using com.lanritro.nirvana.nbase;
+using com.lanritro.nirvana.nbase.events;
+
+namespace stubs.RealmServer
+{
+	/// <summary>
+	/// A channel or queue the stand-in holds: its attributes and ACL (as the channel map lists them),
+	/// its stored events (oldest first, at most the capacity when it has one), the next event id, its
+	/// subscribed sessions and its counters. Members lock the record.
+	/// </summary>
+	public class ChannelRecord
+	{
+		private readonly nSecureChannel myChannel;
+		private readonly bool isStatusChannel;
+		private readonly List<nPublished> myEvents = new List<nPublished>();
+		private readonly List<ServerConnection> mySubscribers = new List<ServerConnection>();
+		private long myNextEID;
+		private long myUsedSpace;
+		private long myTotalPublished;
+		private long myTotalConsumed;
+		private long myTotalSubscribers;
+
+		/// <param name="channel">the attributes (unique id set) and ACL</param>
+		/// <param name="initialEID">the id the first event published gets</param>
+		/// <param name="statusChannel">true for the realm's status channel, whose events reach
+		/// subscribers as nStatusEvent</param>
+		public ChannelRecord(nSecureChannel channel, long initialEID, bool statusChannel)
+		{
+			myChannel = channel;
+			myNextEID = initialEID;
+			isStatusChannel = statusChannel;
+		}
+
+		public virtual string getName()
+		{
+			return myChannel.Name;
+		}
+
+		public virtual long getUniqueId()
+		{
+			return myChannel.getAttributes().getUniqueId();
+		}
+
+		public virtual bool isQueue()
+		{
+			return myChannel.getAttributes().getChannelMode() == nChannelAttributes.QUEUE_TYPE;
+		}
+
+		/// <summary>
+		/// The channel's attributes and ACL, as the channel map sends them.
+		/// </summary>
+		public virtual nSecureChannel getSecureChannel()
+		{
+			return myChannel;
+		}
+
+		public virtual nChannelAttributes getAttributes()
+		{
+			return myChannel.getAttributes();
+		}
+
+		/// <summary>
+		/// Stores an event under the next event id (dropping the oldest beyond the capacity) and
+		/// sends it to every subscriber; returns the stored event.
+		/// </summary>
+		public virtual nPublished publish(string tag, byte[] data, nEventProperties properties)
+		{
+			lock (this)
+			{
+				nPublished evt = new nPublished(getUniqueId(), myNextEID++, tag, data, properties);
+				myEvents.Add(evt);
+				myUsedSpace += sizeOf(evt);
+				myTotalPublished++;
+				int capacity = myChannel.getAttributes().getMaxEvents();
+				while (capacity > 0 && myEvents.Count > capacity)
+				{
+					myUsedSpace -= sizeOf(myEvents[0]);
+					myEvents.RemoveAt(0);
+				}
+				foreach (ServerConnection con in mySubscribers.ToArray())
+				{
+					deliver(con, evt);
+				}
+				return evt;
+			}
+		}
+
+		/// <summary>
+		/// Subscribes the session from event id eid on: sends reply, then every stored event from
+		/// eid on, then each later event as it is published. A session subscribed already starts
+		/// again from eid.
+		/// </summary>
+		public virtual void subscribe(ServerConnection con, long eid, nEvent reply)
+		{
+			lock (this)
+			{
+				mySubscribers.Remove(con);
+				con.send(reply);
+				foreach (nPublished evt in myEvents)
+				{
+					if (evt.getEID() >= eid)
+					{
+						deliver(con, evt);
+					}
+				}
+				mySubscribers.Add(con);
+				myTotalSubscribers++;
+			}
+		}
+
+		/// <summary>
+		/// Stops sending events to the session; false when it was not subscribed.
+		/// </summary>
+		public virtual bool unsubscribe(ServerConnection con)
+		{
+			lock (this)
+			{
+				return mySubscribers.Remove(con);
+			}
+		}
+
+		/// <summary>
+		/// The id the last published event got (-1 when none was ever published).
+		/// </summary>
+		public virtual long getLastEID()
+		{
+			lock (this)
+			{
+				return myNextEID - 1;
+			}
+		}
+
+		/// <summary>
+		/// The id of the newest event still stored (-1 when none is).
+		/// </summary>
+		public virtual long getLastStoredEID()
+		{
+			lock (this)
+			{
+				return myEvents.Count == 0 ? -1 : myEvents[myEvents.Count - 1].getEID();
+			}
+		}
+
+		/// <summary>
+		/// Removes the stored events with startEID &lt;= id &lt;= endEID; returns how many.
+		/// </summary>
+		public virtual long purge(long startEID, long endEID)
+		{
+			lock (this)
+			{
+				long purged = 0;
+				for (int i = myEvents.Count - 1; i >= 0; i--)
+				{
+					long eid = myEvents[i].getEID();
+					if (eid >= startEID && eid <= endEID)
+					{
+						myUsedSpace -= sizeOf(myEvents[i]);
+						myEvents.RemoveAt(i);
+						purged++;
+					}
+				}
+				return purged;
+			}
+		}
+
+		/// <summary>
+		/// The stored events (a copy, oldest first).
+		/// </summary>
+		public virtual List<nPublished> getEvents()
+		{
+			lock (this)
+			{
+				return new List<nPublished>(myEvents);
+			}
+		}
+
+		/// <summary>
+		/// The channel's counters as one "ChannelStatus" record.
+		/// </summary>
+		public virtual nChannelStatus getStatus(ArrayList joins)
+		{
+			lock (this)
+			{
+				int capacity = myChannel.getAttributes().getMaxEvents();
+				int free = capacity > 0 ? (int) (100 - (100L * myEvents.Count) / capacity) : 100;
+				// every stored event is held in memory, so every read is a cache hit
+				return new nChannelStatus(getUniqueId(), getLastEID(), myEvents.Count, myUsedSpace, free, 1.0f,
+					mySubscribers.Count, myTotalSubscribers, myTotalPublished, myTotalConsumed, joins);
+			}
+		}
+
+		private void deliver(ServerConnection con, nPublished evt)
+		{
+			con.send(isStatusChannel ? new nStatusEvent(evt) : evt);
+			myTotalConsumed++;
+		}
+
+		private static long sizeOf(nPublished evt)
+		{
+			return (evt.getData() == null ? 0 : evt.getData().Length) + (evt.getTag() == null ? 0 : evt.getTag().Length);
+		}
+	}
+}

@@ -1,0 +1,413 @@
+// A stand-in for the realm server: the state of its one realm, kept in memory.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using com.lanritro.foundation.configuration;
+using com.lanritro.foundation.drivers.configuration;
+using com.lanritro.foundation.security;
+using com.lanritro.nirvana.nAdmin;
+using com.lanritro.nirvana.nbase;
+
+namespace stubs.RealmServer
+{
+	/// <summary>
+	/// Everything the stand-in knows about its realm: name, address, configuration groups, realm ACL,
+	/// channels and queues, interfaces, plugins, remote interest, zone, security groups and cluster
+	/// record. Requests are answered from here and change it; every member locks the state.
+	/// </summary>
+	public class RealmState
+	{
+		/// <summary>The realm's own status channel; it is found by name but not listed in the channel map.</summary>
+		public const string sStatusChannelName = "/RealmSpecific/NirvanaStatusChannel";
+		/// <summary>Names under this folder are the realm's own channels.</summary>
+		public const string sRealmSpecificFolder = "/RealmSpecific/";
+		/// <summary>Every realm permission bit (0 to 14) set.</summary>
+		public const long sAllPermissions = (1L << 15) - 1;
+		/// <summary>The realm permission bit that lets a subject connect.</summary>
+		public const int sAccessBit = 8;
+		/// <summary>The subject that names everyone.</summary>
+		public const string sEveryone = "*@*";
+		/// <summary>How many status events the status channel keeps.</summary>
+		public const int sStatusChannelCapacity = 100;
+		/// <summary>Storage type of the status channel (kept in memory).</summary>
+		public const int sStatusChannelType = 1;
+		/// <summary>Interface status code of a started interface (nAdminAPI.nInterfaceStatus.s_started).</summary>
+		public const int sInterfaceStarted = 1;
+
+		private readonly string myName;
+		private readonly string myHost;
+		private readonly int myPort;
+		private readonly List<fConfigObject> myConfig = new List<fConfigObject>();
+		private readonly fAclList myRealmAcl = new fAclList();
+		private readonly SortedDictionary<string, ChannelRecord> myChannels = new SortedDictionary<string, ChannelRecord>(StringComparer.Ordinal);
+		private readonly List<nDriverStatus> myInterfaces = new List<nDriverStatus>();
+		private readonly ArrayList myPlugins = new ArrayList();
+		private readonly List<nRemoteInterestEntry> myRemoteInterest = new List<nRemoteInterestEntry>();
+		private readonly List<fAclGroup> mySecurityGroups = new List<fAclGroup>();
+		private readonly ChannelRecord myStatusChannel;
+		private string myZoneName;
+		private string myZoneId;
+		private string myClusterName;
+		private string myClusterMaster;
+		private long myNextUniqueId = 1;
+		private long myTotalConnections;
+		private long myPublished;
+		private long myConsumed;
+
+		/// <summary>
+		/// A new realm named realmName, served at host:port: its default configuration, a realm ACL
+		/// that lets everyone do everything, its nsp interface (started) and its status channel.
+		/// </summary>
+		public RealmState(string realmName, string host, int port)
+		{
+			myName = realmName;
+			myHost = host;
+			myPort = port;
+			myRealmAcl.add(new fSubject(sEveryone), sAllPermissions);
+			createConfiguration();
+			fSocketConfig nsp = new fSocketConfig("nsp0", host, port);
+			myInterfaces.Add(new nDriverStatus(nsp, sInterfaceStarted, null));
+			nChannelAttributes status = new nChannelAttributes(sStatusChannelName, sStatusChannelCapacity, 0, sStatusChannelType);
+			status.setUniqueId(myNextUniqueId++);
+			myStatusChannel = new ChannelRecord(new nSecureChannel(status, new fAclList()), 0, true);
+			myChannels[sStatusChannelName] = myStatusChannel;
+		}
+
+		private void createConfiguration()
+		{
+			fConfigObject global = new fConfigObject("GlobalValues", "Values that apply to the whole realm", false);
+			global.addKey("StatusBroadcast", "5000", fConfigObject.sLong, 100, 3600000, "Interval (ms) between the realm's status broadcasts");
+			global.addKey("MaxNoOfConnections", "-1", fConfigObject.sInt, -1, int.MaxValue, "Most client connections at once (-1: no limit)");
+			myConfig.Add(global);
+			fConfigObject environment = new fConfigObject("EnvironmentConfig", "The server's environment (read only)", true);
+			environment.addKey("Embedded", "false", fConfigObject.sBoolean, fConfigObject.fConfig_NO_MIN, fConfigObject.fConfig_NO_MAX, "Whether the realm runs inside another program");
+			environment.addKey("OSName", Environment.OSVersion.VersionString, fConfigObject.sString, fConfigObject.fConfig_NO_MIN, fConfigObject.fConfig_NO_MAX, "Operating system");
+			environment.addKey("RuntimeVersion", Environment.Version.ToString(), fConfigObject.sString, fConfigObject.fConfig_NO_MIN, fConfigObject.fConfig_NO_MAX, "Runtime version");
+			environment.addKey("ProcessorCount", Environment.ProcessorCount.ToString(), fConfigObject.sInt, fConfigObject.fConfig_NO_MIN, fConfigObject.fConfig_NO_MAX, "Processors available");
+			myConfig.Add(environment);
+			fConfigObject timeouts = new fConfigObject("ClientTimeoutValues", "Timeouts of client requests", false);
+			timeouts.addKey("EventTimeout", "120000", fConfigObject.sLong, 1000, fConfigObject.fConfig_NO_MAX, "Time (ms) a client waits for the reply to a request");
+			timeouts.addKey("DisconnectWait", "120000", fConfigObject.sLong, 1000, fConfigObject.fConfig_NO_MAX, "Time (ms) without traffic before a client is dropped");
+			myConfig.Add(timeouts);
+		}
+
+		public virtual string getName()
+		{
+			return myName;
+		}
+
+		public virtual string getHost()
+		{
+			return myHost;
+		}
+
+		public virtual int getPort()
+		{
+			return myPort;
+		}
+
+		/// <summary>
+		/// The realm's address as a URL: "nsp://host:port".
+		/// </summary>
+		public virtual string getAddress()
+		{
+			return "nsp://" + myHost + ":" + myPort;
+		}
+
+		/// <summary>
+		/// The id a session reads as the server's remote id: "nsp:host:port".
+		/// </summary>
+		public virtual string getRemoteId()
+		{
+			return "nsp:" + myHost + ":" + myPort;
+		}
+
+		/// <summary>
+		/// The configuration groups (a copy of the list; the groups themselves are shared).
+		/// </summary>
+		public virtual ArrayList getConfiguration()
+		{
+			lock (this)
+			{
+				return new ArrayList(myConfig);
+			}
+		}
+
+		/// <summary>
+		/// The value of a configuration key, or null when the group or key does not exist.
+		/// </summary>
+		public virtual string getConfigValue(string group, string key)
+		{
+			lock (this)
+			{
+				foreach (fConfigObject co in myConfig)
+				{
+					if (co.getGroupName().Equals(group))
+					{
+						IEnumerator keys = co.getKeys();
+						while (keys.MoveNext())
+						{
+							if (key.Equals(keys.Current))
+							{
+								return co.getValue(key);
+							}
+						}
+					}
+				}
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// The status broadcast interval in ms (GlobalValues/StatusBroadcast).
+		/// </summary>
+		public virtual long getStatusInterval()
+		{
+			return Convert.ToInt64(getConfigValue("GlobalValues", "StatusBroadcast"));
+		}
+
+		/// <summary>
+		/// Whether the subject ("user@host") holds the realm permission bit.
+		/// </summary>
+		public virtual bool hasRealmPermission(string subject, int bit)
+		{
+			lock (this)
+			{
+				return myRealmAcl.hasPrivilege(subject, bit);
+			}
+		}
+
+		/// <summary>
+		/// The realm as the realm map lists it: name, mount point "/", address and realm ACL.
+		/// </summary>
+		public virtual nSecureRealm getSecureRealm()
+		{
+			lock (this)
+			{
+				nSecureRealm realm = new nSecureRealm(myName, new string[] { getAddress() });
+				realm.setMountPoint("/");
+				realm.setACL(myRealmAcl);
+				return realm;
+			}
+		}
+
+		/// <summary>
+		/// Adds a channel or queue under a fresh unique id (set in attributes) and returns its record;
+		/// null when the name is taken.
+		/// </summary>
+		public virtual ChannelRecord addChannel(nChannelAttributes attributes, fAclList acl, long initialEID)
+		{
+			lock (this)
+			{
+				if (myChannels.ContainsKey(attributes.getName()))
+				{
+					return null;
+				}
+				attributes.setUniqueId(myNextUniqueId++);
+				ChannelRecord record = new ChannelRecord(new nSecureChannel(attributes, acl), initialEID, false);
+				myChannels[attributes.getName()] = record;
+				return record;
+			}
+		}
+
+		/// <summary>
+		/// The channel or queue of that name, or null.
+		/// </summary>
+		public virtual ChannelRecord findChannel(string name)
+		{
+			lock (this)
+			{
+				ChannelRecord record;
+				if (name != null && myChannels.TryGetValue(name, out record))
+				{
+					return record;
+				}
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// The channel or queue with that unique id, or null.
+		/// </summary>
+		public virtual ChannelRecord findChannel(long uniqueId)
+		{
+			lock (this)
+			{
+				foreach (ChannelRecord record in myChannels.Values)
+				{
+					if (record.getUniqueId() == uniqueId)
+					{
+						return record;
+					}
+				}
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// The realm's status channel.
+		/// </summary>
+		public virtual ChannelRecord getStatusChannel()
+		{
+			return myStatusChannel;
+		}
+
+		/// <summary>
+		/// Forgets a session that closed: it is no longer subscribed anywhere.
+		/// </summary>
+		public virtual void sessionClosed(ServerConnection con)
+		{
+			foreach (ChannelRecord record in getAllChannels())
+			{
+				record.unsubscribe(con);
+			}
+		}
+
+		private List<ChannelRecord> getAllChannels()
+		{
+			lock (this)
+			{
+				return new List<ChannelRecord>(myChannels.Values);
+			}
+		}
+
+		/// <summary>
+		/// The channels and queues a client sees: all but the realm's own (under /RealmSpecific/).
+		/// </summary>
+		public virtual List<ChannelRecord> getChannels()
+		{
+			lock (this)
+			{
+				List<ChannelRecord> list = new List<ChannelRecord>();
+				foreach (ChannelRecord record in myChannels.Values)
+				{
+					if (!record.getName().StartsWith(sRealmSpecificFolder, StringComparison.Ordinal))
+					{
+						list.Add(record);
+					}
+				}
+				return list;
+			}
+		}
+
+		/// <summary>
+		/// The interfaces (a copy of the list).
+		/// </summary>
+		public virtual ArrayList getInterfaces()
+		{
+			lock (this)
+			{
+				return new ArrayList(myInterfaces);
+			}
+		}
+
+		/// <summary>
+		/// The configured plugins (a copy of the list of nPluginDetails).
+		/// </summary>
+		public virtual ArrayList getPlugins()
+		{
+			lock (this)
+			{
+				return new ArrayList(myPlugins);
+			}
+		}
+
+		/// <summary>
+		/// The remote interest entries (a copy).
+		/// </summary>
+		public virtual List<nRemoteInterestEntry> getRemoteInterest()
+		{
+			lock (this)
+			{
+				return new List<nRemoteInterestEntry>(myRemoteInterest);
+			}
+		}
+
+		/// <summary>
+		/// The zone's name, or null when the realm is in no zone.
+		/// </summary>
+		public virtual string getZoneName()
+		{
+			return myZoneName;
+		}
+
+		public virtual string getZoneId()
+		{
+			return myZoneId;
+		}
+
+		/// <summary>
+		/// The security groups (a copy of the list).
+		/// </summary>
+		public virtual List<fAclGroup> getSecurityGroups()
+		{
+			lock (this)
+			{
+				return new List<fAclGroup>(mySecurityGroups);
+			}
+		}
+
+		/// <summary>
+		/// The cluster's name, or null when the realm is not clustered.
+		/// </summary>
+		public virtual string getClusterName()
+		{
+			return myClusterName;
+		}
+
+		/// <summary>
+		/// The realm that is master of the realm's cluster; the realm itself when it is in none.
+		/// </summary>
+		public virtual string getMasterRealm()
+		{
+			lock (this)
+			{
+				return myClusterMaster == null ? myName : myClusterMaster;
+			}
+		}
+
+		/// <summary>
+		/// Counts a session that logged in.
+		/// </summary>
+		public virtual void connectionOpened()
+		{
+			lock (this)
+			{
+				myTotalConnections++;
+			}
+		}
+
+		/// <summary>
+		/// Sessions that have logged in since the realm started.
+		/// </summary>
+		public virtual long getTotalConnections()
+		{
+			lock (this)
+			{
+				return myTotalConnections;
+			}
+		}
+
+		/// <summary>
+		/// Events published to the realm's channels and queues.
+		/// </summary>
+		public virtual long getPublished()
+		{
+			lock (this)
+			{
+				return myPublished;
+			}
+		}
+
+		/// <summary>
+		/// Events delivered to subscribers and queue readers.
+		/// </summary>
+		public virtual long getConsumed()
+		{
+			lock (this)
+			{
+				return myConsumed;
+			}
+		}
+	}
+}
