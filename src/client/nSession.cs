@@ -171,6 +171,10 @@ namespace com.lanritro.nirvana.client
 			Exception last = null;
 			for (int i = 0; i < myAttributes.getNumberOfConnections(); i++)
 			{
+				if (myClosed)
+				{
+					throw new nSessionNotConnectedException("The session has been closed");
+				}
 				TcpClient client = null;
 				try
 				{
@@ -194,8 +198,20 @@ namespace com.lanritro.nirvana.client
 				}
 				string id = myAttributes.getProtocol(i) + ":" + client.Client.LocalEndPoint + ">" + myAttributes.getHost(i) + ":" + myAttributes.getPort(i);
 				fBaseConnection conn = new fBaseConnection(client, id);
-				login(conn);
-				return;
+				try
+				{
+					login(conn);
+					return;
+				}
+				catch (nSecurityException)
+				{
+					throw;
+				}
+				catch (nBaseClientException e)
+				{
+					// no login reply on this URL (dropped or timed out): try the next one
+					last = e;
+				}
 			}
 			throw new nRealmUnreachableException("Unable to connect to " + myAttributes + (last == null ? "" : ": " + last.Message));
 		}
@@ -1115,7 +1131,8 @@ namespace com.lanritro.nirvana.client
 		//
 
 		/// <summary>
-		/// All the server's data groups; listener is told of their changes from now on.
+		/// The server's data groups other than the default one (getDefaultDataGroup); listener is told of
+		/// their changes from now on.
 		/// </summary>
 		public virtual List<nDataGroup> getDataGroups(nDataGroupListener listener)
 		{
@@ -1123,7 +1140,15 @@ namespace com.lanritro.nirvana.client
 			loadDataGroups();
 			lock (myGroupLock)
 			{
-				return new List<nDataGroup>(myDataGroups.Values);
+				List<nDataGroup> groups = new List<nDataGroup>();
+				foreach (nDataGroup group in myDataGroups.Values)
+				{
+					if (group.getID() != myDefaultGroupId)
+					{
+						groups.Add(group);
+					}
+				}
+				return groups;
 			}
 		}
 

@@ -6,6 +6,7 @@ using com.lanritro.nirvana.client;
 using com.lanritro.nirvana.nAdmin.events;
 using com.lanritro.nirvana.nbase;
 using com.lanritro.nirvana.nbase.events;
+using nChannelAttributes = com.lanritro.nirvana.nbase.nChannelAttributes;
 
 namespace stubs.RealmServer
 {
@@ -20,6 +21,7 @@ namespace stubs.RealmServer
 		private readonly bool isStatusChannel;
 		private readonly List<nPublished> myEvents = new List<nPublished>();
 		private readonly List<ServerConnection> mySubscribers = new List<ServerConnection>();
+		private readonly List<JoinRecord> myJoins = new List<JoinRecord>();
 		private long myNextEID;
 		private long myUsedSpace;
 		private long myTotalPublished;
@@ -92,6 +94,62 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
+		/// Adds a join from this channel; false when one to the same destination exists.
+		/// </summary>
+		public virtual bool addJoin(JoinRecord join, nChannelAttributes destination)
+		{
+			lock (this)
+			{
+				if (findJoin(destination) != null)
+				{
+					return false;
+				}
+				myJoins.Add(join);
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// The join from this channel to the destination (unique id, else name; and realm), or null.
+		/// </summary>
+		public virtual JoinRecord findJoin(nChannelAttributes destination)
+		{
+			lock (this)
+			{
+				foreach (JoinRecord join in myJoins)
+				{
+					if (join.leadsTo(destination))
+					{
+						return join;
+					}
+				}
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// Removes a join; false when it was not there.
+		/// </summary>
+		public virtual bool removeJoin(JoinRecord join)
+		{
+			lock (this)
+			{
+				return myJoins.Remove(join);
+			}
+		}
+
+		/// <summary>
+		/// The joins from this channel (a copy).
+		/// </summary>
+		public virtual List<JoinRecord> getJoins()
+		{
+			lock (this)
+			{
+				return new List<JoinRecord>(myJoins);
+			}
+		}
+
+		/// <summary>
 		/// Subscribes the session from event id eid on: sends reply, then every stored event from
 		/// eid on, then each later event as it is published. A session subscribed already starts
 		/// again from eid.
@@ -111,6 +169,17 @@ namespace stubs.RealmServer
 				}
 				mySubscribers.Add(con);
 				myTotalSubscribers++;
+			}
+		}
+
+		/// <summary>
+		/// Drops every subscriber (the store is deleted).
+		/// </summary>
+		public virtual void unsubscribeAll()
+		{
+			lock (this)
+			{
+				mySubscribers.Clear();
 			}
 		}
 
@@ -170,6 +239,28 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
+		/// Events ever published to it.
+		/// </summary>
+		public virtual long getTotalPublished()
+		{
+			lock (this)
+			{
+				return myTotalPublished;
+			}
+		}
+
+		/// <summary>
+		/// Events ever sent to its subscribers.
+		/// </summary>
+		public virtual long getTotalConsumed()
+		{
+			lock (this)
+			{
+				return myTotalConsumed;
+			}
+		}
+
+		/// <summary>
 		/// The stored events (a copy, oldest first).
 		/// </summary>
 		public virtual List<nPublished> getEvents()
@@ -181,12 +272,18 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
-		/// The channel's counters as one "ChannelStatus" record.
+		/// The channel's counters as one "ChannelStatus" record; realm is this realm's name, which
+		/// the counters of its joins carry.
 		/// </summary>
-		public virtual nChannelStatus getStatus(ArrayList joins)
+		public virtual nChannelStatus getStatus(string realm)
 		{
 			lock (this)
 			{
+				ArrayList joins = new ArrayList();
+				foreach (JoinRecord join in myJoins)
+				{
+					joins.Add(join.getCounter(getName(), realm));
+				}
 				int capacity = myChannel.getAttributes().getMaxEvents();
 				int free = capacity > 0 ? (int) (100 - (100L * myEvents.Count) / capacity) : 100;
 				// every stored event is held in memory, so every read is a cache hit

@@ -55,7 +55,7 @@ namespace stubs.RealmServer
 				{
 					throw new InvalidOperationException("The realm server " + myRealmName + " is already running");
 				}
-				if (nEventFactory.getDefault() is nAdminEventFactory == false)
+				if (!(nEventFactory.getDefault() is nAdminEventFactory))
 				{
 					nEventFactory.setInstance(new nAdminEventFactory(), nEventFactory.MainVersion);
 				}
@@ -99,6 +99,10 @@ namespace stubs.RealmServer
 					myBroadcaster.stop();
 					myBroadcaster = null;
 				}
+				if (myHandlers != null)
+				{
+					myHandlers.close();
+				}
 			}
 			if (listener != null)
 			{
@@ -140,6 +144,14 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
+		/// The realm's state (null before the first start).
+		/// </summary>
+		public virtual RealmState getState()
+		{
+			return myState;
+		}
+
+		/// <summary>
 		/// When it was last started (ms since 1970).
 		/// </summary>
 		public virtual long getStartTime()
@@ -148,13 +160,24 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
-		/// The open sessions (a copy).
+		/// The open connections (a copy), logged in or not.
 		/// </summary>
 		public virtual List<ServerConnection> getConnections()
 		{
 			lock (myConnections)
 			{
 				return new List<ServerConnection>(myConnections);
+			}
+		}
+
+		/// <summary>
+		/// The connections that have logged in (a copy).
+		/// </summary>
+		public virtual List<ServerConnection> getSessions()
+		{
+			lock (myConnections)
+			{
+				return myConnections.FindAll(delegate (ServerConnection con) { return con.isLoggedIn(); });
 			}
 		}
 
@@ -176,10 +199,27 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
-		/// The nsp interface's counters as one "InterfaceStatus" record: bytes received and sent,
-		/// connections accepted and refused, events received and sent by the open sessions.
+		/// Bytes received on the nsp interface since the server was made.
 		/// </summary>
-		public virtual com.lanritro.nirvana.nbase.nInterfaceStatus getInterfaceStatus(string interfaceName)
+		public virtual long getBytesReceived()
+		{
+			return Interlocked.Read(ref myBytesReceived);
+		}
+
+		/// <summary>
+		/// Bytes sent on the nsp interface since the server was made.
+		/// </summary>
+		public virtual long getBytesSent()
+		{
+			return Interlocked.Read(ref myBytesSent);
+		}
+
+		/// <summary>
+		/// The nsp interface's counters as one "InterfaceStatus" record: bytes received and sent,
+		/// connections accepted and refused, events received and sent by the open sessions, and the
+		/// bandwidths (bytes/s) the caller measured.
+		/// </summary>
+		public virtual com.lanritro.nirvana.nbase.nInterfaceStatus getInterfaceStatus(string interfaceName, int readBW, int writeBW)
 		{
 			long reads = 0;
 			long writes = 0;
@@ -190,8 +230,8 @@ namespace stubs.RealmServer
 				writes += status.getSentCount();
 			}
 			// one accept thread, idle between connections
-			return new com.lanritro.nirvana.nbase.nInterfaceStatus(interfaceName, Interlocked.Read(ref myBytesReceived), Interlocked.Read(ref myBytesSent),
-				Interlocked.Read(ref myAccepted), Interlocked.Read(ref myRefused), 0, 0, 0, 1, 0, 0, reads, writes);
+			return new com.lanritro.nirvana.nbase.nInterfaceStatus(interfaceName, getBytesReceived(), getBytesSent(),
+				Interlocked.Read(ref myAccepted), Interlocked.Read(ref myRefused), 0, 0, 0, 1, readBW, writeBW, reads, writes);
 		}
 
 		internal virtual RequestHandlers getHandlers()

@@ -5,8 +5,10 @@ using System.Collections.Generic;
 using com.lanritro.foundation.configuration;
 using com.lanritro.foundation.drivers.configuration;
 using com.lanritro.foundation.security;
+using com.lanritro.nirvana.client;
 using com.lanritro.nirvana.nAdmin;
 using com.lanritro.nirvana.nbase;
+using nChannelAttributes = com.lanritro.nirvana.nbase.nChannelAttributes;
 
 namespace stubs.RealmServer
 {
@@ -25,8 +27,12 @@ namespace stubs.RealmServer
 		public const long sAllPermissions = (1L << 15) - 1;
 		/// <summary>The realm permission bit that lets a subject connect.</summary>
 		public const int sAccessBit = 8;
+		/// <summary>The realm permission bit that lets a subject connect past MaxNoOfConnections.</summary>
+		public const int sOverrideConnectionCountBit = 9;
 		/// <summary>The subject that names everyone.</summary>
 		public const string sEveryone = "*@*";
+		/// <summary>Name of the default data group.</summary>
+		public const string sDefaultGroupName = "Default";
 		/// <summary>How many status events the status channel keeps.</summary>
 		public const int sStatusChannelCapacity = 100;
 		/// <summary>Storage type of the status channel (kept in memory).</summary>
@@ -51,8 +57,10 @@ namespace stubs.RealmServer
 		private string myClusterMaster;
 		private long myNextUniqueId = 1;
 		private long myTotalConnections;
-		private long myPublished;
-		private long myConsumed;
+		private readonly List<nSecureRealm> myOtherRealms = new List<nSecureRealm>();
+		private long myDefaultGroupId;
+		private long myStreamPublished;
+		private long myStreamConsumed;
 
 		/// <summary>
 		/// A new realm named realmName, served at host:port: its default configuration, a realm ACL
@@ -64,6 +72,9 @@ namespace stubs.RealmServer
 			myHost = host;
 			myPort = port;
 			myRealmAcl.add(new fSubject(sEveryone), sAllPermissions);
+			// a new realm is in no cluster, so it is its own master
+			myClusterName = null;
+			myClusterMaster = null;
 			createConfiguration();
 			fSocketConfig nsp = new fSocketConfig("nsp0", host, port);
 			myInterfaces.Add(new nDriverStatus(nsp, sInterfaceStarted, null));
@@ -71,6 +82,7 @@ namespace stubs.RealmServer
 			status.setUniqueId(myNextUniqueId++);
 			myStatusChannel = new ChannelRecord(new nSecureChannel(status, new fAclList()), 0, true);
 			myChannels[sStatusChannelName] = myStatusChannel;
+			myDefaultGroupId = myNextUniqueId++;
 		}
 
 		private void createConfiguration()
@@ -80,14 +92,15 @@ namespace stubs.RealmServer
 			global.addKey("MaxNoOfConnections", "-1", fConfigObject.sInt, -1, int.MaxValue, "Most client connections at once (-1: no limit)");
 			myConfig.Add(global);
 			fConfigObject environment = new fConfigObject("EnvironmentConfig", "The server's environment (read only)", true);
-			environment.addKey("Embedded", "false", fConfigObject.sBoolean, fConfigObject.fConfig_NO_MIN, fConfigObject.fConfig_NO_MAX, "Whether the realm runs inside another program");
+			// embedded when another program (a test) runs the server in its own process
+			bool embedded = System.Reflection.Assembly.GetEntryAssembly() != typeof(RealmState).Assembly;
+			environment.addKey("Embedded", embedded ? "true" : "false", fConfigObject.sBoolean, fConfigObject.fConfig_NO_MIN, fConfigObject.fConfig_NO_MAX, "Whether the realm runs inside another program");
 			environment.addKey("OSName", Environment.OSVersion.VersionString, fConfigObject.sString, fConfigObject.fConfig_NO_MIN, fConfigObject.fConfig_NO_MAX, "Operating system");
 			environment.addKey("RuntimeVersion", Environment.Version.ToString(), fConfigObject.sString, fConfigObject.fConfig_NO_MIN, fConfigObject.fConfig_NO_MAX, "Runtime version");
 			environment.addKey("ProcessorCount", Environment.ProcessorCount.ToString(), fConfigObject.sInt, fConfigObject.fConfig_NO_MIN, fConfigObject.fConfig_NO_MAX, "Processors available");
 			myConfig.Add(environment);
 			fConfigObject timeouts = new fConfigObject("ClientTimeoutValues", "Timeouts of client requests", false);
 			timeouts.addKey("EventTimeout", "120000", fConfigObject.sLong, 1000, fConfigObject.fConfig_NO_MAX, "Time (ms) a client waits for the reply to a request");
-			timeouts.addKey("DisconnectWait", "120000", fConfigObject.sLong, 1000, fConfigObject.fConfig_NO_MAX, "Time (ms) without traffic before a client is dropped");
 			myConfig.Add(timeouts);
 		}
 
@@ -142,20 +155,93 @@ namespace stubs.RealmServer
 			{
 				foreach (fConfigObject co in myConfig)
 				{
-					if (co.getGroupName().Equals(group))
+					if (co.getGroupName().Equals(group) && hasKey(co, key))
 					{
-						IEnumerator keys = co.getKeys();
-						while (keys.MoveNext())
-						{
-							if (key.Equals(keys.Current))
-							{
-								return co.getValue(key);
-							}
-						}
+						return co.getValue(key);
 					}
 				}
 				return null;
 			}
+		}
+
+		/// <summary>
+		/// Applies the valid changes of the given groups: a key of a writable group takes the new
+		/// value when it suits the key's type and bounds; other changes are ignored. Returns the
+		/// groups that changed, as they now are.
+		/// </summary>
+		public virtual ArrayList changeConfiguration(ArrayList changes)
+		{
+			ArrayList changed = new ArrayList();
+			lock (this)
+			{
+				foreach (fConfigObject change in changes)
+				{
+					fConfigObject group = myConfig.Find(delegate (fConfigObject held) { return held.getGroupName().Equals(change.getGroupName()); });
+					if (group == null || group.isReadOnly())
+					{
+						continue;
+					}
+					bool groupChanged = false;
+					IEnumerator keys = change.getKeys();
+					while (keys.MoveNext())
+					{
+						string key = (string) keys.Current;
+						string value = change.getValue(key);
+						if (hasKey(group, key) && !Equals(group.getValue(key), value) && isValid(group, key, value))
+						{
+							group.changeKeyValuePair(key, value, false);
+							groupChanged = true;
+						}
+					}
+					if (groupChanged)
+					{
+						changed.Add(group);
+					}
+				}
+			}
+			return changed;
+		}
+
+		private static bool hasKey(fConfigObject group, string key)
+		{
+			IEnumerator keys = group.getKeys();
+			while (keys.MoveNext())
+			{
+				if (key.Equals(keys.Current))
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Whether the value suits the key: a number within its bounds, true/false, or any text.
+		/// </summary>
+		private static bool isValid(fConfigObject group, string key, string value)
+		{
+			switch (group.getType(key))
+			{
+				case fConfigObject.sInt:
+				case fConfigObject.sLong:
+					long number;
+					return long.TryParse(value, out number) && number >= group.getMin(key) && number <= group.getMax(key)
+						&& (group.getType(key) == fConfigObject.sLong || (number >= int.MinValue && number <= int.MaxValue));
+				case fConfigObject.sBoolean:
+					bool flag;
+					return bool.TryParse(value, out flag);
+				default:
+					return value != null;
+			}
+		}
+
+		/// <summary>
+		/// The most sessions that may be logged in at once (GlobalValues/MaxNoOfConnections; -1: no
+		/// limit).
+		/// </summary>
+		public virtual int getMaxConnections()
+		{
+			return Convert.ToInt32(getConfigValue("GlobalValues", "MaxNoOfConnections"));
 		}
 
 		/// <summary>
@@ -178,17 +264,64 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
-		/// The realm as the realm map lists it: name, mount point "/", address and realm ACL.
+		/// The realm map: this realm (mount point "/", its address and realm ACL), then the realms
+		/// added to it.
 		/// </summary>
-		public virtual nSecureRealm getSecureRealm()
+		public virtual List<nSecureRealm> getRealms()
 		{
 			lock (this)
 			{
-				nSecureRealm realm = new nSecureRealm(myName, new string[] { getAddress() });
-				realm.setMountPoint("/");
-				realm.setACL(myRealmAcl);
-				return realm;
+				List<nSecureRealm> realms = new List<nSecureRealm>();
+				nSecureRealm self = new nSecureRealm(myName, new string[] { getAddress() });
+				self.setMountPoint("/");
+				self.setACL(myRealmAcl);
+				realms.Add(self);
+				realms.AddRange(myOtherRealms);
+				return realms;
 			}
+		}
+
+		/// <summary>
+		/// Adds a realm this realm knows (its name, addresses and mount point); false when it is this
+		/// realm or a realm of that name is known already.
+		/// </summary>
+		public virtual bool addRealm(nRealm realm)
+		{
+			lock (this)
+			{
+				if (myName.Equals(realm.getName(), StringComparison.OrdinalIgnoreCase) || findRealm(realm.getName()) != null)
+				{
+					return false;
+				}
+				nSecureRealm known = new nSecureRealm(realm.getName(), realm.getProtocols());
+				known.setMountPoint(realm.getMountPoint());
+				myOtherRealms.Add(known);
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// Forgets a realm added to this one; false when none has that name.
+		/// </summary>
+		public virtual bool removeRealm(string name)
+		{
+			lock (this)
+			{
+				nSecureRealm known = findRealm(name);
+				return known != null && myOtherRealms.Remove(known);
+			}
+		}
+
+		private nSecureRealm findRealm(string name)
+		{
+			foreach (nSecureRealm known in myOtherRealms)
+			{
+				if (known.Name.Equals(name, StringComparison.OrdinalIgnoreCase))
+				{
+					return known;
+				}
+			}
+			return null;
 		}
 
 		/// <summary>
@@ -242,6 +375,37 @@ namespace stubs.RealmServer
 				}
 				return null;
 			}
+		}
+
+		/// <summary>
+		/// Deletes a channel or queue: its subscribers are dropped, and so are the joins that lead
+		/// to it. False when it was not there.
+		/// </summary>
+		public virtual bool removeChannel(ChannelRecord record)
+		{
+			List<ChannelRecord> others;
+			lock (this)
+			{
+				ChannelRecord held;
+				if (!myChannels.TryGetValue(record.getName(), out held) || held != record)
+				{
+					return false;
+				}
+				myChannels.Remove(record.getName());
+				others = new List<ChannelRecord>(myChannels.Values);
+			}
+			record.unsubscribeAll();
+			foreach (ChannelRecord other in others)
+			{
+				foreach (JoinRecord join in other.getJoins())
+				{
+					if (join.getLocal() == record)
+					{
+						other.removeJoin(join);
+					}
+				}
+			}
+			return true;
 		}
 
 		/// <summary>
@@ -324,16 +488,57 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
+		/// Changes the remote interest entries (by channel name): command 0 adds or updates them,
+		/// 1 removes them, 3 replaces all entries with them (nRemoteInterestEvent's commands).
+		/// </summary>
+		public virtual void changeRemoteInterest(int command, IEnumerable<nRemoteInterestEntry> entries)
+		{
+			lock (this)
+			{
+				if (command == 3)
+				{
+					myRemoteInterest.Clear();
+				}
+				foreach (nRemoteInterestEntry entry in entries)
+				{
+					myRemoteInterest.RemoveAll(delegate (nRemoteInterestEntry held) { return held.getChannelName().Equals(entry.getChannelName()); });
+					if (command != 1)
+					{
+						myRemoteInterest.Add(entry);
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Puts the realm in a zone (null names: in none).
+		/// </summary>
+		public virtual void setZone(string name, string id)
+		{
+			lock (this)
+			{
+				myZoneName = name;
+				myZoneId = id;
+			}
+		}
+
+		/// <summary>
 		/// The zone's name, or null when the realm is in no zone.
 		/// </summary>
 		public virtual string getZoneName()
 		{
-			return myZoneName;
+			lock (this)
+			{
+				return myZoneName;
+			}
 		}
 
 		public virtual string getZoneId()
 		{
-			return myZoneId;
+			lock (this)
+			{
+				return myZoneId;
+			}
 		}
 
 		/// <summary>
@@ -393,20 +598,69 @@ namespace stubs.RealmServer
 		/// </summary>
 		public virtual long getPublished()
 		{
+			long published = 0;
+			foreach (ChannelRecord record in getAllChannels())
+			{
+				published += record.getTotalPublished();
+			}
+			return published;
+		}
+
+		/// <summary>
+		/// Events sent to the subscribers of the realm's channels and queues.
+		/// </summary>
+		public virtual long getConsumed()
+		{
+			long consumed = 0;
+			foreach (ChannelRecord record in getAllChannels())
+			{
+				consumed += record.getTotalConsumed();
+			}
+			return consumed;
+		}
+
+		/// <summary>
+		/// The realms the realm map lists: this one and those added to it.
+		/// </summary>
+		public virtual int getRealmCount()
+		{
 			lock (this)
 			{
-				return myPublished;
+				return 1 + myOtherRealms.Count;
 			}
 		}
 
 		/// <summary>
-		/// Events delivered to subscribers and queue readers.
+		/// The unique id of the default data group, which holds every session's data stream.
 		/// </summary>
-		public virtual long getConsumed()
+		public virtual long getDefaultGroupId()
+		{
+			return myDefaultGroupId;
+		}
+
+		/// <summary>
+		/// Counts one data-stream event sent to the given number of sessions.
+		/// </summary>
+		public virtual void countDataStream(int sessions)
 		{
 			lock (this)
 			{
-				return myConsumed;
+				myStreamPublished++;
+				myStreamConsumed += sessions;
+			}
+		}
+
+		/// <summary>
+		/// The data groups' counters as "DataGroupStatus" records: the default group, whose last event
+		/// id and fanout latency (ms) the data stream's sender gives.
+		/// </summary>
+		public virtual List<nDataGroupStatus> getDataGroupStatus(long lastEID, long fanoutLatency)
+		{
+			lock (this)
+			{
+				List<nDataGroupStatus> list = new List<nDataGroupStatus>();
+				list.Add(new nDataGroupStatus(myDefaultGroupId, lastEID, fanoutLatency, myStreamPublished, myStreamConsumed, myTotalConnections));
+				return list;
 			}
 		}
 	}

@@ -11,6 +11,8 @@ using com.lanritro.nirvana.nAdmin.events;
 using com.lanritro.nirvana.nbase;
 using com.lanritro.nirvana.nbase.events;
 using nChannelAttributes = com.lanritro.nirvana.nbase.nChannelAttributes;
+using nId = com.lanritro.nirvana.nbase.events.nId;
+using nAdminId = com.lanritro.nirvana.nAdmin.events.nId;
 
 namespace stubs.RealmServer
 {
@@ -27,11 +29,34 @@ namespace stubs.RealmServer
 
 		private readonly RealmServer myServer;
 		private readonly RealmState myState;
+		private readonly ChannelRequests myChannelRequests;
 
 		public RequestHandlers(RealmServer server, RealmState state)
 		{
 			myServer = server;
 			myState = state;
+			myChannelRequests = new ChannelRequests(this, state);
+		}
+
+		/// <summary>
+		/// Ends what the handlers opened (sessions to other realms).
+		/// </summary>
+		public virtual void close()
+		{
+			myChannelRequests.close();
+		}
+
+		/// <summary>
+		/// Tells every logged-in session of a change, inside an nAdminContainer (admin sessions hand
+		/// it to their admin listener; other sessions ignore it).
+		/// </summary>
+		public virtual void pushAdmin(nEvent change)
+		{
+			nAdminContainer container = new nAdminContainer(change);
+			foreach (ServerConnection con in myServer.getSessions())
+			{
+				con.send(container);
+			}
 		}
 
 		/// <summary>
@@ -53,7 +78,7 @@ namespace stubs.RealmServer
 			}
 			catch (Exception e)
 			{
-				fLogger.log.report(3, "RealmServer " + myState.getName() + ": request " + request.getId() + " failed: " + e);
+				fLogger.log.report(fLog.DEBUG, "RealmServer " + myState.getName() + ": request " + request.getId() + " failed: " + e);
 				reply = new nExceptionEvent(sUnsupported, e.Message);
 			}
 			if (reply == null)
@@ -76,6 +101,7 @@ namespace stubs.RealmServer
 			if (con.isLoggedIn())
 			{
 				pushConnectionUpdate(con, nConnectionUpdate.CONNECTION_GONE);
+				pushDataGroupEvent(new nDataGroupEvent(nDataGroupEvent.STREAM_DELETED, myState.getDefaultGroupId(), 0, con.getId(), false));
 			}
 		}
 
@@ -101,8 +127,12 @@ namespace stubs.RealmServer
 				case nClientRequestId.MASTER_REALM_ID:
 					((nMasterRealmRequest) request).setMaster(myState.getMasterRealm());
 					return request;
+				case nClientRequestId.DATA_GROUP_ID:
+					return dataGroups(con, (nDataGroupEvent) request);
 				case 52:
 					return new nConfiguration(52, myState.getConfiguration());
+				case 53:
+					return changeConfiguration((nConfiguration) request);
 				case 55:
 					nServerMap map = new nServerMap();
 					map.setHostName(myState.getHost());
@@ -112,7 +142,7 @@ namespace stubs.RealmServer
 					return realmMap();
 				case 57:
 					return channelMap((nChannelMap) request);
-				case 64:
+				case nAdminId.GROUPS_EVENT_ID:
 					return groups((nGroupEvent) request);
 				case 82:
 					nGetAdapters adapters = new nGetAdapters();
@@ -120,14 +150,15 @@ namespace stubs.RealmServer
 					return adapters;
 				case 83:
 					return new nPluginRequest(myState.getPlugins());
-				case 102:
+				case nAdminId.CLUSTER_REQUEST_EVENT_ID:
 					return cluster((nClusterRequest) request);
-				case 111:
+				case nAdminId.REMOTE_INTEREST_EVENT_ID:
 					return remoteInterest((nRemoteInterestEvent) request);
-				case 112:
+				case nAdminId.ZONE_EVENT_ID:
 					return zone(request);
 				default:
-					return unsupported(request);
+					nEvent reply = myChannelRequests.handle(request);
+					return reply != null ? reply : unsupported(request);
 			}
 		}
 
@@ -139,19 +170,31 @@ namespace stubs.RealmServer
 
 		/// <summary>
 		/// Lets the user in when the realm ACL gives its subject ("user@client host") the access
-		/// permission; the reply names the realm and how it was reached.
+		/// permission, and, once MaxNoOfConnections sessions are logged in, the permission to
+		/// override that count; the reply names the realm and how it was reached.
 		/// </summary>
 		private nEvent login(ServerConnection con, nLogin request)
 		{
 			string subject = request.getUser() + "@" + con.getHost();
+			string refusal = null;
 			if (!myState.hasRealmPermission(subject, RealmState.sAccessBit))
 			{
+				refusal = "Subject " + subject + " may not access realm " + myState.getName();
+			}
+			else if (myState.getMaxConnections() >= 0 && myServer.getSessions().Count >= myState.getMaxConnections()
+				&& !myState.hasRealmPermission(subject, RealmState.sOverrideConnectionCountBit))
+			{
+				refusal = "Realm " + myState.getName() + " has its maximum of " + myState.getMaxConnections() + " connections";
+			}
+			if (refusal != null)
+			{
 				myServer.countRefused();
-				return new nSecurity("Subject " + subject + " may not access realm " + myState.getName());
+				return new nSecurity(refusal);
 			}
 			con.loggedIn(subject);
 			myState.connectionOpened();
 			pushConnectionUpdate(con, nConnectionUpdate.NEW_CONNECTION);
+			pushDataGroupEvent(new nDataGroupEvent(nDataGroupEvent.STREAM_ADDED, myState.getDefaultGroupId(), 0, con.getId(), false));
 			return new nLogin(request, myState.getName(), myState.getRemoteId());
 		}
 
@@ -162,13 +205,13 @@ namespace stubs.RealmServer
 			{
 				return channelNotFound(request.getChannelAttributes().getName());
 			}
-			return new nUserFind(copy(record.getAttributes()));
+			return new nUserFind(ChannelRequests.copy(record.getAttributes()));
 		}
 
 		/// <summary>
 		/// The channel named by unique id, or by name when the id is 0.
 		/// </summary>
-		private ChannelRecord findChannel(nChannelAttributes attributes)
+		internal ChannelRecord findChannel(nChannelAttributes attributes)
 		{
 			return attributes.getUniqueId() != 0 ? myState.findChannel(attributes.getUniqueId()) : myState.findChannel(attributes.getName());
 		}
@@ -221,12 +264,9 @@ namespace stubs.RealmServer
 			con.send(request);
 			if (request.isSubscribe())
 			{
-				foreach (ServerConnection other in myServer.getConnections())
+				foreach (ServerConnection other in myServer.getSessions())
 				{
-					if (other.isLoggedIn())
-					{
-						con.send(connectionUpdate(other, nConnectionUpdate.NEW_CONNECTION));
-					}
+					con.send(connectionUpdate(other, nConnectionUpdate.NEW_CONNECTION));
 				}
 			}
 			return null;
@@ -250,12 +290,69 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
-		/// The realm map: this realm (mount point "/", its address and realm ACL).
+		/// A configuration change (53): the valid changes take effect (the status interval among
+		/// them), every session is told of the changed groups (53) and the reply holds them.
+		/// </summary>
+		private nEvent changeConfiguration(nConfiguration request)
+		{
+			ArrayList changed = myState.changeConfiguration(request.getConfigObjects());
+			if (changed.Count > 0)
+			{
+				nConfiguration update = new nConfiguration(53, changed);
+				foreach (ServerConnection other in myServer.getSessions())
+				{
+					other.send(update);
+				}
+			}
+			return new nConfiguration(53, changed);
+		}
+
+		/// <summary>
+		/// The data groups (command LIST): the default group, read only, holding every logged-in
+		/// session's data stream (named by connection id). The session is then told of streams that
+		/// come and go.
+		/// </summary>
+		private nEvent dataGroups(ServerConnection con, nDataGroupEvent request)
+		{
+			if (request.getCommand() != nDataGroupEvent.LIST)
+			{
+				return unsupported(request);
+			}
+			nDataGroupEvent.GroupRecord group = new nDataGroupEvent.GroupRecord(myState.getDefaultGroupId(), RealmState.sDefaultGroupName, true);
+			foreach (ServerConnection other in myServer.getSessions())
+			{
+				group.myStreams.Add(other.getId());
+			}
+			List<nDataGroupEvent.GroupRecord> records = new List<nDataGroupEvent.GroupRecord>();
+			records.Add(group);
+			request.setRecords(records);
+			request.setDefaultGroupId(myState.getDefaultGroupId());
+			con.setDataGroupListener(true);
+			return request;
+		}
+
+		private void pushDataGroupEvent(nDataGroupEvent evt)
+		{
+			foreach (ServerConnection listener in myServer.getConnections())
+			{
+				if (listener.getDataGroupListener())
+				{
+					listener.send(evt);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The realm map: this realm (mount point "/", its address and realm ACL) and the realms added
+		/// to it.
 		/// </summary>
 		private nEvent realmMap()
 		{
 			nRealmMap map = new nRealmMap();
-			map.addRealm(myState.getSecureRealm());
+			foreach (nSecureRealm realm in myState.getRealms())
+			{
+				map.addRealm(realm);
+			}
 			return map;
 		}
 
@@ -311,38 +408,54 @@ namespace stubs.RealmServer
 			return reply;
 		}
 
+		/// <summary>
+		/// Remote interest: GET lists the entries; ADD adds (or updates, by channel name), DELETE
+		/// removes and REPLACE replaces them all, and sessions are told of the change.
+		/// </summary>
 		private nEvent remoteInterest(nRemoteInterestEvent request)
 		{
-			if (request.getCommand() != nRemoteInterestEvent.GET)
+			switch (request.getCommand())
 			{
-				return unsupported(request);
+				case nRemoteInterestEvent.GET:
+					return new nRemoteInterestEvent(nRemoteInterestEvent.GET, myState.getRemoteInterest());
+				case nRemoteInterestEvent.ADD:
+				case nRemoteInterestEvent.DELETE:
+				case nRemoteInterestEvent.REPLACE:
+					myState.changeRemoteInterest(request.getCommand(), request.getEntries());
+					pushAdmin(new nRemoteInterestEvent(request.getCommand(), request.getEntries()));
+					return request;
+				default:
+					return unsupported(request);
 			}
-			return new nRemoteInterestEvent(nRemoteInterestEvent.GET, myState.getRemoteInterest());
 		}
 
 		/// <summary>
-		/// The zone the realm is in (command 0, get); no zone gives a reply without names.
+		/// The zone: GET answers with the zone the realm is in (no names when none); SET (and
+		/// REPLACE) put it in the request's zone, REMOVE takes it out; sessions are told of a change.
 		/// </summary>
 		private nEvent zone(nEvent request)
 		{
-			if (zoneCommand(request) != ZoneReply.sGet)
+			ZoneReply zone = ZoneReply.read(request);
+			switch (zone.getCommand())
 			{
-				return unsupported(request);
+				case ZoneReply.sGet:
+					return new ZoneReply(ZoneReply.sGet, myState.getZoneName(), myState.getZoneId());
+				case ZoneReply.sSet:
+				case ZoneReply.sReplace:
+					if (zone.getZoneName() == null)
+					{
+						return new nExceptionEvent(nExceptionFactory.ILLEGAL_ARGUMENT, "A zone needs a name and an id");
+					}
+					myState.setZone(zone.getZoneName(), zone.getZoneId());
+					break;
+				case ZoneReply.sRemove:
+					myState.setZone(null, null);
+					break;
+				default:
+					return unsupported(request);
 			}
-			return new ZoneReply(ZoneReply.sGet, myState.getZoneName(), myState.getZoneId());
-		}
-
-		/// <summary>
-		/// The command of an nZoneEvent request (a class internal to the library), read from its wire
-		/// form: the int after the request id.
-		/// </summary>
-		private static int zoneCommand(nEvent request)
-		{
-			System.IO.MemoryStream bytes = new System.IO.MemoryStream();
-			request.writeExternal(new fEventOutputStream(bytes));
-			fEventInputStream eis = new fEventInputStream(new System.IO.MemoryStream(bytes.ToArray()));
-			eis.readInt();
-			return eis.readInt();
+			pushAdmin(zone);
+			return new ZoneReply(zone.getCommand(), myState.getZoneName(), myState.getZoneId());
 		}
 
 		private static nEvent channelNotFound(string name)
@@ -350,30 +463,53 @@ namespace stubs.RealmServer
 			return new nExceptionEvent(nExceptionFactory.CHANNEL_NOT_FOUND, "No channel or queue " + name);
 		}
 
-		private static nChannelAttributes copy(nChannelAttributes attributes)
-		{
-			nChannelAttributes copied = new nChannelAttributes();
-			copied.copy(attributes);
-			return copied;
-		}
-
 		/// <summary>
-		/// The zone reply in nAdmin.events.nZoneEvent's wire form (that class is internal to the
+		/// A zone event in nAdmin.events.nZoneEvent's wire form (that class is internal to the
 		/// library): int command, long presence flag, then zone name and unique id when present.
 		/// </summary>
 		private sealed class ZoneReply : nSynchronous
 		{
-			/// <summary>nZoneEvent.ZONE_GET</summary>
+			/// <summary>nZoneEvent.ZONE_GET, ZONE_SET, ZONE_REMOVE and ZONE_REPLACE.</summary>
 			internal const int sGet = 0;
-			private readonly int myCommand;
-			private readonly string myZoneName;
-			private readonly string myZoneId;
+			internal const int sSet = 1;
+			internal const int sRemove = 2;
+			internal const int sReplace = 3;
+			private int myCommand;
+			private string myZoneName;
+			private string myZoneId;
 
-			internal ZoneReply(int command, string zoneName, string zoneId) : base(112)
+			internal ZoneReply(int command, string zoneName, string zoneId) : base(nAdminId.ZONE_EVENT_ID)
 			{
 				myCommand = command;
 				myZoneName = zoneName;
 				myZoneId = zoneId;
+			}
+
+			/// <summary>
+			/// The fields of an nZoneEvent request, through its wire form.
+			/// </summary>
+			internal static ZoneReply read(nEvent request)
+			{
+				System.IO.MemoryStream bytes = new System.IO.MemoryStream();
+				request.writeExternal(new fEventOutputStream(bytes));
+				ZoneReply zone = new ZoneReply(0, null, null);
+				zone.readExternal(new fEventInputStream(new System.IO.MemoryStream(bytes.ToArray())));
+				return zone;
+			}
+
+			internal int getCommand()
+			{
+				return myCommand;
+			}
+
+			internal string getZoneName()
+			{
+				return myZoneName;
+			}
+
+			internal string getZoneId()
+			{
+				return myZoneId;
 			}
 
 			public override void performWrite(fEventOutputStream eos)
@@ -385,6 +521,17 @@ namespace stubs.RealmServer
 				{
 					eos.writeString(myZoneName);
 					eos.writeString(myZoneId);
+				}
+			}
+
+			public override void performRead(fEventInputStream eis)
+			{
+				base.performRead(eis);
+				myCommand = eis.readInt();
+				if (eis.readLong() != 0)
+				{
+					myZoneName = eis.readString();
+					myZoneId = eis.readString();
 				}
 			}
 		}

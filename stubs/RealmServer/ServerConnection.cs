@@ -27,6 +27,8 @@ namespace stubs.RealmServer
 		private volatile bool isClosed;
 		private volatile bool hasLoggedIn;
 		private volatile bool isConnectionListener;
+		private volatile bool isDataGroupListener;
+		private volatile bool isHandling;
 		private string mySubject;
 		private long mySentBytes;
 		private long mySentCount;
@@ -110,7 +112,29 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
-		/// Sends one event. A failed write closes the connection (the reader then ends).
+		/// Whether the reader thread is handling a request now (else it waits for one).
+		/// </summary>
+		public virtual bool getHandling()
+		{
+			return isHandling;
+		}
+
+		/// <summary>
+		/// Whether the session listed the data groups (it is then told of their changes).
+		/// </summary>
+		public virtual bool getDataGroupListener()
+		{
+			return isDataGroupListener;
+		}
+
+		public virtual void setDataGroupListener(bool listener)
+		{
+			isDataGroupListener = listener;
+		}
+
+		/// <summary>
+		/// Sends one event. A failed write closes the socket; the reader thread then ends and
+		/// forgets the session (not the sender, which may hold a channel's lock).
 		/// </summary>
 		public virtual void send(nEvent evt)
 		{
@@ -121,14 +145,15 @@ namespace stubs.RealmServer
 				Interlocked.Exchange(ref mySentTime, now());
 				mySentEventId = evt.getId();
 			}
-			catch (IOException)
+			catch (IOException e)
 			{
-				close();
+				fLogger.log.report(fLog.DEBUG, "RealmServer " + myServer.getRealmName() + ": sending to " + myId + " failed: " + e.Message);
 			}
 		}
 
 		/// <summary>
-		/// The connection's traffic counters as one "ConnectionStatus" record.
+		/// The connection's traffic counters as one "ConnectionStatus" record. Events are written as
+		/// they are sent, so none wait in a queue; the round-trip latency is not measured (0).
 		/// </summary>
 		public virtual nConnectionStatus getStatus()
 		{
@@ -156,12 +181,14 @@ namespace stubs.RealmServer
 
 		private void readLoop()
 		{
+			DecodingFactory factory = new DecodingFactory();
 			while (!isClosed)
 			{
 				nEvent evt;
 				try
 				{
-					evt = (nEvent) myConnection.readEvent(nEventFactory.getDefault());
+					factory.forget();
+					evt = (nEvent) myConnection.readEvent(factory);
 				}
 				catch (Exception e)
 				{
@@ -169,15 +196,24 @@ namespace stubs.RealmServer
 					{
 						break;
 					}
-					// the frame was read whole but could not be decoded: say so and go on
-					fLogger.log.report(3, "RealmServer " + myServer.getRealmName() + ": undecodable event from " + myId + ": " + e.Message);
-					send(new nExceptionEvent(0, e.Message));
-					continue;
+					// The frame was read whole but its event failed to decode. A request is still
+					// answered from what was read before the failure (its request id at least):
+					// nClusterRequest's reader, for one, fails on the null cluster name that every
+					// cluster status request carries, after reading the command.
+					fLogger.log.report(fLog.DEBUG, "RealmServer " + myServer.getRealmName() + ": event from " + myId + " failed to decode: " + e.Message);
+					evt = factory.takeLast();
+					if (!(evt is nSynchronous))
+					{
+						send(new nExceptionEvent(RequestHandlers.sUnsupported, e.Message));
+						continue;
+					}
 				}
 				Interlocked.Increment(ref myReceivedCount);
 				Interlocked.Exchange(ref myReceivedTime, now());
 				myReceivedEventId = evt.getId();
+				isHandling = true;
 				myServer.getHandlers().handle(this, evt);
+				isHandling = false;
 			}
 			close();
 		}
@@ -185,6 +221,37 @@ namespace stubs.RealmServer
 		private static long now()
 		{
 			return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+		}
+
+		/// <summary>
+		/// Decodes with the installed event factory and keeps the last event it made, so that an
+		/// event whose body failed to decode can still be looked at.
+		/// </summary>
+		private sealed class DecodingFactory : fBaseEventFactory
+		{
+			private fBaseEvent myLast;
+
+			public override fBaseEvent getEvent(int typeId)
+			{
+				myLast = nEventFactory.getDefault().getEvent(typeId);
+				return myLast;
+			}
+
+			/// <summary>
+			/// The event made for the current frame, or null.
+			/// </summary>
+			internal nEvent takeLast()
+			{
+				return (nEvent) myLast;
+			}
+
+			/// <summary>
+			/// Called before each frame.
+			/// </summary>
+			internal void forget()
+			{
+				myLast = null;
+			}
 		}
 
 		/// <summary>

@@ -170,9 +170,8 @@ namespace com.lanritro.nirvana.nAdmin.events
 				mySiteName = ois.readString();
 			}
  
-			// An empty cluster name on the wire stands for null. This assumes the writer sent some
-			// string for the name.
-			if (myClusterName.Length == 0)
+			// An empty cluster name on the wire stands for null.
+			if (myClusterName == null || myClusterName.Length == 0)
 			{
 				myClusterName = null;
 			}
