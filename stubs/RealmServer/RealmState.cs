@@ -17,7 +17,7 @@ namespace stubs.RealmServer
 	/// channels and queues, interfaces, plugins, remote interest, zone, security groups and cluster
 	/// record. Requests are answered from here and change it; every member locks the state.
 	/// </summary>
-	public class RealmState
+	public partial class RealmState
 	{
 		/// <summary>The realm's own status channel; it is found by name but not listed in the channel map.</summary>
 		public const string sStatusChannelName = "/RealmSpecific/NirvanaStatusChannel";

@@ -22,7 +22,7 @@ namespace stubs.RealmServer
 	/// or that fails, gets nExceptionEvent (the client's nExceptionFactory ids), a refused one
 	/// nSecurity.
 	/// </summary>
-	public class RequestHandlers
+	public partial class RequestHandlers
 	{
 		/// <summary>Exception id of a request the stand-in does not serve (a plain client exception).</summary>
 		public const int sUnsupported = 0;
