@@ -151,7 +151,7 @@ namespace com.lanritro.nirvana.nAdmin
 		public virtual nTXChannel findTXChannel()
 		{
 			nChannelAttributes nca = new nChannelAttributes();
-			nca.setName("/RealmSpecific/NirvanaStatusChannel");
+			nca.setName("/RealmSpecific/NirvanaTxChannel");
 			nChannelImpl cl = null;
 			try
 			{

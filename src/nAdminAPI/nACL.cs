@@ -233,9 +233,7 @@ namespace com.lanritro.nirvana.nAdminAPI
             {
                 checkNullSubject(subject);
                 checkMalformedSubject(subject);
-                // The lookup uses the lower-cased subject but the removal below uses the subject
-                // as given; the two agree only when the caller passes a lower-case subject.
-                nACLEntry p_cle = (nACLEntry)myACL.find(subject.ToLower());
+                nACLEntry p_cle = (nACLEntry)myACL.find(subject);
                 if (p_cle != null)
                 {
                     myACL.Remove(subject);

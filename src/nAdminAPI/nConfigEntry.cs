@@ -397,6 +397,8 @@ namespace com.lanritro.nirvana.nAdminAPI{
 					if(!myValue.ToLower().Equals(val.ToLower()))
 					{
 						myValue = co.getValue(myName);
+						// the group's config object follows, so a later commit sends the realm's value
+						myParent.changeKeyValuePair(myName, myValue, false);
 						setChanged();
 						try
 						{

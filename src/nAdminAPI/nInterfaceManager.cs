@@ -316,8 +316,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 			}
 
 			// Keys are stored lower-cased in the default culture, so lookups are case-insensitive.
-			// A missing name depends on fSortedList's indexer behaviour.
-			return myInterfaces[name.ToLower(nConstants.getDefaultCulture())];
+			// A missing name gives null.
+			return myInterfaces.find(name.ToLower(nConstants.getDefaultCulture()));
 		}
 
 		/// <summary>
@@ -548,7 +548,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			{
 				// Every multicast instance array is cleared before the batch, so instances not
 				// present in this batch disappear.
-				conf.myInstances = new nMulticastConfigurationStatus[conf.myInstances.Length];
+				conf.myInstances = new nMulticastConfigurationStatus[0];
 			}
 
 			for (int i = 0; i < status.Count; i++)
@@ -561,7 +561,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 
 				if (obj.Name.StartsWith("multicast"))
 				{
-					for (int j = 0; j < myMulticastConfigurations.Count; j++)
+					if (myMulticastConfigurations.ContainsKey(obj.Name.ToLower(nConstants.getDefaultCulture())))
 					{
 						nMulticastConfiguration conf = myMulticastConfigurations[obj.Name.ToLower(nConstants.getDefaultCulture())];
 						if (obj.Name.Equals(conf.Name))
@@ -728,7 +728,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 
 				nInterfaceStatus infO = new nInterfaceStatus(new nDriverStatus(cfg), this);
 				infO.setStatus(p_status);
-				myInterfaces.Add(infO.getInterface().Name, infO);
+				myInterfaces.Add(infO.getInterface().Name.ToLower(nConstants.getDefaultCulture()), infO);
 				setChanged();
 				notifyObservers(infO);
 			}

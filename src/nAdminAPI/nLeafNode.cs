@@ -811,9 +811,6 @@ namespace com.lanritro.nirvana.nAdminAPI
 
 
 
-		/// <summary>
-		/// For a queue this overload ignores the target node and copies within its own realm.
-		/// </summary>
 		public virtual void copy(nNode p_toNode, string p_toName, bool p_waitForComplete, nACL acl, nCommandStatus cmdStatus)
 		{
 			if (isChannel())
@@ -822,7 +819,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			}
 			else if (isQueue())
 			{
-				new nPkgQLeafCopy(this, p_toName, p_waitForComplete, acl, cmdStatus);
+				new nPkgQLeafCopy((nRealmNode) p_toNode, this, p_toName, p_waitForComplete, acl, cmdStatus);
 			}
 
 		}
@@ -841,7 +838,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			}
 			else if (isQueue())
 			{
-				new nPkgQLeafCopy(this, p_toName, p_waitForComplete, acl, cmdStatus);
+				new nPkgQLeafCopy(aRealm, this, p_toName, p_waitForComplete, acl, cmdStatus);
 			}
 
 		}

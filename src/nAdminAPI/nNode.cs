@@ -384,10 +384,6 @@ namespace com.lanritro.nirvana.nAdminAPI
                     if ( acl.getSubject() is fAclGroup )
                     {
                         nentry = createACLEntry( (fAclGroup)acl.getSubject(), bs );
-                        // For a group, the entry is added here and then again after the if. With a
-                        // sorted list that rejects duplicate keys, the second add fails and
-                        // becomes the nNodeException below.
-                        result.Add(nentry.getSubject(),nentry);
                     }
                     else
                         nentry = createACLEntry(subject, bs);

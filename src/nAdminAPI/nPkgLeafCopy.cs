@@ -27,6 +27,7 @@ namespace com.lanritro.nirvana.nAdminAPI
         private long missedEvents = 0;
         private bool abort = true;
 		private readonly Object waitObject = new System.Object();
+		private bool finished;
 		private readonly nCommandStatus myCommandStatus;
 		private nRealmNode toRealm;
         private readonly nLeafNode mySource;
@@ -169,8 +170,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 		}
 
         /// <summary>
-        /// Blocks until go pulses on completion or abort; if no pulse comes, the caller waits
-        /// without limit.
+        /// Blocks until go has marked the copy finished (on completion or abort), also when that
+        /// came before this wait; if it never comes, the caller waits without limit.
         /// </summary>
         private void waitForComplete()
         {
@@ -178,7 +179,8 @@ namespace com.lanritro.nirvana.nAdminAPI
             {
                 lock (waitObject)
                 {
-                    System.Threading.Monitor.Wait(waitObject);
+                    while (!finished)
+                        System.Threading.Monitor.Wait(waitObject);
                 }
             }
             catch (Exception)
@@ -286,6 +288,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                         
                         lock (waitObject)
                         {
+                            finished = true;
                             try
                             {
                                 System.Threading.Monitor.PulseAll(waitObject);
@@ -326,6 +329,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                     }
                     lock (waitObject)
                     {
+                        finished = true;
                         try
                         {
                             System.Threading.Monitor.PulseAll(waitObject);

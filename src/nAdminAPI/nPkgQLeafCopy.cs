@@ -22,6 +22,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		private readonly nLeafNode mySource;
 		private System.Collections.ArrayList events = new ArrayList();
 		private readonly System.Object waitObject = new System.Object();
+		private bool finished;
 		private nTransactionAttributes TXAttrib;
 		private nTransaction tx;
 
@@ -45,10 +46,10 @@ namespace com.lanritro.nirvana.nAdminAPI
 		}
 
 		/// <summary>
-		/// Creates the destination queue on the same realm as the source; any failure is printed to
-		/// the console and the copy thread is never started.
+		/// Creates the destination queue on the target realm; any failure is printed to the console
+		/// and the copy thread is never started.
 		/// </summary>
-		public nPkgQLeafCopy(nLeafNode source, System.String p_destQueue, bool p_waitForComplete, nACL acl, nCommandStatus cmdStatus)
+		public nPkgQLeafCopy(nRealmNode p_toRealm, nLeafNode source, System.String p_destQueue, bool p_waitForComplete, nACL acl, nCommandStatus cmdStatus)
 		{
 			System.Threading.Thread at = new System.Threading.Thread(new System.Threading.ThreadStart(run));
 			at.Name="Copy "+source.Name;
@@ -71,7 +72,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				// Mode 101 overrides whatever mode setAttributes copied from the source.
 				d.setChannelMode(101);
 				d.setName(p_destQueue);
-				nLeafNode l=rnSrc.createQueue(d, acl);
+				nLeafNode l=p_toRealm.createQueue(d, acl);
 				destQueue=l.myClientQueue;
 				at.Start();
 				if (p_waitForComplete)
@@ -227,10 +228,18 @@ namespace com.lanritro.nirvana.nAdminAPI
 			catch (nBaseClientException)
 			{
 			}
+			finally
+			{
+				lock (waitObject)
+				{
+					finished = true;
+					System.Threading.Monitor.PulseAll(waitObject);
+				}
+			}
 		}
 
 		/// <summary>
-		/// Blocks until run pulses; if run pulses before this wait begins the pulse is not seen.
+		/// Blocks until run has ended, also when it ended before this wait began.
 		/// </summary>
 		void  waitForComplete()
 		{
@@ -238,7 +247,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 			{
                 try
                 {
-                    System.Threading.Monitor.Wait(waitObject);
+                    while (!finished)
+                        System.Threading.Monitor.Wait(waitObject);
                 }
                 catch (System.Exception)
                 {

@@ -428,7 +428,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                 fAclEntry[] nSessionAcls = new fAclEntry[entry.size()];
                 for (var x = 0; x < nSessionAcls.Length; x++)
                     nSessionAcls[x] = convertTofAclList(entry.get(x));
-                mySession.addRealmACL(nSessionAcls);
+                mySession.modRealmACL(nSessionAcls);
             }
             catch (System.Exception e)
             {
@@ -706,8 +706,8 @@ namespace com.lanritro.nirvana.nAdminAPI
         }
 
         /// <summary>
-        /// Loop drivers are skipped. The driver name is lowercased but iface is compared as given,
-        /// so only a lowercase iface can match. Returns null when no interface matches.
+        /// Loop drivers are skipped. Names are compared lower-cased, so any case of iface matches.
+        /// Returns null when no interface matches.
         /// </summary>
         public virtual nACL getInterfaceACL(System.String iface)
         {
@@ -720,7 +720,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                     fDriverConfig config = it.getConfig();
                     if (config is fLoopConfig)
                         continue;
-                    if (config.Name.ToLower().Equals(iface))
+                    if (config.Name.ToLower().Equals(iface.ToLower()))
                         return convertToAdminAPI(config.getACL());
                 }
             }

@@ -1314,7 +1314,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 					{
 						list[i] = convertTofAclList((nACLEntry) entry.get(i));
 					}
-					mySession.addRealmACL(list);
+					mySession.modRealmACL(list);
 					Monitor.Wait(this.myNamespaceLock, myACLWaitDelay);
 				}
 			}
@@ -1333,7 +1333,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		{
 			// Passing a different nACL replaces the held one and marks it changed, so it is always
 			// sent. Passing the same object only sends it when its shape has changed.
-			lock (myACLs)
+			lock (getACLs())
 			{
 				if (myACLs != acl)
 				{

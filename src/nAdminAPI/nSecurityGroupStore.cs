@@ -34,8 +34,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			{
                 foreach (fAclGroup grp in initialGroups)
 				{
-					// A duplicate name makes Add throw, and the catch stops loading every group
-					// after it.
+					// A later group of the same name replaces the earlier one.
 					addGroup(grp);
 				}
 			}
@@ -52,7 +51,8 @@ namespace com.lanritro.nirvana.nAdminAPI
         [MethodImpl(MethodImplOptions.Synchronized)]
         public virtual void addGroup(fAclGroup group)
 		{
-			groups.Add(group.Name.ToLower(), group);
+			// The server's notice of the new group may have been applied already: one group a name.
+			groups[group.Name.ToLower()] = group;
 			group.addObserver(this);
 		}
 
@@ -98,9 +98,9 @@ namespace com.lanritro.nirvana.nAdminAPI
 		{
             foreach (fAclGroup grp in groups)
 			{
-                // A duplicate name throws part-way, leaving earlier groups in the list already
-                // added.
-                this.groups.Add(grp.Name.ToLower(), grp);
+                // A group already held under the name (added locally by registerSecurityGroup) is
+                // replaced.
+                this.groups[grp.Name.ToLower()] = grp;
                 grp.addObserver(this);
 			}
 		}

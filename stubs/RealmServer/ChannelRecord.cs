@@ -14,6 +14,9 @@ namespace stubs.RealmServer
 	/// A channel or queue the stand-in holds: its attributes and ACL (as the channel map lists them),
 	/// its stored events (oldest first, at most the capacity when it has one), the next event id, its
 	/// subscribed sessions and its counters. Members lock the record.
+	/// The space of an event that leaves the store (purged, or dropped past the capacity) stays
+	/// reserved for the store: later events fill it first, and it counts as used space until
+	/// freeUnusedSpace releases it.
 	/// </summary>
 	public class ChannelRecord
 	{
@@ -24,6 +27,7 @@ namespace stubs.RealmServer
 		private readonly List<JoinRecord> myJoins = new List<JoinRecord>();
 		private long myNextEID;
 		private long myUsedSpace;
+		private long myUnusedSpace;
 		private long myTotalPublished;
 		private long myTotalConsumed;
 		private long myTotalSubscribers;
@@ -77,14 +81,11 @@ namespace stubs.RealmServer
 			{
 				nPublished evt = new nPublished(getUniqueId(), myNextEID++, tag, data, properties);
 				myEvents.Add(evt);
-				myUsedSpace += sizeOf(evt);
+				long reused = Math.Min(sizeOf(evt), myUnusedSpace);
+				myUnusedSpace -= reused;
+				myUsedSpace += sizeOf(evt) - reused;
 				myTotalPublished++;
-				int capacity = myChannel.getAttributes().getMaxEvents();
-				while (capacity > 0 && myEvents.Count > capacity)
-				{
-					myUsedSpace -= sizeOf(myEvents[0]);
-					myEvents.RemoveAt(0);
-				}
+				dropBeyondCapacity();
 				foreach (ServerConnection con in mySubscribers.ToArray())
 				{
 					deliver(con, evt);
@@ -229,13 +230,63 @@ namespace stubs.RealmServer
 					long eid = myEvents[i].getEID();
 					if (eid >= startEID && eid <= endEID)
 					{
-						myUsedSpace -= sizeOf(myEvents[i]);
-						myEvents.RemoveAt(i);
+						removeAt(i);
 						purged++;
 					}
 				}
 				return purged;
 			}
+		}
+
+		/// <summary>
+		/// Gives the store a new capacity (0: no limit), time to live and storage type, dropping the
+		/// oldest stored events beyond the capacity; returns the attributes it had before.
+		/// </summary>
+		public virtual nChannelAttributes changeAttributes(int capacity, long ttl, int type)
+		{
+			lock (this)
+			{
+				nChannelAttributes before = new nChannelAttributes();
+				before.copy(myChannel.getAttributes());
+				myChannel.getAttributes().setMaxEvents(capacity);
+				myChannel.getAttributes().setTTL(ttl);
+				myChannel.getAttributes().setType(type);
+				dropBeyondCapacity();
+				return before;
+			}
+		}
+
+		/// <summary>
+		/// Releases the space reserved by events that left the store; returns how many bytes.
+		/// </summary>
+		public virtual long freeUnusedSpace()
+		{
+			lock (this)
+			{
+				long freed = myUnusedSpace;
+				myUsedSpace -= freed;
+				myUnusedSpace = 0;
+				myEvents.TrimExcess();
+				return freed;
+			}
+		}
+
+		private void dropBeyondCapacity()
+		{
+			int capacity = myChannel.getAttributes().getMaxEvents();
+			while (capacity > 0 && myEvents.Count > capacity)
+			{
+				removeAt(0);
+			}
+		}
+
+		/// <summary>
+		/// Takes a stored event out; its space stays reserved for the store.
+		/// </summary>
+		private void removeAt(int index)
+		{
+			myUnusedSpace += sizeOf(myEvents[index]);
+			myEvents.RemoveAt(index);
 		}
 
 		/// <summary>

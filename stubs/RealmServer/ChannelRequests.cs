@@ -91,22 +91,28 @@ namespace stubs.RealmServer
 
 		/// <summary>
 		/// A new channel or queue; its ACL, like the realm's at the start, lets everyone do
-		/// everything.
+		/// everything. Its name is kept with a leading "/"; a dead-event store it names must exist.
+		/// A negative initial event id (the caller gave none) is the default, 0.
 		/// </summary>
 		private nEvent create(nCreateChannelRequest request)
 		{
 			nChannelAttributes attributes = copy(request.getChannelAttributes());
-			if (attributes.getName() == null || attributes.getName().Length == 0)
+			if (attributes.getName() == null || attributes.getName().Trim('/').Length == 0)
 			{
 				return new nExceptionEvent(nExceptionFactory.ILLEGAL_ARGUMENT, "A channel needs a name");
 			}
+			attributes.setName(RealmState.canonicalName(attributes.getName()));
 			if (request.isQueue())
 			{
 				attributes.setChannelMode(nChannelAttributes.QUEUE_TYPE);
 			}
+			if (attributes.getDeadEventHandler() != 0 && myState.findChannel(attributes.getDeadEventHandler()) == null)
+			{
+				return new nExceptionEvent(nExceptionFactory.CHANNEL_NOT_FOUND, "No dead-event store with id " + attributes.getDeadEventHandler());
+			}
 			fAclList acl = new fAclList();
 			acl.add(new fSubject(RealmState.sEveryone), RealmState.sAllPermissions);
-			ChannelRecord record = myState.addChannel(attributes, acl, request.getInitialEID());
+			ChannelRecord record = myState.addChannel(attributes, acl, Math.Max(0, request.getInitialEID()));
 			if (record == null)
 			{
 				return new nExceptionEvent(nExceptionFactory.NAME_SPACE_CONFLICT, "The name " + attributes.getName() + " is taken");
@@ -307,10 +313,6 @@ namespace stubs.RealmServer
 			{
 				return new nExceptionEvent(nExceptionFactory.CHANNEL_NOT_FOUND, "No channel with id " + request.getSourceId());
 			}
-			if (request.getSelector() != null)
-			{
-				return new nExceptionEvent(nExceptionFactory.ILLEGAL_ARGUMENT, "The realm server does not filter joins with selectors");
-			}
 			ChannelRecord local = null;
 			if (destination.getRealm() == null || destination.getRealm().getName().Equals(myState.getName(), StringComparison.OrdinalIgnoreCase))
 			{
@@ -326,12 +328,12 @@ namespace stubs.RealmServer
 				}
 				destination = copy(local.getAttributes());
 			}
-			JoinRecord join = new JoinRecord(local, local == null ? destination : null, null, request.getHopCount(), request.allowPurge(), request.isArchival());
+			JoinRecord join = new JoinRecord(local, local == null ? destination : null, request.getSelector(), request.getHopCount(), request.allowPurge(), request.isArchival());
 			if (!source.addJoin(join, destination))
 			{
 				return new nExceptionEvent(nExceptionFactory.NAME_SPACE_CONFLICT, "The join from " + source.getName() + " to " + join.getDestinationName() + " exists");
 			}
-			myHandlers.pushAdmin(new nAddJoin(copy(source.getAttributes()), copy(destination), null, request.getHopCount(), request.allowPurge(), request.isArchival()));
+			myHandlers.pushAdmin(new nAddJoin(copy(source.getAttributes()), copy(destination), request.getSelector(), request.getHopCount(), request.allowPurge(), request.isArchival()));
 			return request;
 		}
 

@@ -9,7 +9,8 @@ namespace stubs.RealmServer
 	/// <summary>
 	/// A join from a channel: events published to the source are also stored in the destination,
 	/// which is a store of this realm (getLocal) or of another realm (getRemoteRealm, reached as a
-	/// client). It counts the events it passed on.
+	/// client). It counts the events it passed on. It keeps and reports the join's selector but does
+	/// not evaluate it (a realm server does): every event passes.
 	/// </summary>
 	public class JoinRecord
 	{

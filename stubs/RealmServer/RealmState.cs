@@ -83,6 +83,7 @@ namespace stubs.RealmServer
 			myStatusChannel = new ChannelRecord(new nSecureChannel(status, new fAclList()), 0, true);
 			myChannels[sStatusChannelName] = myStatusChannel;
 			myDefaultGroupId = myNextUniqueId++;
+			createTransactionChannel();
 		}
 
 		private void createConfiguration()
@@ -351,7 +352,7 @@ namespace stubs.RealmServer
 			lock (this)
 			{
 				ChannelRecord record;
-				if (name != null && myChannels.TryGetValue(name, out record))
+				if (name != null && (myChannels.TryGetValue(name, out record) || myChannels.TryGetValue(canonicalName(name), out record)))
 				{
 					return record;
 				}

@@ -129,6 +129,12 @@ namespace stubs.RealmServer
 					return request;
 				case nClientRequestId.DATA_GROUP_ID:
 					return dataGroups(con, (nDataGroupEvent) request);
+				case nId.CHANNEL_CHANGE_ATTRIBUTES_ID:
+					return changeAttributes((nChangeAttributes) request);
+				case 44:
+					return channelMaintenance((nChannelMaintenance) request);
+				case 105:
+					return diagnostic((nDiagEvent) request);
 				case 52:
 					return new nConfiguration(52, myState.getConfiguration());
 				case 53:
@@ -142,6 +148,10 @@ namespace stubs.RealmServer
 					return realmMap();
 				case 57:
 					return channelMap((nChannelMap) request);
+				case nAdminId.SECURITY_REQUEST_NODE_ID:
+					return changeAclEntries((nACLEntryRequests) request);
+				case nAdminId.CHANNEL_SET_ACL_ID: case nAdminId.REALM_SET_ACL_ID: case nAdminId.CONTAINER_SET_ACL_ID:
+					return setAcl((nSecurityEvent) request);
 				case nAdminId.GROUPS_EVENT_ID:
 					return groups((nGroupEvent) request);
 				case 82:
@@ -150,6 +160,12 @@ namespace stubs.RealmServer
 					return adapters;
 				case 83:
 					return new nPluginRequest(myState.getPlugins());
+				case nAdminId.ADAPTER_MANAGEMENT_ID:
+					return manageAdapters((nManageAdapters) request);
+				case nAdminId.ADAPTER_CONTROL_ID:
+					return controlAdapters((nControlAdapters) request);
+				case nAdminId.INTERFACE_VIAS_SET_ACL_ID:
+					return interfaceVias((nSecurityEvent) request);
 				case nAdminId.CLUSTER_REQUEST_EVENT_ID:
 					return cluster((nClusterRequest) request);
 				case nAdminId.REMOTE_INTEREST_EVENT_ID:
@@ -386,7 +402,7 @@ namespace stubs.RealmServer
 		{
 			if (request.getType() != nGroupEvent.GET_GROUPS)
 			{
-				return unsupported(request);
+				return changeGroups(request);
 			}
 			nGroupEvent reply = new nGroupEvent(nGroupEvent.GET_GROUPS);
 			reply.setGroups(myState.getSecurityGroups());

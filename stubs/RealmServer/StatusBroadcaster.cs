@@ -23,6 +23,9 @@ namespace stubs.RealmServer
 	/// </summary>
 	public class StatusBroadcaster
 	{
+		/// <summary>Longest wait (ms) before the interval is read again.</summary>
+		private const int sIntervalCheck = 250;
+
 		private readonly RealmServer myServer;
 		private readonly RealmState myState;
 		private readonly object myWait = new object();
@@ -31,6 +34,7 @@ namespace stubs.RealmServer
 		private long myStreamEID;
 		private long myFanoutLatency;
 		private long myLastTime;
+		private long myLastBroadcast;
 		private long myLastReceived;
 		private long myLastSent;
 
@@ -43,6 +47,7 @@ namespace stubs.RealmServer
 		public virtual void start()
 		{
 			myLastTime = now();
+			myLastBroadcast = myLastTime;
 			myThread = new Thread(run);
 			myThread.IsBackground = true;
 			myThread.Name = "RealmServer " + myState.getName() + " status";
@@ -64,13 +69,23 @@ namespace stubs.RealmServer
 			{
 				lock (myWait)
 				{
-					// the interval is read each time, so a configuration change takes effect
-					Monitor.Wait(myWait, TimeSpan.FromMilliseconds(myState.getStatusInterval()));
+					// the interval is read at least every sIntervalCheck ms, so a configuration
+					// change takes effect within that time
+					long wait = myLastBroadcast + myState.getStatusInterval() - now();
+					if (wait > 0)
+					{
+						Monitor.Wait(myWait, TimeSpan.FromMilliseconds(Math.Min(wait, sIntervalCheck)));
+					}
 					if (isStopped)
 					{
 						return;
 					}
+					if (now() < myLastBroadcast + myState.getStatusInterval())
+					{
+						continue;
+					}
 				}
+				myLastBroadcast = now();
 				try
 				{
 					broadcast();
@@ -169,6 +184,8 @@ namespace stubs.RealmServer
 			props.put("RuntimePool", runtime);
 			props.put("SessionReaders", readers);
 			props.put("Queued", (int) ThreadPool.PendingWorkItemCount);
+			// what waits on the process's scheduler: its timers that have yet to fire
+			props.put("Scheduler", Timer.ActiveCount);
 			return props;
 		}
 
@@ -196,7 +213,7 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
-		/// The nsp interface's counters; the bandwidths are the bytes per second since the last round.
+		/// A record per interface (RealmState.getInterfaceStatus): the nsp interface's counters; the bandwidths are the bytes per second since the last round.
 		/// </summary>
 		private nEventProperties interfaceStatus()
 		{
@@ -214,7 +231,7 @@ namespace stubs.RealmServer
 			{
 				foreach (nDriverStatus driver in drivers)
 				{
-					myServer.getInterfaceStatus(driver.getConfig().Name, readBW, writeBW).writeExternal(eos);
+					myState.getInterfaceStatus(driver, myServer.getInterfaceStatus(driver.getConfig().Name, readBW, writeBW)).writeExternal(eos);
 				}
 			});
 		}
@@ -248,7 +265,7 @@ namespace stubs.RealmServer
 		/// <summary>
 		/// The process's memory: its working set.
 		/// </summary>
-		private static long totalMemory()
+		internal static long totalMemory()
 		{
 			using (Process process = Process.GetCurrentProcess())
 			{

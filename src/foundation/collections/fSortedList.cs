@@ -10,6 +10,19 @@ namespace com.lanritro.foundation.collections
 	public class fSortedList<K, V> : SortedList<K, V>
 	{
 		/// <summary>
+		/// Adds value under key; a key held already is refused with "Duplicates not allowed", the
+		/// message the callers check for.
+		/// </summary>
+		public new virtual void Add(K key, V value)
+		{
+			if (key != null && ContainsKey(key))
+			{
+				throw new ArgumentException("Duplicates not allowed");
+			}
+			base.Add(key, value);
+		}
+
+		/// <summary>
 		/// The value stored under key, or default(V) when the key is absent (or null).
 		/// </summary>
 		public virtual V find(K key)
