@@ -30,6 +30,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		private bool finished;
 		private readonly nCommandStatus myCommandStatus;
 		private nRealmNode toRealm;
+		private readonly nACL myACL;
         private readonly nLeafNode mySource;
         private nChannel srcChannel;
         private nChannel destChannel;
@@ -48,6 +49,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		{
 			myCommandStatus = cmdStatus;
 			mySource = source;
+			myACL = acl;
 			try 
 			{
 				toRealm = p_toRealm;
@@ -100,6 +102,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		{
             myCommandStatus = cmdStatus;
             mySource = source;
+            myACL = acl;
             try
             {
                 toRealm = p_toRealm;
@@ -200,7 +203,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                 {
                     // The destination is created starting at the first received ID, so a copy
                     // whose first stored event is 5 starts at 5.
-                    destChannel = toRealm.getSession().createChannel(newAttr, currentEid);
+                    destChannel = toRealm.createChannel(newAttr, currentEid, myACL).myClientChannel;
                 }
                 catch (nBaseClientException)
                 {

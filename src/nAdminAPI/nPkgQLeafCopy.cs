@@ -110,7 +110,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				attr = mySource.getAttributes();
 				p_attr.setName(p_destQueue);
 				p_attr.setChannelMode(101);
-				destQueue=toRealm.getSession().createQueue(p_attr);
+				destQueue=toRealm.createQueue(p_attr, acl).myClientQueue;
 				at.Start();
 				if (p_waitForComplete)
 				{

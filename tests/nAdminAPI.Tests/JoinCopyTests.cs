@@ -134,11 +134,14 @@ namespace nAdminAPI.Tests
 				nLeafNode source = channel(node, "/copy/source");
 				publish(node, source, 3);
 				waitFor(() => source.getCurrentNumberOfEvents() == 3 && source.getLastEID() == 2, "the status to count the source's events");
+				nACL acl = source.getACLs();
+				acl.add(new nChannelACLEntry("copier@somehost"));
 				Progress progress = new Progress();
-				source.copy("/copy/target", true, null, progress);
+				source.copy("/copy/target", true, acl, progress);
 				nLeafNode target = find(node, "copy/target");
 				waitFor(() => target.getCurrentNumberOfEvents() == 3, "the copy to hold three events");
 				Assert.Equal(2, target.getLastEID());
+				Assert.True(target.getACLs().contains("copier@somehost"));
 				Assert.Equal(100, progress.myPercents[progress.myPercents.Count - 1]);
 			}
 			finally
