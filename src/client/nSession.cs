@@ -231,7 +231,7 @@ namespace com.lanritro.nirvana.client
 			nEvent reply;
 			try
 			{
-				reply = send(conn, new nLogin(user));
+				reply = send(conn, new nLogin(user, myDataStreamListener != null));
 			}
 			catch (Exception)
 			{

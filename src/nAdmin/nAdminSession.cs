@@ -1230,7 +1230,7 @@ namespace com.lanritro.nirvana.nAdmin
 		{
 			if (myListener != null)
 			{
-				myListener = listener;
+				myListener = null;
 				nChannelAttributes nca = new nChannelAttributes();
 				nca.setUniqueId(-1);
 				nEvent req = new nConnectionSubscribe(nca, false);
@@ -1340,7 +1340,7 @@ namespace com.lanritro.nirvana.nAdmin
 		/// </seealso>
 		public virtual void delLogListener(fLoggerListener listener)
 		{
-			myLogListener = listener;
+			myLogListener = null;
 			try
 			{
 				nEvent req = new nLogEvent(false);
@@ -1398,7 +1398,7 @@ namespace com.lanritro.nirvana.nAdmin
 		/// </seealso>
 		public virtual void delAuditListener(fAuditListener listener)
 		{
-			myAuditListener = listener;
+			myAuditListener = null;
 
 			try
 			{
@@ -1585,11 +1585,9 @@ namespace com.lanritro.nirvana.nAdmin
 		public virtual void createCluster(string name, bool convertLocal, nClusterConversionStatus callback)
 		{
 			nClusterRequest req = new nClusterRequest(1, name);
-			// Converting a local realm asks the server to delete the existing store.
-			if (convertLocal)
-			{
-				req.setDeleteStore(true);
-			}
+			// Converting a local realm asks the server to convert (delete and remake) the existing
+			// stores; the flag defaults to true, so it is set either way.
+			req.setDeleteStore(convertLocal);
 
 			// The request is marked synchronous, so writeEvent waits for a reply before the
 			// polling starts.

@@ -790,12 +790,13 @@ public sealed class nClusterNode : nContainer, nPkgCloseListener {
          * @return new nClusterSite
          */
         public nClusterSite createSite(String name,String initialRealm) {
-        // Site names must be unique within this cluster; the new site is created with its first
-        // member at once.
+        // Site names must be unique within this cluster; the new site is kept and created with its
+        // first member at once.
         if (mySites.find(name) != null) {
             throw new Exception("Site alread known");
         }
         nClusterSite site = new nClusterSite(name,this);
+        mySites.Add(name,site);
         site.addMember(initialRealm);
         return site;
     }
@@ -1024,7 +1025,14 @@ public sealed class nClusterNode : nContainer, nPkgCloseListener {
     }
 
     internal override void addNode(nNode node) {
-        base.addNode(node);
+        // The caller's own step and the server's report of the change can both add a member: it
+        // is added (with its status) once.
+        lock (myNodes) {
+            if (findNode(node.Name) != null) {
+                return;
+            }
+            base.addNode(node);
+        }
         // Every existing status learns about the new member before the new member's own status is
         // created, so each entry lists all members.
         for (int i = 0; i < myStatus.Count;i++) {
@@ -1204,9 +1212,9 @@ public sealed class nClusterNode : nContainer, nPkgCloseListener {
             for (int i = 0; i < mySites.Count; i++) {
                 site = (nClusterSite)mySites.ElementAt(i).Value;
                 if (site.isMember(nodeName)) {
-                    try {
-                        site.delMember(nodeName);
-                    } catch (Exception){}
+                    // Only the local view follows the report: sending the removal (delMember)
+                    // would let a report older than a site change undo that change.
+                    site.myNodes.Remove(nodeName);
                     if (site.myNodes.Count == 0) {
                         mySites.Remove(site.Name);
                     }

@@ -24,7 +24,8 @@ namespace com.lanritro.nirvana.nAdminAPI{
 		
 			/// <summary>
 			/// Adds as a child only those subgroups that list this group among their containers,
-			/// matched by name. Any failure is printed and leaves the node partly built.
+			/// matched by name, and the group's streams. Any failure is printed and leaves the node
+			/// partly built.
 			/// </summary>
 			internal nDataGroupNode(nDataGroup group, nDataGroupsContainer node) : base(group.Name,node)
 			{
@@ -43,6 +44,11 @@ namespace com.lanritro.nirvana.nAdminAPI{
 							 }
 						}
 					}	
+					// The streams already in the group; the listener adds those that join later.
+					foreach(nDataStream stream in group.getStreams())
+					{
+						addNode(new nDataStreamNode(stream, this));
+					}
 				((nPkgDataGroupListener)this.getRealmNode().getDataGroupListener()).addDataGroup(this);
 				}
 				catch(Exception ex)

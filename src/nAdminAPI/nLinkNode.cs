@@ -33,11 +33,14 @@ namespace com.lanritro.nirvana.nAdminAPI {
         /// </summary>
         /// <param name="removeChildren">remove children flag</param>
         public virtual void remove(bool removeChildren) {
-            // Deleting the realm goes through the session of the realm's parent node, so this
-            // needs the parent to be a realm node and the link not yet closed.
-            nRealmNode parentNode = (nRealmNode) myActualNode.getParent();
+            // Deleting the realm goes through the session of the realm node it is mounted in (the
+            // nearest realm above the folders of its mount point), so the link must not be closed.
+            nNode parentNode = myActualNode.getParent();
+            while (!(parentNode is nRealmNode)) {
+                parentNode = parentNode.getParent();
+            }
             try {
-                parentNode.getSession().deleteRealm(myActualNode.getRealm());
+                ((nRealmNode) parentNode).getSession().deleteRealm(myActualNode.getRealm());
             }
             catch (com.lanritro.nirvana.client.nBaseClientException ex) {
                 // Client failures are rethrown as node exceptions, keeping only the message.

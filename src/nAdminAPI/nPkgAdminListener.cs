@@ -243,7 +243,9 @@ namespace com.lanritro.nirvana.nAdminAPI
                     fLogger.log.report(fLog.DEBUG, "Realm " + myRealm.Name + " Got destroy cluster event for cluster " + cl.getClusterName());
                     if (cl.getClusterName() != null)
                     {
-                        nClusterNode c2 = nClusterNode.find(cl.getClusterName());
+                        // The realm's own cluster: a destroyed cluster has left the registry by the
+                        // time its members report it.
+                        nClusterNode c2 = myRealm.getCluster();
                         if (c2 != null)
                         {
                             if (c2.Name.Equals(cl.getClusterName()))

@@ -54,7 +54,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				// If the group was never registered, node is null and the stream add fails into
 				// the log, with no listener told.
 				nDataGroupNode node = (nDataGroupNode) myDataGroups.find(group.getID());
-				myContainer.addNode(new nDataStreamNode(stream, node));
+				node.addNode(new nDataStreamNode(stream, node));
                 for (int i = 0; i < node.myListeners.Count; i++)
                 {
                     node.myListeners[i].addedStream(group, stream, count);
@@ -78,7 +78,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				// The stream node is found by name under its group node, so two streams with the
 				// same name under one group cannot be told apart.
 				nDataStreamNode streamNode = (nDataStreamNode) node.findNode(stream.Name);
-				myContainer.delNode(streamNode);
+				node.delNode(streamNode);
                 for (int i = 0; i < node.myListeners.Count; i++)
                 {
                     node.myListeners[i].deletedStream(group, stream, count, serverRemoved);

@@ -114,6 +114,8 @@ namespace com.lanritro.nirvana.nAdminAPI
             else
             {
                 myWorkingRealm.myName = realm.Name;
+                // The local node holds the peer's definition, so nRealmNode.remove goes through it.
+                myWorkingRealm.myParent = myRealm;
                 myRealm.triggerUpdates(myWorkingRealm, false);
             }
             try

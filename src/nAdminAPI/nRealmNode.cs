@@ -85,20 +85,23 @@ namespace com.lanritro.nirvana.nAdminAPI
 		
 		/// <summary>
 		/// Drops link nodes whose realm is missing from the given list, removing them from the tree
-		/// and notifying observers. The link node named after this realm is never removed.
+		/// (from the folder of their mount point) and notifying observers. Links are kept under
+		/// their realm's name; a link node itself is named by the last part of its mount point. The
+		/// link node named after this realm is never removed.
 		/// </summary>
 		private void  removeUnusedLinkNodes(ArrayList keepList)
 		{
 			for (int i = 0; i < myLinkNodes.Count; i++)
 			{
+				string realmName = myLinkNodes.ElementAt(i).Key;
 				nLinkNode node = (nLinkNode) myLinkNodes.ElementAt(i).Value;
-				if (!node.Name.Equals(Name))
+				if (!realmName.Equals(Name))
 				{
 					bool found = false;
 					for (int j = 0; j < keepList.Count; j++)
 					{
 						com.lanritro.nirvana.nbase.nSecureRealm realm = (com.lanritro.nirvana.nbase.nSecureRealm) keepList[j];
-						if (realm.Name.Equals(node.Name))
+						if (realm.Name.Equals(realmName))
 						{
 							found = true;
 							break;
@@ -107,9 +110,10 @@ namespace com.lanritro.nirvana.nAdminAPI
 					
 					if (!found)
 					{
-						myLinkNodes.Remove(node.Name);
-						delNode(node);
+						myLinkNodes.Remove(realmName);
+						((nContainer) node.getParent()).delNode(node);
 						triggerUpdates(node, false);
+						i--;
 					}
 				}
 			}
@@ -2306,7 +2310,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			myPluginListener.delListener((nLogListener) listener);
 			if (myPluginListener.size() == 0)
 			{
-				mySession.delAccessListener(myPluginListener);
+				mySession.delPluginListener(myPluginListener);
 				myPluginListener = null;
 			}
 		}
@@ -2387,6 +2391,11 @@ namespace com.lanritro.nirvana.nAdminAPI
 				{
 					mySession.delConnectionListener(myListener);
 					myListener = null;
+					// no longer kept up to date, the table would tell a later listener of connections gone
+					lock (myConnections)
+					{
+						myConnections.Clear();
+					}
 				}
 			}
 			catch (nBaseClientException e)

@@ -199,7 +199,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// <returns> true if send access is allowed </returns>
 		public bool canSend(nLeafNode channelNode)
 		{
-			string name = channelNode.Name;
+			string name = channelNode.getAttributes().getName();
 			lock (channelEntries)
 			{
 				// A channel with no cached entry is reported as not allowed, not as an error.
@@ -216,7 +216,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// <returns> true if recieve access is allowed </returns>
 		public bool canReceive(nLeafNode channelNode)
 		{
-			string name = channelNode.Name;
+			string name = channelNode.getAttributes().getName();
 			lock (channelEntries)
 			{
 				return channelEntries.ContainsKey(name) && channelEntries[name].CanReceive;
@@ -282,18 +282,17 @@ namespace com.lanritro.nirvana.nAdminAPI
 				nRemoteInterestEntry entry;
 				lock (channelEntries)
 				{
-					// The cache is keyed by the node's name while a new entry stores the name as
-					// given; these can differ if findNode normalises the name.
-					if (channelEntries.ContainsKey(cnode.Name))
+					// The cache is keyed by the full channel name, as the server reports it.
+					if (channelEntries.ContainsKey(channelName))
 					{
-						entry = channelEntries[cnode.Name];
+						entry = channelEntries[channelName];
 						entry.CanSend = canSend;
 						entry.CanReceive = canReceive;
 					}
 					else
 					{
 						entry = new nRemoteInterestEntry(channelName, canSend, canReceive);
-						channelEntries.Add(cnode.Name, entry);
+						channelEntries.Add(channelName, entry);
 					}
 				}
 			}

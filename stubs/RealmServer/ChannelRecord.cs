@@ -185,6 +185,17 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
+		/// The sessions subscribed now (a copy).
+		/// </summary>
+		public virtual List<ServerConnection> getSubscribers()
+		{
+			lock (this)
+			{
+				return new List<ServerConnection>(mySubscribers);
+			}
+		}
+
+		/// <summary>
 		/// Stops sending events to the session; false when it was not subscribed.
 		/// </summary>
 		public virtual bool unsubscribe(ServerConnection con)

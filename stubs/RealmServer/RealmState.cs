@@ -102,6 +102,15 @@ namespace stubs.RealmServer
 			myConfig.Add(environment);
 			fConfigObject timeouts = new fConfigObject("ClientTimeoutValues", "Timeouts of client requests", false);
 			timeouts.addKey("EventTimeout", "120000", fConfigObject.sLong, 1000, fConfigObject.fConfig_NO_MAX, "Time (ms) a client waits for the reply to a request");
+			// the other values nAdminSession.setClientTimeouts sets (nTimeOutUpdate)
+			timeouts.addKey("DisconnectWait", "60000", fConfigObject.sLong, 0, fConfigObject.fConfig_NO_MAX, "Time (ms) before a client reports the server gone");
+			timeouts.addKey("TransactionPublishTimeout", "60000", fConfigObject.sLong, 0, fConfigObject.fConfig_NO_MAX, "Time (ms) a transactional publish may take");
+			timeouts.addKey("KeepAliveInterval", "60000", fConfigObject.sLong, 0, fConfigObject.fConfig_NO_MAX, "Time (ms) between keep-alives");
+			timeouts.addKey("LowWaterMark", "50", fConfigObject.sInt, 0, int.MaxValue, "Queued events below which a blocked publisher resumes");
+			timeouts.addKey("HighWaterMark", "100", fConfigObject.sInt, 0, int.MaxValue, "Queued events at which a publisher is blocked");
+			timeouts.addKey("PublishBlockTime", "1000", fConfigObject.sInt, 0, int.MaxValue, "Time (ms) a publish may block");
+			timeouts.addKey("AccessWait", "20000", fConfigObject.sInt, 0, int.MaxValue, "Time (ms) a client waits for access to a queue");
+			timeouts.addKey("PushWait", "60000", fConfigObject.sInt, 0, int.MaxValue, "Time (ms) a client waits for a queue push");
 			myConfig.Add(timeouts);
 		}
 
@@ -512,18 +521,6 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
-		/// Puts the realm in a zone (null names: in none).
-		/// </summary>
-		public virtual void setZone(string name, string id)
-		{
-			lock (this)
-			{
-				myZoneName = name;
-				myZoneId = id;
-			}
-		}
-
-		/// <summary>
 		/// The zone's name, or null when the realm is in no zone.
 		/// </summary>
 		public virtual string getZoneName()
@@ -632,7 +629,7 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
-		/// The unique id of the default data group, which holds every session's data stream.
+		/// The unique id of the default data group, which holds every data stream.
 		/// </summary>
 		public virtual long getDefaultGroupId()
 		{
@@ -653,14 +650,15 @@ namespace stubs.RealmServer
 
 		/// <summary>
 		/// The data groups' counters as "DataGroupStatus" records: the default group, whose last event
-		/// id and fanout latency (ms) the data stream's sender gives.
+		/// id and fanout latency (ms; the record carries tenths of a ms) the data stream's sender gives,
+		/// and the data streams that have joined it.
 		/// </summary>
 		public virtual List<nDataGroupStatus> getDataGroupStatus(long lastEID, long fanoutLatency)
 		{
 			lock (this)
 			{
 				List<nDataGroupStatus> list = new List<nDataGroupStatus>();
-				list.Add(new nDataGroupStatus(myDefaultGroupId, lastEID, fanoutLatency, myStreamPublished, myStreamConsumed, myTotalConnections));
+				list.Add(new nDataGroupStatus(myDefaultGroupId, lastEID, fanoutLatency * 10, myStreamPublished, myStreamConsumed, myStreamsJoined));
 				return list;
 			}
 		}

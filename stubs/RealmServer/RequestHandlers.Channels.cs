@@ -62,14 +62,14 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
-		/// Releases the space the named store keeps reserved for events that left it.
+		/// Releases the space the named store keeps reserved for events that left it, or (rollAudit)
+		/// starts a new audit file.
 		/// </summary>
 		private nEvent channelMaintenance(nChannelMaintenance request)
 		{
 			if (request.maintainAudit())
 			{
-				// the stand-in keeps no audit file to roll
-				return unsupported(request);
+				return rollAudit();
 			}
 			ChannelRecord record = myState.findChannel(request.getChannelName());
 			if (record == null)
@@ -100,7 +100,7 @@ namespace stubs.RealmServer
 					text = releaseMemory();
 					break;
 				case sDiagRollLog:
-					text = "Realm " + myState.getName() + " writes its log to no file: no log file was rolled\n";
+					text = rollLog();
 					break;
 				default:
 					return unsupported(request);

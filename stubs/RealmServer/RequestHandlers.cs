@@ -44,6 +44,7 @@ namespace stubs.RealmServer
 		public virtual void close()
 		{
 			myChannelRequests.close();
+			closeCluster();
 		}
 
 		/// <summary>
@@ -52,6 +53,7 @@ namespace stubs.RealmServer
 		/// </summary>
 		public virtual void pushAdmin(nEvent change)
 		{
+			audit(change);
 			nAdminContainer container = new nAdminContainer(change);
 			foreach (ServerConnection con in myServer.getSessions())
 			{
@@ -65,6 +67,7 @@ namespace stubs.RealmServer
 		public virtual void handle(ServerConnection con, nEvent request)
 		{
 			nEvent reply;
+			beginRequest(con, request);
 			try
 			{
 				if (!con.isLoggedIn() && !(request is nLogin))
@@ -81,6 +84,7 @@ namespace stubs.RealmServer
 				fLogger.log.report(fLog.DEBUG, "RealmServer " + myState.getName() + ": request " + request.getId() + " failed: " + e);
 				reply = new nExceptionEvent(sUnsupported, e.Message);
 			}
+			endRequest(con, request, reply);
 			if (reply == null)
 			{
 				return;
@@ -97,11 +101,12 @@ namespace stubs.RealmServer
 		/// </summary>
 		public virtual void sessionClosed(ServerConnection con)
 		{
+			int left = forgetConnection(con);
 			myState.sessionClosed(con);
 			if (con.isLoggedIn())
 			{
-				pushConnectionUpdate(con, nConnectionUpdate.CONNECTION_GONE);
-				pushDataGroupEvent(new nDataGroupEvent(nDataGroupEvent.STREAM_DELETED, myState.getDefaultGroupId(), 0, con.getId(), false));
+				pushConnectionUpdate(con, left);
+				dataStreamEnded(con);
 			}
 		}
 
@@ -118,8 +123,7 @@ namespace stubs.RealmServer
 				case nId.CONNECTION_SUBSCRIBE_ID:
 					return connectionSubscribe(con, (nConnectionSubscribe) request);
 				case nId.TIMEOUT_UPDATE_ID:
-					// the stand-in keeps no per-session timeouts: the change is acknowledged
-					return request;
+					return clientTimeouts((nTimeOutUpdate) request);
 				case nClientRequestId.LAST_EID_ID:
 					return lastEID((nLastEIDRequest) request);
 				case nClientRequestId.UNSUBSCRIBE_ID:
@@ -168,10 +172,22 @@ namespace stubs.RealmServer
 					return interfaceVias((nSecurityEvent) request);
 				case nAdminId.CLUSTER_REQUEST_EVENT_ID:
 					return cluster((nClusterRequest) request);
+				case nAdminId.CLUSTER_EVENT_ID:
+					return clusterEvent((nClusterEvent) request);
 				case nAdminId.REMOTE_INTEREST_EVENT_ID:
 					return remoteInterest((nRemoteInterestEvent) request);
+				case 43:
+					return removeConnection((nDisconnectionRequestEvent) request);
+				case 77:
+					return logListener(con, (nLogEvent) request);
+				case 78:
+					return auditListener(con, (nAuditEvent) request);
 				case nAdminId.ZONE_EVENT_ID:
-					return zone(request);
+					return zone((nZoneEvent) request);
+				case nAdminId.SCHEDULER_REQUEST_EVENT_ID:
+					return scheduler((nSchedulerRequest) request);
+				case 28:
+					return joinInformation();
 				default:
 					nEvent reply = myChannelRequests.handle(request);
 					return reply != null ? reply : unsupported(request);
@@ -210,7 +226,7 @@ namespace stubs.RealmServer
 			con.loggedIn(subject);
 			myState.connectionOpened();
 			pushConnectionUpdate(con, nConnectionUpdate.NEW_CONNECTION);
-			pushDataGroupEvent(new nDataGroupEvent(nDataGroupEvent.STREAM_ADDED, myState.getDefaultGroupId(), 0, con.getId(), false));
+			dataStreamStarted(con, request);
 			return new nLogin(request, myState.getName(), myState.getRemoteId());
 		}
 
@@ -240,7 +256,7 @@ namespace stubs.RealmServer
 				return channelNotFound(request.getChannelAttributes().getName());
 			}
 			// the record sends the reply before the stored events
-			record.subscribe(con, request.getEID(), request);
+			subscribeAndTell(record, con, request.getEID(), request);
 			return null;
 		}
 
@@ -251,7 +267,7 @@ namespace stubs.RealmServer
 			{
 				return channelNotFound("with id " + request.getChannelId());
 			}
-			record.unsubscribe(con);
+			unsubscribeAndTell(record, con);
 			return request;
 		}
 
@@ -268,13 +284,14 @@ namespace stubs.RealmServer
 
 		/// <summary>
 		/// Realm-wide connection updates (unique id -1): the session is told of every session that is
-		/// logged in now and, from then on, of each that logs in or leaves.
+		/// logged in now and, from then on, of each that logs in or leaves. A channel's unique id asks
+		/// for the sessions using that channel (channelConnectionSubscribe).
 		/// </summary>
 		private nEvent connectionSubscribe(ServerConnection con, nConnectionSubscribe request)
 		{
 			if (request.getChannelAttributes().getUniqueId() != -1)
 			{
-				return unsupported(request);
+				return channelConnectionSubscribe(con, request);
 			}
 			con.setConnectionListener(request.isSubscribe());
 			con.send(request);
@@ -315,47 +332,13 @@ namespace stubs.RealmServer
 			if (changed.Count > 0)
 			{
 				nConfiguration update = new nConfiguration(53, changed);
+				audit(update);
 				foreach (ServerConnection other in myServer.getSessions())
 				{
 					other.send(update);
 				}
 			}
 			return new nConfiguration(53, changed);
-		}
-
-		/// <summary>
-		/// The data groups (command LIST): the default group, read only, holding every logged-in
-		/// session's data stream (named by connection id). The session is then told of streams that
-		/// come and go.
-		/// </summary>
-		private nEvent dataGroups(ServerConnection con, nDataGroupEvent request)
-		{
-			if (request.getCommand() != nDataGroupEvent.LIST)
-			{
-				return unsupported(request);
-			}
-			nDataGroupEvent.GroupRecord group = new nDataGroupEvent.GroupRecord(myState.getDefaultGroupId(), RealmState.sDefaultGroupName, true);
-			foreach (ServerConnection other in myServer.getSessions())
-			{
-				group.myStreams.Add(other.getId());
-			}
-			List<nDataGroupEvent.GroupRecord> records = new List<nDataGroupEvent.GroupRecord>();
-			records.Add(group);
-			request.setRecords(records);
-			request.setDefaultGroupId(myState.getDefaultGroupId());
-			con.setDataGroupListener(true);
-			return request;
-		}
-
-		private void pushDataGroupEvent(nDataGroupEvent evt)
-		{
-			foreach (ServerConnection listener in myServer.getConnections())
-			{
-				if (listener.getDataGroupListener())
-				{
-					listener.send(evt);
-				}
-			}
 		}
 
 		/// <summary>
@@ -409,147 +392,9 @@ namespace stubs.RealmServer
 			return reply;
 		}
 
-		/// <summary>
-		/// The cluster status (command 20) in the form nClusterRequest reads: a realm in no cluster
-		/// answers with the empty cluster name and no members.
-		/// </summary>
-		private nEvent cluster(nClusterRequest request)
-		{
-			if (request.getCommand() != nClusterRequest.sGetMembers)
-			{
-				return unsupported(request);
-			}
-			nClusterRequest reply = new nClusterRequest(nClusterRequest.sGetMembers);
-			reply.setClusterName(myState.getClusterName() == null ? "" : myState.getClusterName());
-			return reply;
-		}
-
-		/// <summary>
-		/// Remote interest: GET lists the entries; ADD adds (or updates, by channel name), DELETE
-		/// removes and REPLACE replaces them all, and sessions are told of the change.
-		/// </summary>
-		private nEvent remoteInterest(nRemoteInterestEvent request)
-		{
-			switch (request.getCommand())
-			{
-				case nRemoteInterestEvent.GET:
-					return new nRemoteInterestEvent(nRemoteInterestEvent.GET, myState.getRemoteInterest());
-				case nRemoteInterestEvent.ADD:
-				case nRemoteInterestEvent.DELETE:
-				case nRemoteInterestEvent.REPLACE:
-					myState.changeRemoteInterest(request.getCommand(), request.getEntries());
-					pushAdmin(new nRemoteInterestEvent(request.getCommand(), request.getEntries()));
-					return request;
-				default:
-					return unsupported(request);
-			}
-		}
-
-		/// <summary>
-		/// The zone: GET answers with the zone the realm is in (no names when none); SET (and
-		/// REPLACE) put it in the request's zone, REMOVE takes it out; sessions are told of a change.
-		/// </summary>
-		private nEvent zone(nEvent request)
-		{
-			ZoneReply zone = ZoneReply.read(request);
-			switch (zone.getCommand())
-			{
-				case ZoneReply.sGet:
-					return new ZoneReply(ZoneReply.sGet, myState.getZoneName(), myState.getZoneId());
-				case ZoneReply.sSet:
-				case ZoneReply.sReplace:
-					if (zone.getZoneName() == null)
-					{
-						return new nExceptionEvent(nExceptionFactory.ILLEGAL_ARGUMENT, "A zone needs a name and an id");
-					}
-					myState.setZone(zone.getZoneName(), zone.getZoneId());
-					break;
-				case ZoneReply.sRemove:
-					myState.setZone(null, null);
-					break;
-				default:
-					return unsupported(request);
-			}
-			pushAdmin(zone);
-			return new ZoneReply(zone.getCommand(), myState.getZoneName(), myState.getZoneId());
-		}
-
 		private static nEvent channelNotFound(string name)
 		{
 			return new nExceptionEvent(nExceptionFactory.CHANNEL_NOT_FOUND, "No channel or queue " + name);
-		}
-
-		/// <summary>
-		/// A zone event in nAdmin.events.nZoneEvent's wire form (that class is internal to the
-		/// library): int command, long presence flag, then zone name and unique id when present.
-		/// </summary>
-		private sealed class ZoneReply : nSynchronous
-		{
-			/// <summary>nZoneEvent.ZONE_GET, ZONE_SET, ZONE_REMOVE and ZONE_REPLACE.</summary>
-			internal const int sGet = 0;
-			internal const int sSet = 1;
-			internal const int sRemove = 2;
-			internal const int sReplace = 3;
-			private int myCommand;
-			private string myZoneName;
-			private string myZoneId;
-
-			internal ZoneReply(int command, string zoneName, string zoneId) : base(nAdminId.ZONE_EVENT_ID)
-			{
-				myCommand = command;
-				myZoneName = zoneName;
-				myZoneId = zoneId;
-			}
-
-			/// <summary>
-			/// The fields of an nZoneEvent request, through its wire form.
-			/// </summary>
-			internal static ZoneReply read(nEvent request)
-			{
-				System.IO.MemoryStream bytes = new System.IO.MemoryStream();
-				request.writeExternal(new fEventOutputStream(bytes));
-				ZoneReply zone = new ZoneReply(0, null, null);
-				zone.readExternal(new fEventInputStream(new System.IO.MemoryStream(bytes.ToArray())));
-				return zone;
-			}
-
-			internal int getCommand()
-			{
-				return myCommand;
-			}
-
-			internal string getZoneName()
-			{
-				return myZoneName;
-			}
-
-			internal string getZoneId()
-			{
-				return myZoneId;
-			}
-
-			public override void performWrite(fEventOutputStream eos)
-			{
-				base.performWrite(eos);
-				eos.writeInt(myCommand);
-				eos.writeLong(myZoneName != null && myZoneId != null ? 1 : 0);
-				if (myZoneName != null && myZoneId != null)
-				{
-					eos.writeString(myZoneName);
-					eos.writeString(myZoneId);
-				}
-			}
-
-			public override void performRead(fEventInputStream eis)
-			{
-				base.performRead(eis);
-				myCommand = eis.readInt();
-				if (eis.readLong() != 0)
-				{
-					myZoneName = eis.readString();
-					myZoneId = eis.readString();
-				}
-			}
 		}
 	}
 }

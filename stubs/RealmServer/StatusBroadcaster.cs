@@ -14,7 +14,8 @@ using com.lanritro.nirvana.nbase.events;
 namespace stubs.RealmServer
 {
 	/// <summary>
-	/// Every GlobalValues/StatusBroadcast ms it sends each logged-in session the realm's status as
+	/// Every GlobalValues/StatusBroadcast ms it sends each data stream (a session logged in with a
+	/// data-stream listener) the realm's status as
 	/// data-stream events (nPublished on channel id 0) whose property "Name" says what they hold:
 	/// "RealmStatus" and "ThreadPool" (values in the properties), "ChannelStatus",
 	/// "ConnectionStatus", "InterfaceStatus" and "DataGroupStatus" (property "Data": an int count and
@@ -117,15 +118,17 @@ namespace stubs.RealmServer
 					group.writeExternal(eos);
 				}
 			}));
+			// the stream goes to the sessions that are data streams (logged in with a listener)
+			List<ServerConnection> streams = sessions.FindAll(delegate (ServerConnection con) { return myState.isDataStream(con.getId()); });
 			long start = now();
 			foreach (nEventProperties props in stream)
 			{
 				nPublished evt = new nPublished(0, ++myStreamEID, null, null, props);
-				foreach (ServerConnection con in sessions)
+				foreach (ServerConnection con in streams)
 				{
 					con.send(evt);
 				}
-				myState.countDataStream(sessions.Count);
+				myState.countDataStream(streams.Count);
 			}
 			myFanoutLatency = now() - start;
 			// subscribers read the properties of every status channel event, so it carries some

@@ -6,24 +6,28 @@ namespace com.lanritro.nirvana.nbase.events
 	/// <summary>
 	/// The first request of a session: it names the user; the server's reply (the same event, with the
 	/// request id copied) gives the realm name and the remote id ("nsp:host:port") the session reached.
-	/// A refused login is answered with nSecurity instead.
+	/// A refused login is answered with nSecurity instead. The request also says whether the session
+	/// has a data-stream listener (the server then counts it as a data stream).
 	/// </summary>
 	public class nLogin : nSynchronous
 	{
 		private string myUser;
 		private string myRealmName;
 		private string myRemoteId;
+		private bool myDataStream;
 
 		public nLogin() : base(nId.LOGIN_ID)
 		{
 		}
 
 		/// <summary>
-		/// A login request for the user.
+		/// A login request for the user of a session that has (dataStream true) or has not a
+		/// data-stream listener.
 		/// </summary>
-		public nLogin(string user) : base(nId.LOGIN_ID)
+		public nLogin(string user, bool dataStream) : base(nId.LOGIN_ID)
 		{
 			myUser = user;
+			myDataStream = dataStream;
 		}
 
 		/// <summary>
@@ -32,6 +36,7 @@ namespace com.lanritro.nirvana.nbase.events
 		public nLogin(nLogin request, string realmName, string remoteId) : base(nId.LOGIN_ID, request.getRequestId())
 		{
 			myUser = request.getUser();
+			myDataStream = request.hasDataStream();
 			myRealmName = realmName;
 			myRemoteId = remoteId;
 		}
@@ -52,7 +57,15 @@ namespace com.lanritro.nirvana.nbase.events
 		}
 
 		/// <summary>
-		/// Order: user, realm name, remote id (the last two null in a request).
+		/// Whether the session logging in has a data-stream listener.
+		/// </summary>
+		public virtual bool hasDataStream()
+		{
+			return myDataStream;
+		}
+
+		/// <summary>
+		/// Order: user, realm name, remote id (the last two null in a request), data-stream flag.
 		/// </summary>
 		public override void performRead(fEventInputStream eis)
 		{
@@ -60,6 +73,7 @@ namespace com.lanritro.nirvana.nbase.events
 			myUser = eis.readString();
 			myRealmName = eis.readString();
 			myRemoteId = eis.readString();
+			myDataStream = eis.readBoolean();
 		}
 
 		public override void performWrite(fEventOutputStream eos)
@@ -68,6 +82,7 @@ namespace com.lanritro.nirvana.nbase.events
 			eos.writeString(myUser);
 			eos.writeString(myRealmName);
 			eos.writeString(myRemoteId);
+			eos.writeBoolean(myDataStream);
 		}
 	}
 }

@@ -1,0 +1,255 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using com.lanritro.foundation.security;
+using com.lanritro.nirvana.client;
+using com.lanritro.nirvana.nAdmin;
+using com.lanritro.nirvana.nAdminAPI;
+using stubs.RealmServer;
+using Xunit;
+using nbaseAttributes = com.lanritro.nirvana.nbase.nChannelAttributes;
+using nEvent = com.lanritro.nirvana.nbase.events.nEvent;
+using nSchedulerRequest = com.lanritro.nirvana.nAdmin.events.nSchedulerRequest;
+
+namespace nAdminAPI.Tests
+{
+	/// <summary>
+	/// Zones, remote interest, data groups, schedulers and the admin session's own calls (issue 12).
+	/// </summary>
+	public class ZoneDataGroupTests
+	{
+		private static nSessionAttributes address(RealmServer server)
+		{
+			return new nSessionAttributes("nsp://127.0.0.1:" + server.getPort());
+		}
+
+		private static void waitFor(Func<bool> condition, string what)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (!condition())
+			{
+				Assert.True(watch.ElapsedMilliseconds < 20000, "timed out waiting for " + what);
+				Thread.Sleep(50);
+			}
+		}
+
+		/// <summary>
+		/// Starts a stand-in realm, runs the job with it and closes what the job opened and the server.
+		/// </summary>
+		private static void run(string realm, Action<RealmServer, List<Action>> job)
+		{
+			RealmServer server = new RealmServer(realm, 0);
+			server.start();
+			List<Action> closers = new List<Action>();
+			try
+			{
+				job(server, closers);
+			}
+			finally
+			{
+				closers.Reverse();
+				closers.ForEach(close => close());
+				server.stop();
+			}
+		}
+
+		private static nRealmNode connect(RealmServer server, List<Action> closers)
+		{
+			nRealmNode node = new nRealmNode(address(server));
+			closers.Add(node.close);
+			return node;
+		}
+
+		private static nAdminSession adminSession(RealmServer server, List<Action> closers)
+		{
+			nAdminSession session = nAdminSessionFactory.createAdmin(address(server));
+			closers.Add(session.close);
+			session.init(false);
+			return session;
+		}
+
+		private static string zoneName(nRealmNode node)
+		{
+			nZone zone = node.getZoneManager().getZone();
+			return zone == null ? null : zone.getName();
+		}
+
+		[Fact]
+		public void zoneJoinedIsSeenByEveryNodeAndLeavingItTwiceFails()
+		{
+			run("zdgZones", (server, closers) =>
+			{
+				nRealmNode joiner = connect(server, closers);
+				nRealmNode other = connect(server, closers);
+				nZone zone = nZoneManager.createZone("zdgZone");
+
+				Assert.True(joiner.getZoneManager().joinZone(zone));
+				Assert.Equal("zdgZone", zoneName(joiner));
+				waitFor(() => "zdgZone".Equals(zoneName(other)), "the other node to be told of the zone");
+				Assert.Equal("zdgZone", zoneName(connect(server, closers)));
+
+				joiner.getZoneManager().leaveZone(zone);
+				Assert.Null(zoneName(joiner));
+				waitFor(() => zoneName(other) == null, "the other node to be told the realm left the zone");
+				Assert.Throws<nAdminIllegalArgumentException>(() => joiner.getZoneManager().leaveZone(zone));
+			});
+		}
+
+		[Fact]
+		public void remoteInterestAddedIsReadByEveryNodeAndGoesWhenRemoved()
+		{
+			run("zdgInterest", (server, closers) =>
+			{
+				server.getState().addChannel(new nbaseAttributes("/zdg/interest", 0, 0, 1), new fAclList(), 0);
+				nRealmNode node = connect(server, closers);
+				nLeafNode channel = (nLeafNode) node.findNode("zdg/interest");
+				nRemoteInterestManager manager = node.getRemoteInterestManager();
+
+				manager.add("/zdg/interest", true, false);
+				waitFor(() => manager.canSend(channel), "the node to be told of the entry");
+				Assert.False(manager.canReceive(channel));
+				nRealmNode later = connect(server, closers);
+				Assert.True(later.getRemoteInterestManager().canSend((nLeafNode) later.findNode("zdg/interest")));
+
+				manager.remove("/zdg/interest");
+				waitFor(() => !manager.canSend(channel), "the node to be told the entry went");
+			});
+		}
+
+		/// <summary>
+		/// Records the streams a data group node is told of.
+		/// </summary>
+		private sealed class StreamRecorder : nDataGroupListener
+		{
+			internal readonly List<string> myAdded = new List<string>();
+			internal readonly List<string> myDeleted = new List<string>();
+
+			public void addedStream(nDataGroup group, nDataStream stream, int count)
+			{
+				lock (this) { myAdded.Add(stream.Name); }
+			}
+
+			public void deletedStream(nDataGroup group, nDataStream stream, int count, bool serverRemoved)
+			{
+				lock (this) { myDeleted.Add(stream.Name); }
+			}
+
+			public void createdGroup(nDataGroup group) { }
+			public void addedGroup(nDataGroup to, nDataGroup group, int count) { }
+			public void removedGroup(nDataGroup from, nDataGroup group, int count) { }
+			public void deletedGroup(nDataGroup group) { }
+		}
+
+		private sealed class DataStream : nDataStreamListener
+		{
+			public void onMessage(nConsumeEvent evt) { }
+		}
+
+		[Fact]
+		public void sessionWithADataStreamListenerIsAStreamOfTheDefaultGroupUntilItCloses()
+		{
+			run("zdgStreams", (server, closers) =>
+			{
+				nRealmNode node = connect(server, closers);
+				nConfigGroup global = node.findConfigGroup("GlobalValues");
+				global.find("StatusBroadcast").Value = "200";
+				node.commitConfig(global);
+				nDataGroupNode group = node.getDefaultDataGroup();
+				StreamRecorder recorder = new StreamRecorder();
+				group.addListener(recorder);
+				Func<string[]> streams = () => node.getDataGroups().getAllStreams().Select(s => s.Name).ToArray();
+				int before = streams().Length;
+
+				nSession plain = new nSession(address(server), (NetworkCredential) null);
+				closers.Add(plain.close);
+				plain.init(false);
+				nSession streaming = new nSession(address(server), (NetworkCredential) null);
+				closers.Add(streaming.close);
+				streaming.init(new DataStream());
+				waitFor(() => { lock (recorder) { return recorder.myAdded.Count > 0; } }, "the node to be told of the new stream");
+				string name = recorder.myAdded.Single();
+				Assert.Contains(name, streams());
+				Assert.Equal(before + 1, streams().Length);
+				Assert.Equal(before + 1, node.getDataGroups().getStreamCount());
+				Assert.NotNull(group.findNode(name));
+				// the "DataGroupStatus" stream counts the streams that joined: the node's own and this one
+				waitFor(() => group.getTotalStreamCount() == 2, "the data group status to count the streams");
+
+				streaming.close();
+				waitFor(() => { lock (recorder) { return recorder.myDeleted.Contains(name); } }, "the node to be told the stream went");
+				Assert.DoesNotContain(name, streams());
+				Assert.Null(group.findNode(name));
+			});
+		}
+
+		/// <summary>
+		/// Records the admin events a session hands its listener.
+		/// </summary>
+		private sealed class AdminRecorder : nAdminEventListener
+		{
+			internal readonly List<nEvent> myEvents = new List<nEvent>();
+
+			public void adminEvent(nEvent evt)
+			{
+				lock (this) { myEvents.Add(evt); }
+			}
+		}
+
+		[Fact]
+		public void schedulerAddedIsListedUnderItsDeclaredNameUntilDeleted()
+		{
+			run("zdgScheduler", (server, closers) =>
+			{
+				nAdminSession session = adminSession(server, closers);
+				AdminRecorder recorder = new AdminRecorder();
+				session.addAdminEventListener(recorder);
+				string source = "scheduler zdgTicker {\n\tevery 60000\n\t\tlog(\"tick\");\n}";
+
+				session.addScheduler(source, "admin@127.0.0.1", false);
+				lock (recorder)
+				{
+					// the reply, handed to the listener before addScheduler returns
+					Assert.Contains(recorder.myEvents, e => e is nSchedulerRequest && ((nSchedulerRequest) e).getCommand() == nSchedulerRequest.sAdd);
+				}
+				string[] listed = (string[]) session.getSchedulerConfig().getCurrent()["zdgTicker"];
+				Assert.Equal(source, string.Join("\n", listed));
+				Assert.Throws<nBaseClientException>(() => session.addScheduler("every 1000 { }", "admin@127.0.0.1", false));
+
+				session.delScheduler("zdgTicker", false);
+				Assert.False(session.getSchedulerConfig().getCurrent().ContainsKey("zdgTicker"));
+				Assert.Throws<nBaseClientException>(() => session.delScheduler("zdgTicker", false));
+			});
+		}
+
+		[Fact]
+		public void factoryMadeAdminSessionReadsTheServersHostAndRealm()
+		{
+			run("zdgFactory", (server, closers) =>
+			{
+				nAdminSession session = adminSession(server, closers);
+
+				Assert.Equal("127.0.0.1:zdgFactory", session.getServerStats());
+				Assert.Equal("zdgFactory", session.getRealm("zdgFactory").getName());
+			});
+		}
+
+		[Fact]
+		public void clientTimeoutsSetByAnAdminSessionReachANodesConfiguration()
+		{
+			run("zdgTimeouts", (server, closers) =>
+			{
+				nRealmNode node = connect(server, closers);
+				nAdminSession session = adminSession(server, closers);
+
+				session.setClientTimeouts(45000, 30000, 20000, 10000, 5, 500, 250, 1500, 2500);
+				nConfigGroup timeouts = node.findConfigGroup("ClientTimeoutValues");
+				waitFor(() => "45000".Equals(timeouts.find("EventTimeout").Value), "the node to be told of the timeouts");
+				Assert.Equal("500", timeouts.find("HighWaterMark").Value);
+				Assert.Equal("2500", timeouts.find("PushWait").Value);
+			});
+		}
+	}
+}
