@@ -810,16 +810,16 @@ public sealed class nClusterNode : nContainer, nPkgCloseListener {
             throw new Exception("Site not known");
         }
         // Members are removed through the site before the entry is dropped from the map, so member
-        // removal is carried out for every realm in the site.
-        IEnumerator i = mySites.Values.GetEnumerator();
+        // removal is carried out for every realm in the site. Both walks go over copies: delMember
+        // takes the member out of the site, and the emptied site out of the map.
+        IEnumerator i = mySites.Values.ToArray().GetEnumerator();
         while (i.MoveNext()) {
             if (i.Current.Equals(site)) {
-                IEnumerator j = site.getEnumerator();
+                IEnumerator j = new ArrayList(site.myNodes).GetEnumerator();
                 while (j.MoveNext()) {
                     site.delMember((string)j.Current);
                 }
-                int idx = mySites.IndexOfKey(site.Name);
-                mySites.RemoveAt(idx);
+                mySites.Remove(site.Name);
             }
         }
     }

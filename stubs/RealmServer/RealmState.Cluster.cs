@@ -4,16 +4,18 @@ using System.Collections.Generic;
 using com.lanritro.foundation.drivers;
 using com.lanritro.nirvana.nAdmin;
 using com.lanritro.nirvana.nbase;
+using nChannelAttributes = com.lanritro.nirvana.nbase.nChannelAttributes;
 
 namespace stubs.RealmServer
 {
 	/// <summary>
 	/// The realm's cluster record: the cluster's name, its members in the order they joined (name,
 	/// whether it may be master, its site, whether it was reachable when last asked), the sites'
-	/// prime flags, and the stores still to be converted when the cluster was made from a realm that
-	/// had stores. The master is the first member, in that order, that may be master and is
-	/// reachable (this realm always is). myClusterName and myClusterMaster (RealmState.cs) follow the
-	/// record.
+	/// prime flags, and the stores still to be converted to cluster stores when the cluster was made
+	/// from a realm that had stores. The master is the first member, in that order, that may be
+	/// master and is reachable (this realm always is). myClusterName and myClusterMaster
+	/// (RealmState.cs) follow the record. The realm that makes the cluster may be master: the
+	/// request that makes it does not say.
 	/// </summary>
 	public partial class RealmState
 	{
@@ -27,12 +29,11 @@ namespace stubs.RealmServer
 		private readonly List<ClusterMember> myClusterMembers = new List<ClusterMember>();
 		private readonly Dictionary<string, bool> myClusterSites = new Dictionary<string, bool>(StringComparer.Ordinal);
 		private readonly List<ChannelRecord> myConversion = new List<ChannelRecord>();
-		private int myConversionTotal;
 		private long myClusterRequestCount;
 
 		/// <summary>
 		/// Makes the realm the first member of a new cluster (it may be master). With convertLocal its
-		/// stores are to be converted to cluster stores, one by one (nextStoreToConvert). False when
+		/// stores are to be converted to cluster stores, one by one (convertNextStore). False when
 		/// the realm is in a cluster already.
 		/// </summary>
 		public virtual bool createCluster(string name, bool convertLocal)
@@ -50,40 +51,48 @@ namespace stubs.RealmServer
 				{
 					myConversion.AddRange(getChannels());
 				}
-				myConversionTotal = myConversion.Count;
 				updateMaster();
 				return true;
 			}
 		}
 
 		/// <summary>
-		/// The next store of a conversion, taken off the list (null when none is left).
+		/// Whether stores are left to convert.
 		/// </summary>
-		public virtual ChannelRecord nextStoreToConvert()
+		public virtual bool isConverting()
 		{
 			lock (this)
 			{
-				if (myConversion.Count == 0)
-				{
-					return null;
-				}
-				ChannelRecord next = myConversion[0];
-				myConversion.RemoveAt(0);
-				return next;
+				return myConversion.Count > 0;
 			}
 		}
 
 		/// <summary>
-		/// The conversion's progress as nAdminSession.createCluster reads it:
-		/// "host:converted:total:percent".
+		/// Converts the next store of a conversion to a cluster store and returns it with the
+		/// attributes it had (null when none is left). progress is what nClusterConversionStatus is
+		/// told: "store:events converted:events:stores remaining".
 		/// </summary>
-		public virtual string getConversionProgress()
+		public virtual ChannelRecord convertNextStore(out nChannelAttributes before, out string progress)
 		{
 			lock (this)
 			{
-				int converted = myConversionTotal - myConversion.Count;
-				int percent = myConversionTotal == 0 ? 100 : converted * 100 / myConversionTotal;
-				return myHost + ":" + converted + ":" + myConversionTotal + ":" + percent;
+				before = null;
+				progress = null;
+				if (myConversion.Count == 0)
+				{
+					return null;
+				}
+				ChannelRecord store = myConversion[0];
+				myConversion.RemoveAt(0);
+				lock (store)
+				{
+					before = new nChannelAttributes();
+					before.copy(store.getAttributes());
+					store.getAttributes().setClusterWide(true);
+				}
+				int events = store.getEvents().Count;
+				progress = store.getName() + ":" + events + ":" + events + ":" + myConversion.Count;
+				return store;
 			}
 		}
 
@@ -424,7 +433,6 @@ namespace stubs.RealmServer
 			myClusterMembers.Clear();
 			myClusterSites.Clear();
 			myConversion.Clear();
-			myConversionTotal = 0;
 		}
 
 		private void dropUnusedSites()

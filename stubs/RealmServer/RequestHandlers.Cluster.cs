@@ -18,9 +18,9 @@ namespace stubs.RealmServer
 	/// as an nClusterEvent), insert (the joining realm takes the record of the realm it joins
 	/// through), delete member, destroy, site updates, and the status (20). Every admin session is
 	/// told of each change (the request itself inside an nAdminContainer) and, as nClusterEvents, of
-	/// the master, the realm's state and its lattice member whenever they change. The realm asks
-	/// the other members whether they are reachable (nClusterEvent sPing, answered with their
-	/// lattice member) after each change and every sClusterCheckInterval ms, through a client
+	/// the master and the realm's state when they change and of its lattice member at every check.
+	/// The realm checks whether the other members are reachable (nClusterEvent sPing, answered with
+	/// their lattice member) after each change and every sClusterCheckInterval ms, through a client
 	/// session to each, opened at the address its realm map gives.
 	/// </summary>
 	public partial class RequestHandlers
@@ -108,8 +108,8 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
-		/// Makes this realm a cluster of one. The flag asks for the realm's stores to be converted:
-		/// the reply then says "converting" (command 2) until the polls have converted them all.
+		/// Makes this realm a cluster of one. The flag asks for the realm's stores to be converted to
+		/// cluster stores: the reply then says "converting" (command 2), and each poll converts one.
 		/// </summary>
 		private nEvent createCluster(nClusterRequest request)
 		{
@@ -123,31 +123,28 @@ namespace stubs.RealmServer
 				return new nSecurity("Realm " + myState.getName() + " is already part of cluster " + myState.getClusterName());
 			}
 			clusterChanged(new nClusterRequest(nClusterRequest.sCreate, name), "created cluster " + name);
-			return convertStore(request);
+			return new nClusterRequest(myState.isConverting() ? nClusterRequest.sConverting : nClusterRequest.sCreate, name);
 		}
 
 		/// <summary>
-		/// One poll of a conversion: the next store becomes a cluster store (the admin sessions are
-		/// told of its new attributes) and the reply (command 2) carries the progress; once none is
-		/// left the reply is command 1.
+		/// One poll of a conversion (command 2): the next store becomes a cluster store (the admin
+		/// sessions are told of its new attributes) and the reply, command 2 again, carries the
+		/// progress; once none is left the reply is command 1.
 		/// </summary>
 		private nEvent convertStore(nClusterRequest request)
 		{
-			ChannelRecord store = myState.nextStoreToConvert();
+			nChannelAttributes before;
+			string progress;
+			ChannelRecord store = myState.convertNextStore(out before, out progress);
 			if (store == null)
 			{
 				return new nClusterRequest(nClusterRequest.sCreate, myState.getClusterName());
 			}
-			nChannelAttributes before = ChannelRequests.copy(store.getAttributes());
-			lock (store)
-			{
-				store.getAttributes().setClusterWide(true);
-			}
 			pushAdmin(new com.lanritro.nirvana.nAdmin.events.nChangeAttributes(before, ChannelRequests.copy(store.getAttributes())));
 			log("Cluster> converted store " + store.getName() + " of " + myState.getName() + " to a cluster store");
-			nClusterRequest progress = new nClusterRequest(nClusterRequest.sConverting, myState.getClusterName());
-			progress.setRemoteRealmName(myState.getConversionProgress());
-			return progress;
+			nClusterRequest reply = new nClusterRequest(nClusterRequest.sConverting, myState.getClusterName());
+			reply.setRemoteRealmName(progress);
+			return reply;
 		}
 
 		/// <summary>
@@ -209,8 +206,7 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
-		/// Removes another realm from the cluster (command 30); with the flag, the cluster stores go
-		/// too.
+		/// Removes another realm from the cluster (command 30).
 		/// </summary>
 		private nEvent deleteClusterMember(nClusterRequest request)
 		{
@@ -274,7 +270,8 @@ namespace stubs.RealmServer
 			update.setRemoteRealmName(request.getRemoteRealmName());
 			update.setSiteName(request.getSiteName());
 			update.setPrimeSite(request.isPrimeSite());
-			clusterChanged(update, "site " + request.getSiteName() + " of cluster " + name + ": " + request.getRemoteRealmName() + (request.isPrimeSite() ? ", prime" : ""));
+			clusterChanged(update, request.getSiteName() == null ? request.getRemoteRealmName() + " left its site in cluster " + name
+				: "site " + request.getSiteName() + " of cluster " + name + ": " + request.getRemoteRealmName() + (request.isPrimeSite() ? ", prime" : ""));
 			return update;
 		}
 
@@ -290,8 +287,8 @@ namespace stubs.RealmServer
 		/// <summary>
 		/// Asks the other members whether they are reachable, then tells the admin sessions of what
 		/// changed: the master (nClusterEvent sMaster) and this realm's state (sStateChange); its
-		/// lattice member (sStatus) goes out every time. Waits for a check under way unless wait is false, in which case it
-		/// does nothing then.
+		/// lattice member (sStatus) goes out every time. Waits for a check under way unless wait is
+		/// false, in which case it does nothing then.
 		/// </summary>
 		private void checkCluster(bool wait)
 		{
@@ -315,9 +312,15 @@ namespace stubs.RealmServer
 				}
 				string signature = myState.getClusterSignature();
 				nLatticeMember lattice = myState.getLatticeMember();
-				if (signature == null || signature.Equals(myPushedCluster))
+				if (signature == null)
 				{
-					myPushedCluster = signature;
+					myPushedCluster = null;
+					myPushedMaster = null;
+					myPushedState = 0;
+					return;
+				}
+				if (signature.Equals(myPushedCluster))
+				{
 					if (lattice != null)
 					{
 						// the status goes out with every check, as a heartbeat
@@ -500,8 +503,23 @@ namespace stubs.RealmServer
 			{
 				if (myClusterCheck == null && !isClusterClosed)
 				{
-					myClusterCheck = new Timer(delegate (object unused) { checkCluster(false); }, null, sClusterCheckInterval, sClusterCheckInterval);
+					myClusterCheck = new Timer(checkClusterNow, null, sClusterCheckInterval, sClusterCheckInterval);
 				}
+			}
+		}
+
+		/// <summary>
+		/// A check of the timer's (skipped while one is under way); a failure is logged.
+		/// </summary>
+		private void checkClusterNow(object unused)
+		{
+			try
+			{
+				checkCluster(false);
+			}
+			catch (Exception e)
+			{
+				fLogger.log.report(fLog.WARN, "RealmServer " + myState.getName() + ": cluster check failed: " + e.Message);
 			}
 		}
 

@@ -5,6 +5,7 @@ using com.lanritro.nirvana.client;
 using com.lanritro.nirvana.nAdminAPI;
 using stubs.RealmServer;
 using Xunit;
+using static nAdminAPI.Tests.TestRealm;
 
 namespace nAdminAPI.Tests
 {
@@ -14,21 +15,6 @@ namespace nAdminAPI.Tests
 	/// </summary>
 	public class AclTests
 	{
-		private static nRealmNode connect(RealmServer server)
-		{
-			return new nRealmNode(new nSessionAttributes("nsp://127.0.0.1:" + server.getPort()));
-		}
-
-		private static void waitFor(Func<bool> condition, string what)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				Assert.True(watch.ElapsedMilliseconds < 20000, "timed out waiting for " + what);
-				Thread.Sleep(50);
-			}
-		}
-
 		private static nChannelAttributes attributes(string name)
 		{
 			nChannelAttributes attr = new nChannelAttributes();

@@ -10,6 +10,7 @@ using com.lanritro.nirvana.nAdmin;
 using com.lanritro.nirvana.nAdminAPI;
 using stubs.RealmServer;
 using Xunit;
+using static nAdminAPI.Tests.TestRealm;
 
 namespace nAdminAPI.Tests
 {
@@ -19,11 +20,6 @@ namespace nAdminAPI.Tests
 	/// </summary>
 	public class ChannelTests
 	{
-		private static nRealmNode connect(RealmServer server)
-		{
-			return new nRealmNode(new nSessionAttributes(server.getAddress()));
-		}
-
 		private static nChannelAttributes attributes(string name, int capacity, long ttl)
 		{
 			nChannelAttributes attr = new nChannelAttributes();
@@ -32,16 +28,6 @@ namespace nAdminAPI.Tests
 			attr.setTTL(ttl);
 			attr.setType(1);
 			return attr;
-		}
-
-		private static void waitFor(Func<bool> condition, string what)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				Assert.True(watch.ElapsedMilliseconds < 20000, "timed out waiting for " + what);
-				Thread.Sleep(50);
-			}
 		}
 
 		/// <summary>

@@ -8,6 +8,7 @@ using com.lanritro.nirvana.client;
 using com.lanritro.nirvana.nAdminAPI;
 using stubs.RealmServer;
 using Xunit;
+using static nAdminAPI.Tests.TestRealm;
 using nbaseAttributes = com.lanritro.nirvana.nbase.nChannelAttributes;
 
 namespace nAdminAPI.Tests
@@ -17,21 +18,6 @@ namespace nAdminAPI.Tests
 	/// </summary>
 	public class ConnectTests
 	{
-		private static nRealmNode connect(RealmServer server)
-		{
-			return new nRealmNode(new nSessionAttributes("nsp://127.0.0.1:" + server.getPort()));
-		}
-
-		private static void waitFor(Func<bool> condition, string what)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				Assert.True(watch.ElapsedMilliseconds < 20000, "timed out waiting for " + what);
-				Thread.Sleep(50);
-			}
-		}
-
 		[Fact]
 		public void connectReadsNameConfigurationAndInterface()
 		{

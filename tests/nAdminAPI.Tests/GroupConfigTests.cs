@@ -7,6 +7,7 @@ using com.lanritro.nirvana.client;
 using com.lanritro.nirvana.nAdminAPI;
 using stubs.RealmServer;
 using Xunit;
+using static nAdminAPI.Tests.TestRealm;
 
 namespace nAdminAPI.Tests
 {
@@ -15,21 +16,6 @@ namespace nAdminAPI.Tests
 	/// </summary>
 	public class GroupConfigTests
 	{
-		private static nRealmNode connect(RealmServer server)
-		{
-			return new nRealmNode(new nSessionAttributes("nsp://127.0.0.1:" + server.getPort()));
-		}
-
-		private static void waitFor(Func<bool> condition, string what)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				Assert.True(watch.ElapsedMilliseconds < 20000, "timed out waiting for " + what);
-				Thread.Sleep(50);
-			}
-		}
-
 		/// <summary>
 		/// Starts a stand-in realm, connects nodeCount nodes to it, runs the job and closes them all.
 		/// </summary>
@@ -79,7 +65,7 @@ namespace nAdminAPI.Tests
 				waitFor(() => "night".Equals(string.Join(",", memberNames(nodes[1], "operators"))), "the member to go on the second node");
 				manager.deregisterSecurityGroup("night");
 				waitFor(() => nodes[1].getSecurityGroupManager().getGroup("night") == null && memberNames(nodes[1], "operators").Count == 0, "the nested group to go on the second node");
-				Assert.Null(manager.getGroup("night"));
+				waitFor(() => manager.getGroup("night") == null, "the nested group to go on the first node");
 				nRealmNode later = connect(server);
 				Assert.Equal(new[] { "operators" }, later.getSecurityGroupManager().getGroups().Select(g => g.getName()));
 				later.close();

@@ -10,6 +10,7 @@ using com.lanritro.nirvana.nAdminAPI;
 using com.lanritro.nirvana.nbase;
 using stubs.RealmServer;
 using Xunit;
+using static nAdminAPI.Tests.TestRealm;
 using nInterfaceStatus = com.lanritro.nirvana.nAdminAPI.nInterfaceStatus;
 
 namespace nAdminAPI.Tests
@@ -20,26 +21,11 @@ namespace nAdminAPI.Tests
 	/// </summary>
 	public class InterfaceTests
 	{
-		private static nRealmNode connect(RealmServer server)
-		{
-			return new nRealmNode(new nSessionAttributes("nsp://127.0.0.1:" + server.getPort()));
-		}
-
 		private static RealmServer start(string realm)
 		{
 			RealmServer server = new RealmServer(realm, 0);
 			server.start();
 			return server;
-		}
-
-		private static void waitFor(Func<bool> condition, string what)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				Assert.True(watch.ElapsedMilliseconds < 20000, "timed out waiting for " + what);
-				Thread.Sleep(50);
-			}
 		}
 
 		/// <summary>

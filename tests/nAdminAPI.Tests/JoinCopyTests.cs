@@ -8,6 +8,7 @@ using com.lanritro.nirvana.client;
 using com.lanritro.nirvana.nAdminAPI;
 using stubs.RealmServer;
 using Xunit;
+using static nAdminAPI.Tests.TestRealm;
 using nChannelAttributes = com.lanritro.nirvana.client.nChannelAttributes;
 
 namespace nAdminAPI.Tests
@@ -32,21 +33,6 @@ namespace nAdminAPI.Tests
 			server.stop();
 			server.start();
 			return server;
-		}
-
-		private static nRealmNode connect(RealmServer server)
-		{
-			return new nRealmNode(new nSessionAttributes("nsp://127.0.0.1:" + server.getPort()));
-		}
-
-		private static void waitFor(Func<bool> condition, string what)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				Assert.True(watch.ElapsedMilliseconds < 20000, "timed out waiting for " + what);
-				Thread.Sleep(50);
-			}
 		}
 
 		private static nLeafNode find(nRealmNode node, string name)

@@ -9,6 +9,7 @@ using com.lanritro.nirvana.nAdmin;
 using com.lanritro.nirvana.nAdminAPI;
 using stubs.RealmServer;
 using Xunit;
+using static nAdminAPI.Tests.TestRealm;
 using nConnectionListener = com.lanritro.nirvana.nAdminAPI.nConnectionListener;
 
 namespace nAdminAPI.Tests
@@ -27,16 +28,6 @@ namespace nAdminAPI.Tests
 		private static nRealmNode connect(RealmServer server, string user)
 		{
 			return new nRealmNode(new nSessionAttributes(address(server)), new NetworkCredential(user, ""));
-		}
-
-		private static void waitFor(Func<bool> condition, string what)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				Assert.True(watch.ElapsedMilliseconds < 20000, "timed out waiting for " + what);
-				Thread.Sleep(50);
-			}
 		}
 
 		private static nChannelAttributes attributes(string name)

@@ -1,11 +1,11 @@
 using System;
 using System.Collections;
-using System.Diagnostics;
-using System.Threading;
+using System.Collections.Generic;
 using com.lanritro.nirvana.client;
 using com.lanritro.nirvana.nAdminAPI;
 using stubs.RealmServer;
 using Xunit;
+using static nAdminAPI.Tests.TestRealm;
 
 namespace nAdminAPI.Tests
 {
@@ -20,32 +20,40 @@ namespace nAdminAPI.Tests
 
 	/// <summary>
 	/// Several realms: realm links and mount points, clusters, following the master (issue 11).
+	/// Realm names are lower case: nRealmAdmin compares lower-cased names with the names it is given.
 	/// </summary>
 	[Collection("RealmClusterTests")]
 	public class RealmClusterTests
 	{
-		private static nRealmNode connect(RealmServer server)
+		/// <summary>
+		/// Started stand-ins, one for each realm name.
+		/// </summary>
+		private static RealmServer[] start(params string[] names)
 		{
-			return new nRealmNode(new nSessionAttributes(server.getAddress()));
-		}
-
-		private static void waitFor(Func<bool> condition, string what, Func<string> detail)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
+			RealmServer[] servers = new RealmServer[names.Length];
+			for (int i = 0; i < names.Length; i++)
 			{
-				Assert.True(watch.ElapsedMilliseconds < 20000, "timed out waiting for " + what + detail());
-				Thread.Sleep(50);
+				servers[i] = new RealmServer(names[i], 0);
+				servers[i].start();
 			}
+			return servers;
 		}
 
-		private static void waitFor(Func<bool> condition, string what)
+		/// <summary>
+		/// Closes the nodes (null: none) and stops the stand-ins.
+		/// </summary>
+		private static void stop(RealmServer[] servers, params nRealmNode[] nodes)
 		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
+			foreach (nRealmNode node in nodes)
 			{
-				Assert.True(watch.ElapsedMilliseconds < 20000, "timed out waiting for " + what);
-				Thread.Sleep(50);
+				if (node != null)
+				{
+					node.close();
+				}
+			}
+			foreach (RealmServer server in servers)
+			{
+				server.stop();
 			}
 		}
 
@@ -61,54 +69,6 @@ namespace nAdminAPI.Tests
 			return false;
 		}
 
-		[Fact]
-		public void realmAddedAtRootIsAChildAndMountedOneALinkNode()
-		{
-			RealmServer a = new RealmServer("rclinka", 0);
-			RealmServer b = new RealmServer("rclinkb", 0);
-			RealmServer c = new RealmServer("rclinkc", 0);
-			a.start();
-			b.start();
-			c.start();
-			nRealmNode node = connect(a);
-			nRealmNode peer = null;
-			nRealmNode linked = null;
-			try
-			{
-				node.getSession().addRealm(new nRealm("rclinkb", new string[] { b.getAddress() }), null);
-				waitFor(() => listsRealm(node, "rclinkb"), "the added realm to be listed");
-				nRealm mounted = new nRealm("rclinkc", new string[] { c.getAddress() });
-				mounted.setMountPoint("/mnt/c");
-				node.getSession().addRealm(mounted, null);
-				waitFor(() => node.findNode("mnt/c") is nLinkNode, "the mounted realm's link node");
-				nLinkNode link = (nLinkNode) node.findNode("mnt/c");
-				linked = link.getRealmNode();
-				waitFor(() => linked.isConnected(), "the link's realm to connect");
-				Assert.Equal("rclinkc", linked.getRealm().getName());
-				link.remove(false);
-				waitFor(() => node.findNode("mnt/c") == null, "the link node to go");
-				peer = (nRealmNode) node.getRealmList()[0];
-				peer.remove(false);
-				waitFor(() => !listsRealm(node, "rclinkb"), "the removed realm to go");
-			}
-			finally
-			{
-				// the realm nodes of the removed realms are the caller's to close
-				if (peer != null)
-				{
-					peer.close();
-				}
-				if (linked != null)
-				{
-					linked.close();
-				}
-				node.close();
-				a.stop();
-				b.stop();
-				c.stop();
-			}
-		}
-
 		private static nClusterStatus statusOf(nClusterNode cluster, string realm)
 		{
 			foreach (nClusterStatus status in cluster.getClusterConnectionStatus())
@@ -121,16 +81,9 @@ namespace nAdminAPI.Tests
 			return null;
 		}
 
-		private static string dump(nClusterNode cluster)
-		{
-			string text = "";
-			foreach (nClusterStatus status in cluster.getClusterConnectionStatus())
-			{
-				text += " [" + status.Name + " master " + status.getElectedMaster() + " state " + status.getState() + " size " + status.size() + " site " + (status.hasSite() ? status.getSite().Name + status.getSite().isPrime() : "-") + "]";
-			}
-			return text;
-		}
-
+		/// <summary>
+		/// Whether the cluster has a status for each of its members and each names that master.
+		/// </summary>
 		private static bool allSeeMaster(nClusterNode cluster, string master, int members)
 		{
 			ArrayList statuses = new ArrayList(cluster.getClusterConnectionStatus());
@@ -148,72 +101,140 @@ namespace nAdminAPI.Tests
 			return true;
 		}
 
+		private static com.lanritro.nirvana.client.nChannelAttributes store(string name)
+		{
+			com.lanritro.nirvana.client.nChannelAttributes attr = new com.lanritro.nirvana.client.nChannelAttributes();
+			attr.setName(name);
+			attr.setType(1);
+			return attr;
+		}
+
+		[Fact]
+		public void realmAddedAtRootIsAChildAndMountedOneALinkNode()
+		{
+			RealmServer[] servers = start("rclinka", "rclinkb", "rclinkc");
+			nRealmNode node = connect(servers[0]);
+			nRealmNode peer = null;
+			nRealmNode linked = null;
+			try
+			{
+				node.getSession().addRealm(new nRealm("rclinkb", new string[] { servers[1].getAddress() }), null);
+				waitFor(() => listsRealm(node, "rclinkb"), "the added realm to be listed");
+				nRealm mounted = new nRealm("rclinkc", new string[] { servers[2].getAddress() });
+				mounted.setMountPoint("/mnt/c");
+				node.getSession().addRealm(mounted, null);
+				waitFor(() => node.findNode("mnt/c") is nLinkNode, "the mounted realm's link node");
+				nLinkNode link = (nLinkNode) node.findNode("mnt/c");
+				linked = link.getRealmNode();
+				waitFor(() => linked.isConnected(), "the link's realm to connect");
+				Assert.Equal("rclinkc", linked.getRealm().getName());
+
+				link.remove(false);
+				waitFor(() => node.findNode("mnt/c") == null && node.findNode("mnt") == null, "the link node to go");
+				peer = (nRealmNode) node.getRealmList()[0];
+				peer.remove(false);
+				waitFor(() => !listsRealm(node, "rclinkb"), "the removed realm to go");
+			}
+			finally
+			{
+				// the realm nodes of the removed realms are the caller's to close
+				stop(servers, peer, linked, node);
+			}
+		}
+
 		[Fact]
 		public void clusterOfTwoGetsAThirdMemberLosesItAndIsDestroyed()
 		{
-			RealmServer a = new RealmServer("rcclustera", 0);
-			RealmServer b = new RealmServer("rcclusterb", 0);
-			RealmServer c = new RealmServer("rcclusterc", 0);
-			a.start();
-			b.start();
-			c.start();
-			nRealmNode na = connect(a);
-			nRealmNode nb = connect(b);
-			nRealmNode nc = connect(c);
+			RealmServer[] servers = start("rcclustera", "rcclusterb", "rcclusterc");
+			nRealmNode na = connect(servers[0]);
+			nRealmNode nb = connect(servers[1]);
+			nRealmNode nc = connect(servers[2]);
 			try
 			{
+				na.createChannel(store("rcclusterlocal"), 0);
 				nClusterNode cluster = nClusterNode.create("rcclusterone", new nClusterMemberConfiguration[] { new nClusterMemberConfiguration(na, true), new nClusterMemberConfiguration(nb, true) });
+				// not asked to convert: the realm's store stays a local one
+				Assert.False(na.getSession().getChannels()[0].isClusterWide());
 				Assert.Same(cluster, nb.getCluster());
 				Assert.True(cluster.hasMember("rcclustera") && cluster.hasMember("rcclusterb"));
 				Assert.Equal("rcclustera", cluster.getMaster(20000).Name);
-				waitFor(() => allSeeMaster(cluster, "rcclustera", 2), "both members to see the master", () => dump(cluster) + a.getState().getClusterSignature() + " / " + b.getState().getClusterSignature() + " nb " + nb.isConnected() + nb.getCluster());
+				waitFor(() => allSeeMaster(cluster, "rcclustera", 2), "both members to see the master");
 				Assert.Throws<nIllegalArgumentException>(() => nClusterNode.create("rcclusterone", new nClusterMemberConfiguration[] { new nClusterMemberConfiguration(na, true), new nClusterMemberConfiguration(nc, true) }));
 				Assert.Throws<nBaseClientException>(() => cluster.deleteMember(nc));
 
 				cluster.addMember(new nClusterMemberConfiguration(nc, false));
 				waitFor(() => cluster.hasMember("rcclusterc") && nc.isClustered() && allSeeMaster(cluster, "rcclustera", 3), "the third member to join");
 				Assert.False(cluster.canBeMaster(nc));
+				cluster.modifyMember(new nClusterMemberConfiguration(nc, true));
+				waitFor(() => nc.isClustered() && cluster.canBeMaster(nc), "the third member to rejoin as one that may be master");
 				cluster.deleteMember(nc);
 				waitFor(() => !cluster.hasMember("rcclusterc") && !nc.isClustered(), "the third member to leave");
 
 				cluster.destroy();
-				waitFor(() => !na.isClustered() && !nb.isClustered(), "the members to leave the destroyed cluster", () => dump(cluster) + a.getState().getClusterSignature() + " / " + b.getState().getClusterSignature() + " " + na.isClustered() + nb.isClustered());
+				waitFor(() => !na.isClustered() && !nb.isClustered(), "the members to leave the destroyed cluster");
 				Assert.Null(nClusterNode.find("rcclusterone"));
 			}
 			finally
 			{
-				na.close();
-				nb.close();
-				nc.close();
-				a.stop();
-				b.stop();
-				c.stop();
+				stop(servers, na, nb, nc);
 			}
 		}
 
 		[Fact]
-		public void siteMadePrimeAndAdminFollowingTheMaster()
+		public void clusterWithoutInterRealmInterfaceIsRefused()
 		{
-			RealmServer a = new RealmServer("rcsitea", 0);
-			RealmServer b = new RealmServer("rcsiteb", 0);
-			a.start();
-			b.start();
+			RealmServer[] servers = start("rcnointera", "rcnointerb");
+			nRealmNode na = connect(servers[0]);
+			nRealmNode nb = connect(servers[1]);
+			try
+			{
+				nInterface nsp = nb.getInterfaceManager().findInterface("nsp0").getInterface();
+				nsp.setInterRealmAllow(false);
+				nb.getInterfaceManager().modInterface(nsp);
+				waitFor(() => !nb.getInterfaceManager().findInterface("nsp0").getInterface().isInterRealmAllow(), "the interface change");
+				nIllegalArgumentException refused = Assert.Throws<nIllegalArgumentException>(() => nClusterNode.create("rcnointer", new nClusterMemberConfiguration[] { new nClusterMemberConfiguration(na, true), new nClusterMemberConfiguration(nb, true) }));
+				Assert.Contains("rcnointerb", refused.Message);
+				Assert.Null(servers[0].getState().getClusterName());
+			}
+			finally
+			{
+				stop(servers, na, nb);
+			}
+		}
+
+		[Fact]
+		public void convertedClusterWithPrimeSiteFollowedToItsMasterAndOnToTheNext()
+		{
+			RealmServer[] servers = start("rcsitea", "rcsiteb");
+			RealmServer a = servers[0];
+			RealmServer b = servers[1];
 			nRealmNode na = connect(a);
 			nRealmNode nb = connect(b);
 			nRealmAdmin admin = null;
 			try
 			{
-				nClusterNode cluster = nClusterNode.create("rcsitecluster", new nClusterMemberConfiguration[] { new nClusterMemberConfiguration(nb, true), new nClusterMemberConfiguration(na, true) });
-				waitFor(() => allSeeMaster(cluster, "rcsiteb", 2), "both members to see the master", () => dump(cluster));
+				nb.createChannel(store("rcsitestore"), 0);
+				Progress progress = new Progress();
+				nClusterNode cluster = nClusterNode.create("rcsitecluster", new nClusterMemberConfiguration[] { new nClusterMemberConfiguration(na, true), new nClusterMemberConfiguration(nb, true) }, true, progress);
+				Assert.Equal(new string[] { "/rcsitestore:0" }, progress.myReports.ToArray());
+				Assert.True(nb.getSession().getChannels()[0].isClusterWide());
+				// the realm with the stores made the cluster, so it comes first
+				waitFor(() => allSeeMaster(cluster, "rcsiteb", 2), "both members to see the master");
+
 				nClusterSite site = cluster.createSite("east", "rcsitea");
 				site.setPrime(true);
-				waitFor(() => statusOf(cluster, "rcsitea") != null && statusOf(cluster, "rcsitea").hasSite() && statusOf(cluster, "rcsitea").getSite().isPrime(), "the member's site to become prime", () => dump(cluster) + a.getState().getClusterSignature() + " / " + b.getState().getClusterSignature());
+				waitFor(() => statusOf(cluster, "rcsitea").hasSite() && statusOf(cluster, "rcsitea").getSite().isPrime(), "the member's site to become prime");
 				Assert.Same(site, cluster.getSite("east"));
+				cluster.deleteSite(site);
+				waitFor(() => !statusOf(cluster, "rcsitea").hasSite(), "the member to leave the deleted site");
+				Assert.False(cluster.getSites().MoveNext());
 
 				admin = new nRealmAdmin(new nSessionAttributes(a.getAddress()), true);
 				Assert.True(admin.isConnectedToMaster());
 				Assert.Equal("rcsiteb", admin.getConnectedRealmName());
-				cluster.destroy();
+
+				b.stop();
+				waitFor(() => cluster.getMaster() != null && cluster.getMaster().Name.Equals("rcsitea"), "the next member to become master");
 			}
 			finally
 			{
@@ -221,10 +242,43 @@ namespace nAdminAPI.Tests
 				{
 					admin.close();
 				}
-				na.close();
-				nb.close();
-				a.stop();
-				b.stop();
+				stop(servers, na, nb);
+			}
+		}
+
+		[Fact]
+		public void clustersLinkedAndUnlinked()
+		{
+			RealmServer[] servers = start("rcremotea", "rcremoteb");
+			nRealmNode na = connect(servers[0]);
+			nRealmNode nb = connect(servers[1]);
+			try
+			{
+				nClusterNode east = nClusterNode.create("rcremoteeast", new nClusterMemberConfiguration[] { new nClusterMemberConfiguration(na, true) });
+				nClusterNode west = nClusterNode.create("rcremotewest", new nClusterMemberConfiguration[] { new nClusterMemberConfiguration(nb, true) });
+				east.registerRemoteCluster(west);
+				waitFor(() => listsRealm(na, "rcremoteb") && listsRealm(nb, "rcremotea"), "each cluster's realm to know the other's");
+				east.deregisterRemoteCluster(west);
+				waitFor(() => !listsRealm(na, "rcremoteb") && !listsRealm(nb, "rcremotea"), "the link to go");
+				east.destroy();
+				west.destroy();
+			}
+			finally
+			{
+				stop(servers, na, nb);
+			}
+		}
+
+		/// <summary>
+		/// Notes each store a conversion reports, with the stores it has left.
+		/// </summary>
+		private sealed class Progress : nClusterConversionStatus
+		{
+			internal readonly List<string> myReports = new List<string>();
+
+			public void status(string storeName, long currentEvent, long totalEvents, int storesRemaining)
+			{
+				myReports.Add(storeName + ":" + storesRemaining);
 			}
 		}
 	}

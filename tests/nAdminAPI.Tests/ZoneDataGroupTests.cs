@@ -10,6 +10,7 @@ using com.lanritro.nirvana.nAdmin;
 using com.lanritro.nirvana.nAdminAPI;
 using stubs.RealmServer;
 using Xunit;
+using static nAdminAPI.Tests.TestRealm;
 using nbaseAttributes = com.lanritro.nirvana.nbase.nChannelAttributes;
 using nEvent = com.lanritro.nirvana.nbase.events.nEvent;
 using nSchedulerRequest = com.lanritro.nirvana.nAdmin.events.nSchedulerRequest;
@@ -24,16 +25,6 @@ namespace nAdminAPI.Tests
 		private static nSessionAttributes address(RealmServer server)
 		{
 			return new nSessionAttributes("nsp://127.0.0.1:" + server.getPort());
-		}
-
-		private static void waitFor(Func<bool> condition, string what)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				Assert.True(watch.ElapsedMilliseconds < 20000, "timed out waiting for " + what);
-				Thread.Sleep(50);
-			}
 		}
 
 		/// <summary>
