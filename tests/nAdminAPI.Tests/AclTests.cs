@@ -13,6 +13,7 @@ namespace nAdminAPI.Tests
 	/// The realm's, a channel's or queue's and a folder's ACL, changed through one node and read back
 	/// through another and through nRealmAdmin (issue 6).
 	/// </summary>
+	[Collection(RealmRegistryCollection.sName)]
 	public class AclTests
 	{
 		private static nChannelAttributes attributes(string name)

@@ -18,6 +18,7 @@ namespace nAdminAPI.Tests
 	/// Channels and queues, the status stream's statistics and diagnostics, against a stand-in
 	/// realm server (issue 5).
 	/// </summary>
+	[Collection(RealmRegistryCollection.sName)]
 	public class ChannelTests
 	{
 		private static nChannelAttributes attributes(string name, int capacity, long ttl)

@@ -19,6 +19,7 @@ namespace nAdminAPI.Tests
 	/// Interfaces, their via lists and multicast configurations, changed through one node and seen
 	/// through another (issue 8).
 	/// </summary>
+	[Collection(RealmRegistryCollection.sName)]
 	public class InterfaceTests
 	{
 		private static RealmServer start(string realm)

@@ -10,19 +10,10 @@ using static nAdminAPI.Tests.TestRealm;
 namespace nAdminAPI.Tests
 {
 	/// <summary>
-	/// Runs the cluster tests alone: nRealmAdmin and nClusterNode keep process-wide registries
-	/// (sessions by realm, clusters by name) that other tests' closes clear.
-	/// </summary>
-	[CollectionDefinition("RealmClusterTests", DisableParallelization = true)]
-	public class RealmClusterCollection
-	{
-	}
-
-	/// <summary>
 	/// Several realms: realm links and mount points, clusters, following the master (issue 11).
 	/// Realm names are lower case: nRealmAdmin compares lower-cased names with the names it is given.
 	/// </summary>
-	[Collection("RealmClusterTests")]
+	[Collection(RealmRegistryCollection.sName)]
 	public class RealmClusterTests
 	{
 		/// <summary>

@@ -34,4 +34,15 @@ namespace nAdminAPI.Tests
 			}
 		}
 	}
+
+	/// <summary>
+	/// The test classes that use nRealmAdmin or clusters run alone, one after another: nRealmAdmin
+	/// and nClusterNode keep process-wide registries (sessions by realm, clusters by name) that any
+	/// instance's close clears.
+	/// </summary>
+	[CollectionDefinition(sName, DisableParallelization = true)]
+	public class RealmRegistryCollection
+	{
+		internal const string sName = "RealmRegistries";
+	}
 }
