@@ -2,9 +2,7 @@
 // client timeouts, join information).
 using System;
 using System.Collections;
-using System.IO;
 using com.lanritro.foundation.configuration;
-using com.lanritro.foundation.io;
 using com.lanritro.nirvana.client;
 using com.lanritro.nirvana.nAdmin.events;
 using com.lanritro.nirvana.nbase;
@@ -69,17 +67,11 @@ namespace stubs.RealmServer
 		/// </summary>
 		private nEvent clientTimeouts(nTimeOutUpdate request)
 		{
-			// nTimeOutUpdate has no getters: its values are read back from its wire form (after the
-			// request id: four longs, then five ints)
-			MemoryStream bytes = new MemoryStream();
-			request.performWrite(new fEventOutputStream(bytes));
-			fEventInputStream values = new fEventInputStream(new MemoryStream(bytes.ToArray()));
-			values.readInt();
+			long[] values = request.getValues();
 			fConfigObject change = new fConfigObject(sClientTimeoutGroup, null, false);
 			for (int i = 0; i < sClientTimeoutKeys.Length; i++)
 			{
-				long value = i < 4 ? values.readLong() : values.readInt();
-				change.changeKeyValuePair(sClientTimeoutKeys[i], value.ToString(), true);
+				change.changeKeyValuePair(sClientTimeoutKeys[i], values[i].ToString(), true);
 			}
 			ArrayList changes = new ArrayList();
 			changes.Add(change);

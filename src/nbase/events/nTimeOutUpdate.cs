@@ -46,6 +46,15 @@ namespace com.lanritro.nirvana.nbase.events
 		}
 
 		/// <summary>
+		/// The values in the order of the constructor: the four waits, then low, high, block, access,
+		/// push.
+		/// </summary>
+		public virtual long[] getValues()
+		{
+			return new long[] { myEventWait, myDiscWait, myTxPubWait, myKaWait, myLow, myHigh, myBlock, myAccess, myPush };
+		}
+
+		/// <summary>
 		/// Order: the four waits (long), then low, high, block, access, push (int).
 		/// </summary>
 		public override void performRead(fEventInputStream eis)
