@@ -11,7 +11,6 @@ namespace nAdminAPI.Tests
 {
 	/// <summary>
 	/// Several realms: realm links and mount points, clusters, following the master (issue 11).
-	/// Realm names are lower case: nRealmAdmin compares lower-cased names with the names it is given.
 	/// </summary>
 	[Collection(RealmRegistryCollection.sName)]
 	public class RealmClusterTests
