@@ -49,14 +49,6 @@ namespace com.lanritro.nirvana.client
 			}
 		}
 
-		protected virtual void clearChanged()
-		{
-			lock (myObservers)
-			{
-				myChangedFlag = false;
-			}
-		}
-
 		public virtual void notifyObservers()
 		{
 			notifyObservers(null);

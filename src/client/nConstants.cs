@@ -10,11 +10,11 @@ namespace com.lanritro.nirvana.client
 	public static class nConstants
 	{
 		private static int sWriteHandlerType;
-		private static long sEventWait = 5000;
-		private static long sRequestTimeout = 60000;
-		private static long sReconnectWait = 1000;
-		private static int sSocketReceiveBufferSize = 64 * 1024;
-		private static int sSocketSendBufferSize = 64 * 1024;
+		private const long sEventWait = 5000;
+		private const long sRequestTimeout = 60000;
+		private const long sReconnectWait = 1000;
+		private const int sSocketReceiveBufferSize = 64 * 1024;
+		private const int sSocketSendBufferSize = 64 * 1024;
 
 		/// <summary>
 		/// How sessions write to their socket: 1 sends each request at once (no Nagle delay), which
@@ -66,11 +66,6 @@ namespace com.lanritro.nirvana.client
 			return sEventWait;
 		}
 
-		public static void setEVENTWAIT(long eventWait)
-		{
-			sEventWait = eventWait;
-		}
-
 		/// <summary>
 		/// Milliseconds a session waits for the reply to a request before nRequestTimedOutException.
 		/// </summary>
@@ -79,22 +74,12 @@ namespace com.lanritro.nirvana.client
 			return sRequestTimeout;
 		}
 
-		public static void setRequestTimeout(long timeout)
-		{
-			sRequestTimeout = timeout;
-		}
-
 		/// <summary>
 		/// Milliseconds a session that lost its connection waits between reconnect attempts.
 		/// </summary>
 		public static long getReconnectWait()
 		{
 			return sReconnectWait;
-		}
-
-		public static void setReconnectWait(long wait)
-		{
-			sReconnectWait = wait;
 		}
 
 		/// <summary>

@@ -56,11 +56,6 @@ namespace com.lanritro.nirvana.client
 			return myProperties;
 		}
 
-		public virtual void setProperties(nEventProperties properties)
-		{
-			myProperties = properties;
-		}
-
 		/// <summary>
 		/// The id the server stored the event under; -1 for an event not received from the server.
 		/// </summary>

@@ -56,34 +56,14 @@ namespace com.lanritro.nirvana.client
 		public virtual void writeExternal(fEventOutputStream oos)
 		{
 			oos.writeString(myName);
-			if (myProtocols == null)
-			{
-				oos.writeInt(-1);
-			}
-			else
-			{
-				oos.writeInt(myProtocols.Length);
-				foreach (string protocol in myProtocols)
-				{
-					oos.writeString(protocol);
-				}
-			}
+			oos.writeStringArray(myProtocols);
 			oos.writeString(myMountPoint);
 		}
 
 		public virtual void readExternal(fEventInputStream ois)
 		{
 			myName = ois.readString();
-			int count = ois.readInt();
-			myProtocols = null;
-			if (count >= 0)
-			{
-				myProtocols = new string[count];
-				for (int i = 0; i < count; i++)
-				{
-					myProtocols[i] = ois.readString();
-				}
-			}
+			myProtocols = ois.readStringArray();
 			myMountPoint = ois.readString();
 		}
 

@@ -257,8 +257,7 @@ namespace stubs.RealmServer
 		{
 			lock (this)
 			{
-				nChannelAttributes before = new nChannelAttributes();
-				before.copy(myChannel.getAttributes());
+				nChannelAttributes before = ChannelRequests.copy(myChannel.getAttributes());
 				myChannel.getAttributes().setMaxEvents(capacity);
 				myChannel.getAttributes().setTTL(ttl);
 				myChannel.getAttributes().setType(type);

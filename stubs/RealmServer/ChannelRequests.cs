@@ -12,7 +12,7 @@ using nId = com.lanritro.nirvana.nbase.events.nId;
 namespace stubs.RealmServer
 {
 	/// <summary>
-	/// The client library's store requests (ids 20-35, see nClientRequestId): create, delete and list
+	/// The client library's store requests (ids 20-35, see nId): create, delete and list
 	/// channels and queues; publish, push, peek and purge events; add, delete and list joins; add
 	/// and delete known realms. Each answers from the realm's state and changes it; admin sessions
 	/// are told of each change inside an nAdminContainer. Events published to a channel pass on
@@ -37,28 +37,28 @@ namespace stubs.RealmServer
 		{
 			switch (request.getId())
 			{
-				case nClientRequestId.CREATE_CHANNEL_ID:
+				case nId.CREATE_CHANNEL_ID:
 					return create((nCreateChannelRequest) request);
-				case nClientRequestId.DELETE_CHANNEL_ID:
+				case nId.DELETE_CHANNEL_ID:
 					return delete((nDeleteChannelRequest) request);
-				case nClientRequestId.CHANNEL_LIST_ID:
+				case nId.CHANNEL_LIST_ID:
 					return list((nChannelListRequest) request);
-				case nClientRequestId.PUBLISH_ID:
-				case nClientRequestId.QUEUE_PUSH_ID:
+				case nId.PUBLISH_ID:
+				case nId.QUEUE_PUSH_ID:
 					return publish((nPublishRequest) request);
-				case nClientRequestId.PURGE_ID:
+				case nId.PURGE_ID:
 					return purge((nPurgeRequest) request);
-				case nClientRequestId.QUEUE_PEEK_ID:
+				case nId.QUEUE_PEEK_ID:
 					return peek((nQueuePeekRequest) request);
-				case nClientRequestId.JOIN_ID:
+				case nId.JOIN_ID:
 					return join((nJoinRequest) request);
-				case nClientRequestId.DELETE_JOIN_ID:
+				case nId.DELETE_JOIN_REQUEST_ID:
 					return deleteJoin((nDeleteJoinRequest) request);
-				case nClientRequestId.JOIN_INFO_ID:
+				case nId.JOIN_INFO_ID:
 					return joinInfo((nJoinInfoRequest) request);
-				case nClientRequestId.ADD_REALM_ID:
+				case nId.ADD_REALM_ID:
 					return addRealm((nAddRealmRequest) request);
-				case nClientRequestId.DELETE_REALM_ID:
+				case nId.DELETE_REALM_ID:
 					return deleteRealm((nDeleteRealmRequest) request);
 				default:
 					return null;
@@ -126,7 +126,7 @@ namespace stubs.RealmServer
 			ChannelRecord record = myHandlers.findChannel(request.getChannelAttributes());
 			if (record == null || record.isQueue() != request.isQueue() || !myState.removeChannel(record))
 			{
-				return notFound(request.getChannelAttributes());
+				return RequestHandlers.channelNotFound(request.getChannelAttributes());
 			}
 			myHandlers.pushAdmin(new nDeleteChannel(copy(record.getAttributes())));
 			return request;
@@ -152,7 +152,7 @@ namespace stubs.RealmServer
 		private nEvent publish(nPublishRequest request)
 		{
 			ChannelRecord record = myState.findChannel(request.getChannelId());
-			bool toQueue = request.getId() == nClientRequestId.QUEUE_PUSH_ID;
+			bool toQueue = request.getId() == nId.QUEUE_PUSH_ID;
 			if (record == null || record.isQueue() != toQueue)
 			{
 				return new nExceptionEvent(nExceptionFactory.CHANNEL_NOT_FOUND, "No " + (toQueue ? "queue" : "channel") + " with id " + request.getChannelId());
@@ -267,7 +267,7 @@ namespace stubs.RealmServer
 			ChannelRecord record = myState.findChannel(request.getChannelId());
 			if (record == null)
 			{
-				return new nExceptionEvent(nExceptionFactory.CHANNEL_NOT_FOUND, "No channel or queue with id " + request.getChannelId());
+				return RequestHandlers.channelNotFound("with id " + request.getChannelId());
 			}
 			request.setPurgedCount(record.purge(request.getStartEID(), request.getEndEID()));
 			return request;
@@ -320,7 +320,7 @@ namespace stubs.RealmServer
 				local = myHandlers.findChannel(destination);
 				if (local == null)
 				{
-					return notFound(destination);
+					return RequestHandlers.channelNotFound(destination);
 				}
 				if (local == source)
 				{
@@ -384,11 +384,6 @@ namespace stubs.RealmServer
 			}
 			myHandlers.pushAdmin(new nRealmSubscriber(nId.DELETE_REALM_SUBSCRIBER_ID, request.getRealm()));
 			return request;
-		}
-
-		private static nEvent notFound(nChannelAttributes attributes)
-		{
-			return new nExceptionEvent(nExceptionFactory.CHANNEL_NOT_FOUND, "No channel or queue " + (attributes.getName() != null ? attributes.getName() : "with id " + attributes.getUniqueId()));
 		}
 
 		internal static nChannelAttributes copy(nChannelAttributes attributes)

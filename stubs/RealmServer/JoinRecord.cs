@@ -106,7 +106,7 @@ namespace stubs.RealmServer
 		/// </summary>
 		public virtual string getCounter(string source, string realm)
 		{
-			string destination = myLocal != null ? myLocal.getName() + "@" + realm : myRemote.getName() + "@" + myRemote.getRealm().getName();
+			string destination = myLocal != null ? myLocal.getName() + "@" + realm : getDestinationName();
 			return source + ":" + destination + ">" + Interlocked.Read(ref myCount);
 		}
 	}

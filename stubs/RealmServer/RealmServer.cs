@@ -68,7 +68,7 @@ namespace stubs.RealmServer
 				{
 					myState = new RealmState(myRealmName, sHost, myPort);
 				}
-				myStartTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+				myStartTime = now();
 				myHandlers = new RequestHandlers(this, myState);
 				myListener = listener;
 				myAcceptThread = new Thread(acceptLoop);
@@ -232,6 +232,14 @@ namespace stubs.RealmServer
 			// one accept thread, idle between connections
 			return new com.lanritro.nirvana.nbase.nInterfaceStatus(interfaceName, getBytesReceived(), getBytesSent(),
 				Interlocked.Read(ref myAccepted), Interlocked.Read(ref myRefused), 0, 0, 0, 1, readBW, writeBW, reads, writes);
+		}
+
+		/// <summary>
+		/// The time now, in ms since 1970 (as the status stream and connection counters give it).
+		/// </summary>
+		internal static long now()
+		{
+			return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 		}
 
 		internal virtual RequestHandlers getHandlers()

@@ -36,11 +36,7 @@ namespace stubs.RealmServer
 				}
 				foreach (fAclEntry entry in entries)
 				{
-					myRealmAcl.remove(entry.getSubject().getName());
-					if (command != nACLEntryRequests.sDel)
-					{
-						myRealmAcl.add(copy(entry));
-					}
+					setEntry(myRealmAcl, entry, command == nACLEntryRequests.sDel);
 				}
 				return null;
 			}
@@ -155,11 +151,7 @@ namespace stubs.RealmServer
 			lock (this)
 			{
 				fAclList list = new fAclList();
-				IEnumerator<fAclEntry> entries = getAcl(store).getIterator();
-				while (entries.MoveNext())
-				{
-					list.add(copy(entries.Current));
-				}
+				replace(list, getAcl(store));
 				return list;
 			}
 		}
@@ -182,6 +174,9 @@ namespace stubs.RealmServer
 			return held != null || !remove;
 		}
 
+		/// <summary>
+		/// Makes acl hold copies of the entries of the other list, and only those.
+		/// </summary>
 		private static void replace(fAclList acl, fAclList entries)
 		{
 			acl.clear();

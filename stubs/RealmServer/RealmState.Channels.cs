@@ -18,17 +18,19 @@ namespace stubs.RealmServer
 		/// <summary>How many transaction records the transaction channel keeps.</summary>
 		public const int sTransactionChannelCapacity = 1000;
 
-		private ChannelRecord myTransactionChannel;
+		private readonly ChannelRecord myTransactionChannel;
 
 		/// <summary>
-		/// Adds the realm's transaction channel (called once, when the realm is made).
+		/// Adds one of the realm's own stores (the status channel, the transaction channel) under the
+		/// next unique id, kept in memory with an empty ACL; called when the realm is made.
 		/// </summary>
-		private void createTransactionChannel()
+		private ChannelRecord addRealmChannel(string name, int capacity, bool statusChannel)
 		{
-			nChannelAttributes tx = new nChannelAttributes(sTransactionChannelName, sTransactionChannelCapacity, 0, sStatusChannelType);
-			tx.setUniqueId(myNextUniqueId++);
-			myTransactionChannel = new ChannelRecord(new nSecureChannel(tx, new fAclList()), 0, false);
-			myChannels[sTransactionChannelName] = myTransactionChannel;
+			nChannelAttributes attributes = new nChannelAttributes(name, capacity, 0, sStatusChannelType);
+			attributes.setUniqueId(myNextUniqueId++);
+			ChannelRecord record = new ChannelRecord(new nSecureChannel(attributes, new fAclList()), 0, statusChannel);
+			myChannels[name] = record;
+			return record;
 		}
 
 		/// <summary>
@@ -37,6 +39,16 @@ namespace stubs.RealmServer
 		public virtual ChannelRecord getTransactionChannel()
 		{
 			return myTransactionChannel;
+		}
+
+		/// <summary>
+		/// Whether the record is the realm's store of its name (it was not deleted). Call with the state
+		/// locked.
+		/// </summary>
+		private bool holds(ChannelRecord record)
+		{
+			ChannelRecord held;
+			return myChannels.TryGetValue(record.getName(), out held) && held == record;
 		}
 
 		/// <summary>
@@ -57,8 +69,7 @@ namespace stubs.RealmServer
 		{
 			lock (this)
 			{
-				ChannelRecord held;
-				if (!myChannels.TryGetValue(record.getName(), out held) || held != record)
+				if (!holds(record))
 				{
 					return null;
 				}

@@ -86,8 +86,7 @@ namespace stubs.RealmServer
 				myConversion.RemoveAt(0);
 				lock (store)
 				{
-					before = new nChannelAttributes();
-					before.copy(store.getAttributes());
+					before = ChannelRequests.copy(store.getAttributes());
 					store.getAttributes().setClusterWide(true);
 				}
 				int events = store.getEvents().Count;
@@ -226,17 +225,6 @@ namespace stubs.RealmServer
 				}
 				dropUnusedSites();
 				return true;
-			}
-		}
-
-		/// <summary>
-		/// Whether the realm is a member of the cluster the realm is in.
-		/// </summary>
-		public virtual bool isClusterMember(string realm)
-		{
-			lock (this)
-			{
-				return findClusterMember(realm) != null;
 			}
 		}
 

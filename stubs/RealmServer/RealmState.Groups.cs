@@ -84,20 +84,16 @@ namespace stubs.RealmServer
 					return "No security group to delete";
 				}
 				List<fAclGroup> gone = new List<fAclGroup>();
-				foreach (string name in names)
+				string refusal = findSecurityGroups(names, gone);
+				if (refusal != null)
 				{
-					fAclGroup group = findSecurityGroup(name);
-					if (group == null)
-					{
-						return "No security group " + name;
-					}
-					gone.Add(group);
+					return refusal;
 				}
 				List<fAclList> acls = new List<fAclList>();
 				acls.Add(myRealmAcl);
 				foreach (ChannelRecord record in myChannels.Values)
 				{
-					acls.Add(record.getSecureChannel().getACL());
+					acls.Add(getAcl(record));
 				}
 				foreach (fAclGroup group in gone)
 				{

@@ -78,12 +78,9 @@ namespace stubs.RealmServer
 			createConfiguration();
 			fSocketConfig nsp = new fSocketConfig("nsp0", host, port);
 			myInterfaces.Add(new nDriverStatus(nsp, sInterfaceStarted, null));
-			nChannelAttributes status = new nChannelAttributes(sStatusChannelName, sStatusChannelCapacity, 0, sStatusChannelType);
-			status.setUniqueId(myNextUniqueId++);
-			myStatusChannel = new ChannelRecord(new nSecureChannel(status, new fAclList()), 0, true);
-			myChannels[sStatusChannelName] = myStatusChannel;
+			myStatusChannel = addRealmChannel(sStatusChannelName, sStatusChannelCapacity, true);
 			myDefaultGroupId = myNextUniqueId++;
-			createTransactionChannel();
+			myTransactionChannel = addRealmChannel(sTransactionChannelName, sTransactionChannelCapacity, false);
 		}
 
 		private void createConfiguration()
@@ -396,8 +393,7 @@ namespace stubs.RealmServer
 			List<ChannelRecord> others;
 			lock (this)
 			{
-				ChannelRecord held;
-				if (!myChannels.TryGetValue(record.getName(), out held) || held != record)
+				if (!holds(record))
 				{
 					return false;
 				}

@@ -94,15 +94,28 @@ namespace stubs.RealmServer
 		/// </summary>
 		private void beginAudit(RequestContext context, nEvent request)
 		{
-			switch (request.getId())
+			if (isAclRequest(request.getId()))
+			{
+				Monitor.Enter(myAclChangeLock);
+				context.myAclsBefore = myState.snapshotAcls();
+			}
+		}
+
+		/// <summary>
+		/// The requests (and pushed changes) that change ACLs of the realm or its stores; their records
+		/// come from comparing the ACLs before and after the request.
+		/// </summary>
+		private static bool isAclRequest(int id)
+		{
+			switch (id)
 			{
 				case nAdminId.SECURITY_REQUEST_NODE_ID:
 				case nAdminId.CHANNEL_SET_ACL_ID:
 				case nAdminId.REALM_SET_ACL_ID:
 				case nAdminId.CONTAINER_SET_ACL_ID:
-					Monitor.Enter(myAclChangeLock);
-					context.myAclsBefore = myState.snapshotAcls();
-					break;
+					return true;
+				default:
+					return false;
 			}
 		}
 
@@ -167,7 +180,7 @@ namespace stubs.RealmServer
 		private void audit(nEvent change)
 		{
 			RequestContext context = sRequest;
-			if (context == null)
+			if (context == null || isAclRequest(change.getId()))
 			{
 				return;
 			}
@@ -192,11 +205,6 @@ namespace stubs.RealmServer
 				case nId.DELETE_REALM_SUBSCRIBER_ID:
 					record(context, nAuditRecord.sRealm, change.getId() == nId.CREATE_REALM_SUBSCRIBER_ID ? nAuditRecord.sModify : nAuditRecord.sDelete,
 						"realm " + ((nRealmSubscriber) change).getRealm().getName());
-					break;
-				case nAdminId.SECURITY_REQUEST_NODE_ID:
-				case nAdminId.CHANNEL_SET_ACL_ID:
-				case nAdminId.REALM_SET_ACL_ID:
-				case nAdminId.CONTAINER_SET_ACL_ID:
 					break;
 				case nAdminId.INTERFACE_VIAS_SET_ACL_ID:
 					record(context, nAuditRecord.sInterface, nAuditRecord.sChange, "interface " + ((nSecurityEvent) change).Name + " via list");

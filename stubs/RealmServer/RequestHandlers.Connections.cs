@@ -1,7 +1,6 @@
 // A stand-in for the realm server: who is told of sessions using a channel, sessions that close, and connections an admin removes.
 using System;
 using System.Collections.Generic;
-using com.lanritro.foundation.security;
 using com.lanritro.nirvana.nAdmin.events;
 using com.lanritro.nirvana.nbase.events;
 
@@ -47,7 +46,7 @@ namespace stubs.RealmServer
 					listeners.Add(con);
 					foreach (ServerConnection subscriber in record.getSubscribers())
 					{
-						con.send(channelConnectionUpdate(record, subscriber, nConnectionUpdate.NEW_CONNECTION));
+						con.send(connectionUpdate(record.getUniqueId(), subscriber, nConnectionUpdate.NEW_CONNECTION));
 					}
 				}
 			}
@@ -87,18 +86,13 @@ namespace stubs.RealmServer
 				List<ServerConnection> listeners;
 				if (myChannelConnectionListeners.TryGetValue(record.getUniqueId(), out listeners))
 				{
-					nConnectionUpdate update = channelConnectionUpdate(record, con, state);
+					nConnectionUpdate update = connectionUpdate(record.getUniqueId(), con, state);
 					foreach (ServerConnection listener in listeners)
 					{
 						listener.send(update);
 					}
 				}
 			}
-		}
-
-		private static nConnectionUpdate channelConnectionUpdate(ChannelRecord record, ServerConnection con, int state)
-		{
-			return new nConnectionUpdate(record.getUniqueId(), state, con.getId(), new fSubject(con.getSubject()), "nsp");
 		}
 
 		/// <summary>

@@ -124,14 +124,14 @@ namespace stubs.RealmServer
 					return connectionSubscribe(con, (nConnectionSubscribe) request);
 				case nId.TIMEOUT_UPDATE_ID:
 					return clientTimeouts((nTimeOutUpdate) request);
-				case nClientRequestId.LAST_EID_ID:
+				case nId.LAST_EID_ID:
 					return lastEID((nLastEIDRequest) request);
-				case nClientRequestId.UNSUBSCRIBE_ID:
+				case nId.UNSUBSCRIBE_ID:
 					return unsubscribe(con, (nUnsubscribeRequest) request);
-				case nClientRequestId.MASTER_REALM_ID:
+				case nId.MASTER_REALM_ID:
 					((nMasterRealmRequest) request).setMaster(myState.getMasterRealm());
 					return request;
-				case nClientRequestId.DATA_GROUP_ID:
+				case nId.DATA_GROUP_ID:
 					return dataGroups(con, (nDataGroupEvent) request);
 				case nId.CHANNEL_CHANGE_ATTRIBUTES_ID:
 					return changeAttributes((nChangeAttributes) request);
@@ -299,7 +299,7 @@ namespace stubs.RealmServer
 			{
 				foreach (ServerConnection other in myServer.getSessions())
 				{
-					con.send(connectionUpdate(other, nConnectionUpdate.NEW_CONNECTION));
+					con.send(connectionUpdate(0, other, nConnectionUpdate.NEW_CONNECTION));
 				}
 			}
 			return null;
@@ -307,7 +307,7 @@ namespace stubs.RealmServer
 
 		private void pushConnectionUpdate(ServerConnection con, int state)
 		{
-			nConnectionUpdate update = connectionUpdate(con, state);
+			nConnectionUpdate update = connectionUpdate(0, con, state);
 			foreach (ServerConnection listener in myServer.getConnections())
 			{
 				if (listener != con && listener.getConnectionListener())
@@ -317,9 +317,12 @@ namespace stubs.RealmServer
 			}
 		}
 
-		private static nConnectionUpdate connectionUpdate(ServerConnection con, int state)
+		/// <summary>
+		/// An update about the session: realm-wide (channel id 0) or about the channel with that unique id.
+		/// </summary>
+		private static nConnectionUpdate connectionUpdate(long channelId, ServerConnection con, int state)
 		{
-			return new nConnectionUpdate(0, state, con.getId(), new fSubject(con.getSubject()), "nsp");
+			return new nConnectionUpdate(channelId, state, con.getId(), new fSubject(con.getSubject()), "nsp");
 		}
 
 		/// <summary>
@@ -392,9 +395,17 @@ namespace stubs.RealmServer
 			return reply;
 		}
 
-		private static nEvent channelNotFound(string name)
+		internal static nEvent channelNotFound(string name)
 		{
 			return new nExceptionEvent(nExceptionFactory.CHANNEL_NOT_FOUND, "No channel or queue " + name);
+		}
+
+		/// <summary>
+		/// No channel or queue as the attributes name it: by name, or by unique id when they have none.
+		/// </summary>
+		internal static nEvent channelNotFound(nChannelAttributes attributes)
+		{
+			return channelNotFound(attributes.getName() != null ? attributes.getName() : "with id " + attributes.getUniqueId());
 		}
 	}
 }

@@ -23,7 +23,6 @@ namespace stubs.RealmServer
 		private readonly string myId;
 		private readonly string myHost;
 		private readonly long myConnectTime;
-		private Thread myReader;
 		private volatile bool isClosed;
 		private volatile bool hasLoggedIn;
 		private volatile bool isConnectionListener;
@@ -46,7 +45,7 @@ namespace stubs.RealmServer
 			myHost = remote.Address.ToString();
 			myId = myHost + ":" + remote.Port + "/" + number;
 			myConnection = new fBaseConnection(new CountingStream(client, this), myId);
-			myConnectTime = now();
+			myConnectTime = RealmServer.now();
 		}
 
 		/// <summary>
@@ -54,10 +53,10 @@ namespace stubs.RealmServer
 		/// </summary>
 		public virtual void start()
 		{
-			myReader = new Thread(readLoop);
-			myReader.IsBackground = true;
-			myReader.Name = "RealmServer " + myServer.getRealmName() + " session " + myId;
-			myReader.Start();
+			Thread reader = new Thread(readLoop);
+			reader.IsBackground = true;
+			reader.Name = "RealmServer " + myServer.getRealmName() + " session " + myId;
+			reader.Start();
 		}
 
 		/// <summary>
@@ -142,7 +141,7 @@ namespace stubs.RealmServer
 			{
 				myConnection.writeEvent(evt);
 				Interlocked.Increment(ref mySentCount);
-				Interlocked.Exchange(ref mySentTime, now());
+				Interlocked.Exchange(ref mySentTime, RealmServer.now());
 				mySentEventId = evt.getId();
 			}
 			catch (IOException e)
@@ -157,7 +156,7 @@ namespace stubs.RealmServer
 		/// </summary>
 		public virtual nConnectionStatus getStatus()
 		{
-			return new nConnectionStatus(myId, 0, now() - myConnectTime, Interlocked.Read(ref mySentBytes), Interlocked.Read(ref mySentTime),
+			return new nConnectionStatus(myId, 0, RealmServer.now() - myConnectTime, Interlocked.Read(ref mySentBytes), Interlocked.Read(ref mySentTime),
 				Interlocked.Read(ref mySentCount), mySentEventId, Interlocked.Read(ref myReceivedBytes), Interlocked.Read(ref myReceivedTime),
 				Interlocked.Read(ref myReceivedCount), myReceivedEventId, 0);
 		}
@@ -209,18 +208,13 @@ namespace stubs.RealmServer
 					}
 				}
 				Interlocked.Increment(ref myReceivedCount);
-				Interlocked.Exchange(ref myReceivedTime, now());
+				Interlocked.Exchange(ref myReceivedTime, RealmServer.now());
 				myReceivedEventId = evt.getId();
 				isHandling = true;
 				myServer.getHandlers().handle(this, evt);
 				isHandling = false;
 			}
 			close();
-		}
-
-		private static long now()
-		{
-			return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 		}
 
 		/// <summary>

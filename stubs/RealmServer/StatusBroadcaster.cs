@@ -30,7 +30,6 @@ namespace stubs.RealmServer
 		private readonly RealmServer myServer;
 		private readonly RealmState myState;
 		private readonly object myWait = new object();
-		private Thread myThread;
 		private bool isStopped;
 		private long myStreamEID;
 		private long myFanoutLatency;
@@ -47,12 +46,12 @@ namespace stubs.RealmServer
 
 		public virtual void start()
 		{
-			myLastTime = now();
+			myLastTime = RealmServer.now();
 			myLastBroadcast = myLastTime;
-			myThread = new Thread(run);
-			myThread.IsBackground = true;
-			myThread.Name = "RealmServer " + myState.getName() + " status";
-			myThread.Start();
+			Thread thread = new Thread(run);
+			thread.IsBackground = true;
+			thread.Name = "RealmServer " + myState.getName() + " status";
+			thread.Start();
 		}
 
 		public virtual void stop()
@@ -72,7 +71,7 @@ namespace stubs.RealmServer
 				{
 					// the interval is read at least every sIntervalCheck ms, so a configuration
 					// change takes effect within that time
-					long wait = myLastBroadcast + myState.getStatusInterval() - now();
+					long wait = myLastBroadcast + myState.getStatusInterval() - RealmServer.now();
 					if (wait > 0)
 					{
 						Monitor.Wait(myWait, TimeSpan.FromMilliseconds(Math.Min(wait, sIntervalCheck)));
@@ -81,12 +80,12 @@ namespace stubs.RealmServer
 					{
 						return;
 					}
-					if (now() < myLastBroadcast + myState.getStatusInterval())
+					if (RealmServer.now() < myLastBroadcast + myState.getStatusInterval())
 					{
 						continue;
 					}
 				}
-				myLastBroadcast = now();
+				myLastBroadcast = RealmServer.now();
 				try
 				{
 					broadcast();
@@ -120,7 +119,7 @@ namespace stubs.RealmServer
 			}));
 			// the stream goes to the sessions that are data streams (logged in with a listener)
 			List<ServerConnection> streams = sessions.FindAll(delegate (ServerConnection con) { return myState.isDataStream(con.getId()); });
-			long start = now();
+			long start = RealmServer.now();
 			foreach (nEventProperties props in stream)
 			{
 				nPublished evt = new nPublished(0, ++myStreamEID, null, null, props);
@@ -130,7 +129,7 @@ namespace stubs.RealmServer
 				}
 				myState.countDataStream(streams.Count);
 			}
-			myFanoutLatency = now() - start;
+			myFanoutLatency = RealmServer.now() - start;
 			// subscribers read the properties of every status channel event, so it carries some
 			nEventProperties status = new nEventProperties();
 			status.put("Realm", myState.getName());
@@ -149,7 +148,7 @@ namespace stubs.RealmServer
 			props.put("Connections", myState.getTotalConnections());
 			props.put("Current", (long) current);
 			props.put("Start", myServer.getStartTime());
-			props.put("Now", now());
+			props.put("Now", RealmServer.now());
 			props.put("Threads", threads());
 			props.put("Realms", myState.getRealmCount());
 			// publishing is never paused here
@@ -220,7 +219,7 @@ namespace stubs.RealmServer
 		/// </summary>
 		private nEventProperties interfaceStatus()
 		{
-			long time = now();
+			long time = RealmServer.now();
 			long received = myServer.getBytesReceived();
 			long sent = myServer.getBytesSent();
 			long elapsed = Math.Max(1, time - myLastTime);
@@ -242,7 +241,7 @@ namespace stubs.RealmServer
 		private byte[] serverStatus(int current)
 		{
 			long total = totalMemory();
-			nServerStatus status = new nServerStatus(myState.getName(), now(), myServer.getStartTime(), freeMemory(total), total,
+			nServerStatus status = new nServerStatus(myState.getName(), RealmServer.now(), myServer.getStartTime(), freeMemory(total), total,
 				threads(), myState.getPublished(), myState.getConsumed(), current);
 			MemoryStream bytes = new MemoryStream();
 			status.writeExternal(new fEventOutputStream(bytes));
@@ -300,11 +299,6 @@ namespace stubs.RealmServer
 				count += GC.CollectionCount(generation);
 			}
 			return count;
-		}
-
-		private static long now()
-		{
-			return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 		}
 	}
 }

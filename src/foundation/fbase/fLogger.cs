@@ -15,15 +15,10 @@ namespace com.lanritro.foundation.fbase
 		/// </summary>
 		public static fLogger log = new fLogger();
 
-		private static volatile int sLevel = fLog.WARN;
-
 		/// <summary>
-		/// Sets the lowest level that is written.
+		/// The lowest level that is written.
 		/// </summary>
-		public static void setLevel(int level)
-		{
-			sLevel = level;
-		}
+		private const int sLevel = fLog.WARN;
 
 		/// <summary>
 		/// True if a message of this level would be written.

@@ -99,6 +99,24 @@ namespace com.lanritro.foundation.io
 		}
 
 		/// <summary>
+		/// Reads an int count (negative = null) and that many strings.
+		/// </summary>
+		public virtual string[] readStringArray()
+		{
+			int count = readInt();
+			if (count < 0)
+			{
+				return null;
+			}
+			string[] values = new string[count];
+			for (int i = 0; i < count; i++)
+			{
+				values[i] = readString();
+			}
+			return values;
+		}
+
+		/// <summary>
 		/// Reads an event id (-1 = null), builds the empty event with the current factory and fills it
 		/// from the stream.
 		/// </summary>

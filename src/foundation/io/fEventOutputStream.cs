@@ -76,6 +76,23 @@ namespace com.lanritro.foundation.io
 		}
 
 		/// <summary>
+		/// Writes the int count (-1 for null) and then each string.
+		/// </summary>
+		public virtual void writeStringArray(string[] values)
+		{
+			if (values == null)
+			{
+				writeInt(-1);
+				return;
+			}
+			writeInt(values.Length);
+			for (int i = 0; i < values.Length; i++)
+			{
+				writeString(values[i]);
+			}
+		}
+
+		/// <summary>
 		/// Writes the event id (-1 for null) and then the event's own fields.
 		/// </summary>
 		public virtual void writeEvent(fBaseEvent evt)

@@ -33,34 +33,6 @@ namespace com.lanritro.foundation.security
 			return myPriv;
 		}
 
-		public virtual void setPriv(long priv)
-		{
-			myPriv = priv;
-		}
-
-		/// <summary>
-		/// True if privilege bit number bit is set.
-		/// </summary>
-		public virtual bool hasPrivilege(int bit)
-		{
-			return (myPriv & (1L << bit)) != 0;
-		}
-
-		/// <summary>
-		/// Sets or clears privilege bit number bit.
-		/// </summary>
-		public virtual void setPrivilege(int bit, bool value)
-		{
-			if (value)
-			{
-				myPriv |= 1L << bit;
-			}
-			else
-			{
-				myPriv &= ~(1L << bit);
-			}
-		}
-
 		public virtual void writeExternal(fEventOutputStream eos)
 		{
 			mySubject.writeExternal(eos);

@@ -16,7 +16,7 @@ namespace com.lanritro.nirvana.nbase.events
 		private string myClusterName;
 		private string myLocalClusterName;
 
-		public nAddRealmRequest() : base(nClientRequestId.ADD_REALM_ID)
+		public nAddRealmRequest() : base(nId.ADD_REALM_ID)
 		{
 		}
 
@@ -24,7 +24,7 @@ namespace com.lanritro.nirvana.nbase.events
 		/// <param name="clusterLink">true to link two clusters through the realm</param>
 		/// <param name="clusterName">the other realm's cluster (cluster links only)</param>
 		/// <param name="localClusterName">the server's own cluster (cluster links only)</param>
-		public nAddRealmRequest(nRealm realm, bool clusterLink, string clusterName, string localClusterName) : base(nClientRequestId.ADD_REALM_ID)
+		public nAddRealmRequest(nRealm realm, bool clusterLink, string clusterName, string localClusterName) : base(nId.ADD_REALM_ID)
 		{
 			myRealm = realm;
 			myClusterLink = clusterLink;
@@ -35,21 +35,6 @@ namespace com.lanritro.nirvana.nbase.events
 		public virtual nRealm getRealm()
 		{
 			return myRealm;
-		}
-
-		public virtual bool isClusterLink()
-		{
-			return myClusterLink;
-		}
-
-		public virtual string getClusterName()
-		{
-			return myClusterName;
-		}
-
-		public virtual string getLocalClusterName()
-		{
-			return myLocalClusterName;
 		}
 
 		/// <summary>

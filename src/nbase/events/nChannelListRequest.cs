@@ -13,11 +13,11 @@ namespace com.lanritro.nirvana.nbase.events
 		private bool myIncludeQueues;
 		private List<nChannelAttributes> myChannels = new List<nChannelAttributes>();
 
-		public nChannelListRequest() : base(nClientRequestId.CHANNEL_LIST_ID)
+		public nChannelListRequest() : base(nId.CHANNEL_LIST_ID)
 		{
 		}
 
-		public nChannelListRequest(bool includeQueues) : base(nClientRequestId.CHANNEL_LIST_ID)
+		public nChannelListRequest(bool includeQueues) : base(nId.CHANNEL_LIST_ID)
 		{
 			myIncludeQueues = includeQueues;
 		}
@@ -25,7 +25,7 @@ namespace com.lanritro.nirvana.nbase.events
 		/// <summary>
 		/// The reply to a request: the stores found.
 		/// </summary>
-		public nChannelListRequest(nChannelListRequest request, List<nChannelAttributes> channels) : base(nClientRequestId.CHANNEL_LIST_ID, request.getRequestId())
+		public nChannelListRequest(nChannelListRequest request, List<nChannelAttributes> channels) : base(nId.CHANNEL_LIST_ID, request.getRequestId())
 		{
 			myIncludeQueues = request.myIncludeQueues;
 			myChannels = channels;

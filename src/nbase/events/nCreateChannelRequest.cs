@@ -14,14 +14,14 @@ namespace com.lanritro.nirvana.nbase.events
 		private long myInitialEID;
 		private bool myQueue;
 
-		public nCreateChannelRequest() : base(nClientRequestId.CREATE_CHANNEL_ID)
+		public nCreateChannelRequest() : base(nId.CREATE_CHANNEL_ID)
 		{
 		}
 
 		/// <param name="attr">the attributes of the new store (its name at least)</param>
 		/// <param name="initialEID">the id of the first event published to it</param>
 		/// <param name="queue">true for a queue, false for a channel</param>
-		public nCreateChannelRequest(nChannelAttributes attr, long initialEID, bool queue) : base(nClientRequestId.CREATE_CHANNEL_ID)
+		public nCreateChannelRequest(nChannelAttributes attr, long initialEID, bool queue) : base(nId.CREATE_CHANNEL_ID)
 		{
 			myAttributes = attr;
 			myInitialEID = initialEID;
@@ -31,7 +31,7 @@ namespace com.lanritro.nirvana.nbase.events
 		/// <summary>
 		/// The reply: the request with the created store's attributes.
 		/// </summary>
-		public nCreateChannelRequest(nCreateChannelRequest request, nChannelAttributes created) : base(nClientRequestId.CREATE_CHANNEL_ID, request.getRequestId())
+		public nCreateChannelRequest(nCreateChannelRequest request, nChannelAttributes created) : base(nId.CREATE_CHANNEL_ID, request.getRequestId())
 		{
 			myAttributes = created;
 			myInitialEID = request.myInitialEID;

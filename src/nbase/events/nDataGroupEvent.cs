@@ -94,11 +94,11 @@ namespace com.lanritro.nirvana.nbase.events
 		private string myStreamName;
 		private bool myServerRemoved;
 
-		public nDataGroupEvent() : base(nClientRequestId.DATA_GROUP_ID)
+		public nDataGroupEvent() : base(nId.DATA_GROUP_ID)
 		{
 		}
 
-		public nDataGroupEvent(int command) : base(nClientRequestId.DATA_GROUP_ID)
+		public nDataGroupEvent(int command) : base(nId.DATA_GROUP_ID)
 		{
 			myCommand = command;
 		}
@@ -106,7 +106,7 @@ namespace com.lanritro.nirvana.nbase.events
 		/// <summary>
 		/// A change notice about group id (see the command constants for what the other fields mean).
 		/// </summary>
-		public nDataGroupEvent(int command, long groupId, long otherGroupId, string streamName, bool serverRemoved) : base(nClientRequestId.DATA_GROUP_ID)
+		public nDataGroupEvent(int command, long groupId, long otherGroupId, string streamName, bool serverRemoved) : base(nId.DATA_GROUP_ID)
 		{
 			myCommand = command;
 			myGroupId = groupId;

@@ -12,11 +12,11 @@ namespace com.lanritro.nirvana.nbase.events
 		private nChannelAttributes myAttributes;
 		private bool myQueue;
 
-		public nDeleteChannelRequest() : base(nClientRequestId.DELETE_CHANNEL_ID)
+		public nDeleteChannelRequest() : base(nId.DELETE_CHANNEL_ID)
 		{
 		}
 
-		public nDeleteChannelRequest(nChannelAttributes attr, bool queue) : base(nClientRequestId.DELETE_CHANNEL_ID)
+		public nDeleteChannelRequest(nChannelAttributes attr, bool queue) : base(nId.DELETE_CHANNEL_ID)
 		{
 			myAttributes = attr;
 			myQueue = queue;

@@ -12,11 +12,11 @@ namespace com.lanritro.nirvana.nbase.events
 		private long mySourceId;
 		private nChannelAttributes myDestination;
 
-		public nDeleteJoinRequest() : base(nClientRequestId.DELETE_JOIN_ID)
+		public nDeleteJoinRequest() : base(nId.DELETE_JOIN_REQUEST_ID)
 		{
 		}
 
-		public nDeleteJoinRequest(long sourceId, nChannelAttributes destination) : base(nClientRequestId.DELETE_JOIN_ID)
+		public nDeleteJoinRequest(long sourceId, nChannelAttributes destination) : base(nId.DELETE_JOIN_REQUEST_ID)
 		{
 			mySourceId = sourceId;
 			myDestination = destination;

@@ -12,11 +12,11 @@ namespace com.lanritro.nirvana.nbase.events
 	{
 		private nRealm myRealm;
 
-		public nDeleteRealmRequest() : base(nClientRequestId.DELETE_REALM_ID)
+		public nDeleteRealmRequest() : base(nId.DELETE_REALM_ID)
 		{
 		}
 
-		public nDeleteRealmRequest(nRealm realm) : base(nClientRequestId.DELETE_REALM_ID)
+		public nDeleteRealmRequest(nRealm realm) : base(nId.DELETE_REALM_ID)
 		{
 			myRealm = realm;
 		}

@@ -198,37 +198,37 @@ namespace com.lanritro.nirvana.nbase.events
 				case nId.CONNECTION_UPDATE_ID:
 					return new nConnectionUpdate();
 				// client requests (ids 20-26, 29-42)
-				case nClientRequestId.CREATE_CHANNEL_ID:
+				case nId.CREATE_CHANNEL_ID:
 					return new nCreateChannelRequest();
-				case nClientRequestId.DELETE_CHANNEL_ID:
+				case nId.DELETE_CHANNEL_ID:
 					return new nDeleteChannelRequest();
-				case nClientRequestId.CHANNEL_LIST_ID:
+				case nId.CHANNEL_LIST_ID:
 					return new nChannelListRequest();
-				case nClientRequestId.PUBLISH_ID:
+				case nId.PUBLISH_ID:
 					return new nPublishRequest();
-				case nClientRequestId.PURGE_ID:
+				case nId.PURGE_ID:
 					return new nPurgeRequest();
-				case nClientRequestId.LAST_EID_ID:
+				case nId.LAST_EID_ID:
 					return new nLastEIDRequest();
-				case nClientRequestId.UNSUBSCRIBE_ID:
+				case nId.UNSUBSCRIBE_ID:
 					return new nUnsubscribeRequest();
-				case nClientRequestId.JOIN_ID:
+				case nId.JOIN_ID:
 					return new nJoinRequest();
-				case nClientRequestId.DELETE_JOIN_ID:
+				case nId.DELETE_JOIN_REQUEST_ID:
 					return new nDeleteJoinRequest();
-				case nClientRequestId.JOIN_INFO_ID:
+				case nId.JOIN_INFO_ID:
 					return new nJoinInfoRequest();
-				case nClientRequestId.QUEUE_PUSH_ID:
+				case nId.QUEUE_PUSH_ID:
 					return new nQueuePushRequest();
-				case nClientRequestId.QUEUE_PEEK_ID:
+				case nId.QUEUE_PEEK_ID:
 					return new nQueuePeekRequest();
-				case nClientRequestId.ADD_REALM_ID:
+				case nId.ADD_REALM_ID:
 					return new nAddRealmRequest();
-				case nClientRequestId.DELETE_REALM_ID:
+				case nId.DELETE_REALM_ID:
 					return new nDeleteRealmRequest();
-				case nClientRequestId.DATA_GROUP_ID:
+				case nId.DATA_GROUP_ID:
 					return new nDataGroupEvent();
-				case nClientRequestId.MASTER_REALM_ID:
+				case nId.MASTER_REALM_ID:
 					return new nMasterRealmRequest();
 				default:
 					return null;

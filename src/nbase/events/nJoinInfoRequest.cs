@@ -15,11 +15,11 @@ namespace com.lanritro.nirvana.nbase.events
 		private long myChannelId;
 		private List<nJoinInformation> myJoins = new List<nJoinInformation>();
 
-		public nJoinInfoRequest() : base(nClientRequestId.JOIN_INFO_ID)
+		public nJoinInfoRequest() : base(nId.JOIN_INFO_ID)
 		{
 		}
 
-		public nJoinInfoRequest(long channelId) : base(nClientRequestId.JOIN_INFO_ID)
+		public nJoinInfoRequest(long channelId) : base(nId.JOIN_INFO_ID)
 		{
 			myChannelId = channelId;
 		}

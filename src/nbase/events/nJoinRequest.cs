@@ -19,7 +19,7 @@ namespace com.lanritro.nirvana.nbase.events
 		private bool myAllowPurge;
 		private bool myArchival;
 
-		public nJoinRequest() : base(nClientRequestId.JOIN_ID)
+		public nJoinRequest() : base(nId.JOIN_ID)
 		{
 		}
 
@@ -30,7 +30,7 @@ namespace com.lanritro.nirvana.nbase.events
 		/// <param name="selector">the filter on event properties, or null</param>
 		/// <param name="allowPurge">whether purges of the source are passed on</param>
 		/// <param name="archival">an archive join to a queue that keeps every event</param>
-		public nJoinRequest(long sourceId, nChannelAttributes destination, bool routed, int hopCount, string selector, bool allowPurge, bool archival) : base(nClientRequestId.JOIN_ID)
+		public nJoinRequest(long sourceId, nChannelAttributes destination, bool routed, int hopCount, string selector, bool allowPurge, bool archival) : base(nId.JOIN_ID)
 		{
 			mySourceId = sourceId;
 			myDestination = destination;

@@ -14,11 +14,11 @@ namespace com.lanritro.nirvana.nbase.events
 		private long myLastEID = -1;
 		private long myLastStoredEID = -1;
 
-		public nLastEIDRequest() : base(nClientRequestId.LAST_EID_ID)
+		public nLastEIDRequest() : base(nId.LAST_EID_ID)
 		{
 		}
 
-		public nLastEIDRequest(long channelId) : base(nClientRequestId.LAST_EID_ID)
+		public nLastEIDRequest(long channelId) : base(nId.LAST_EID_ID)
 		{
 			myChannelId = channelId;
 		}

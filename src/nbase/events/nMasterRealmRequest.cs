@@ -11,7 +11,7 @@ namespace com.lanritro.nirvana.nbase.events
 	{
 		private string myMaster;
 
-		public nMasterRealmRequest() : base(nClientRequestId.MASTER_REALM_ID)
+		public nMasterRealmRequest() : base(nId.MASTER_REALM_ID)
 		{
 		}
 

@@ -18,11 +18,11 @@ namespace com.lanritro.nirvana.nbase.events
 		private long myFirstEID = -1;
 		private long myLastEID = -1;
 
-		public nPublishRequest() : base(nClientRequestId.PUBLISH_ID)
+		public nPublishRequest() : base(nId.PUBLISH_ID)
 		{
 		}
 
-		public nPublishRequest(long channelId, List<nConsumeEvent> events) : this(nClientRequestId.PUBLISH_ID, channelId, events)
+		public nPublishRequest(long channelId, List<nConsumeEvent> events) : this(nId.PUBLISH_ID, channelId, events)
 		{
 		}
 
@@ -40,14 +40,6 @@ namespace com.lanritro.nirvana.nbase.events
 		public virtual List<nConsumeEvent> getEvents()
 		{
 			return myEvents;
-		}
-
-		/// <summary>
-		/// The id the first event was stored under (-1 when none was).
-		/// </summary>
-		public virtual long getFirstEID()
-		{
-			return myFirstEID;
 		}
 
 		public virtual long getLastEID()

@@ -14,11 +14,11 @@ namespace com.lanritro.nirvana.nbase.events
 		private long myEndEID;
 		private long myPurged;
 
-		public nPurgeRequest() : base(nClientRequestId.PURGE_ID)
+		public nPurgeRequest() : base(nId.PURGE_ID)
 		{
 		}
 
-		public nPurgeRequest(long channelId, long startEID, long endEID) : base(nClientRequestId.PURGE_ID)
+		public nPurgeRequest(long channelId, long startEID, long endEID) : base(nId.PURGE_ID)
 		{
 			myChannelId = channelId;
 			myStartEID = startEID;

@@ -18,14 +18,14 @@ namespace com.lanritro.nirvana.nbase.events
 		private List<nConsumeEvent> myEvents = new List<nConsumeEvent>();
 		private bool myHasMore;
 
-		public nQueuePeekRequest() : base(nClientRequestId.QUEUE_PEEK_ID)
+		public nQueuePeekRequest() : base(nId.QUEUE_PEEK_ID)
 		{
 		}
 
 		/// <param name="queueId">the queue's unique id</param>
 		/// <param name="afterEID">only events with a higher id are read (-1 for the start)</param>
 		/// <param name="count">the most events to read</param>
-		public nQueuePeekRequest(long queueId, long afterEID, int count) : base(nClientRequestId.QUEUE_PEEK_ID)
+		public nQueuePeekRequest(long queueId, long afterEID, int count) : base(nId.QUEUE_PEEK_ID)
 		{
 			myQueueId = queueId;
 			myAfterEID = afterEID;

@@ -10,11 +10,11 @@ namespace com.lanritro.nirvana.nbase.events
 	/// </summary>
 	public class nQueuePushRequest : nPublishRequest
 	{
-		public nQueuePushRequest() : base(nClientRequestId.QUEUE_PUSH_ID, 0, new List<nConsumeEvent>())
+		public nQueuePushRequest() : base(nId.QUEUE_PUSH_ID, 0, new List<nConsumeEvent>())
 		{
 		}
 
-		public nQueuePushRequest(long queueId, List<nConsumeEvent> events) : base(nClientRequestId.QUEUE_PUSH_ID, queueId, events)
+		public nQueuePushRequest(long queueId, List<nConsumeEvent> events) : base(nId.QUEUE_PUSH_ID, queueId, events)
 		{
 		}
 	}

@@ -11,11 +11,11 @@ namespace com.lanritro.nirvana.nbase.events
 	{
 		private long myChannelId;
 
-		public nUnsubscribeRequest() : base(nClientRequestId.UNSUBSCRIBE_ID)
+		public nUnsubscribeRequest() : base(nId.UNSUBSCRIBE_ID)
 		{
 		}
 
-		public nUnsubscribeRequest(long channelId) : base(nClientRequestId.UNSUBSCRIBE_ID)
+		public nUnsubscribeRequest(long channelId) : base(nId.UNSUBSCRIBE_ID)
 		{
 			myChannelId = channelId;
 		}

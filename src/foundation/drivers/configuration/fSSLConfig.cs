@@ -222,8 +222,8 @@ namespace com.lanritro.foundation.drivers.configuration
 			oos.writeString(myPrivateKeyPassword);
 			oos.writeString(myTrustStore);
 			oos.writeString(myTrustStorePassword);
-			writeStrings(myEnabledCiphers, oos);
-			writeStrings(myConfiguredCiphers, oos);
+			oos.writeStringArray(myEnabledCiphers);
+			oos.writeStringArray(myConfiguredCiphers);
 			oos.writeString(myRandomProvider);
 			oos.writeString(myRandomAlgorithm);
 			oos.writeString(myCRL);
@@ -241,8 +241,8 @@ namespace com.lanritro.foundation.drivers.configuration
 			myPrivateKeyPassword = ois.readString();
 			myTrustStore = ois.readString();
 			myTrustStorePassword = ois.readString();
-			myEnabledCiphers = readStrings(ois);
-			myConfiguredCiphers = readStrings(ois);
+			myEnabledCiphers = ois.readStringArray();
+			myConfiguredCiphers = ois.readStringArray();
 			myRandomProvider = ois.readString();
 			myRandomAlgorithm = ois.readString();
 			myCRL = ois.readString();
@@ -250,38 +250,6 @@ namespace com.lanritro.foundation.drivers.configuration
 			myProvider = ois.readString();
 			myPKCS11ConfigFile = ois.readString();
 			myPKCS11NSSName = ois.readString();
-		}
-
-		/// <summary>
-		/// int count (-1 for null), then each string.
-		/// </summary>
-		private static void writeStrings(string[] values, fEventOutputStream oos)
-		{
-			if (values == null)
-			{
-				oos.writeInt(-1);
-				return;
-			}
-			oos.writeInt(values.Length);
-			for (int i = 0; i < values.Length; i++)
-			{
-				oos.writeString(values[i]);
-			}
-		}
-
-		private static string[] readStrings(fEventInputStream ois)
-		{
-			int count = ois.readInt();
-			if (count < 0)
-			{
-				return null;
-			}
-			string[] values = new string[count];
-			for (int i = 0; i < count; i++)
-			{
-				values[i] = ois.readString();
-			}
-			return values;
 		}
 	}
 }
