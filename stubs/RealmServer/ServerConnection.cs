@@ -195,17 +195,17 @@ namespace stubs.RealmServer
 					{
 						break;
 					}
-					// The frame was read whole but its event failed to decode. A request is still
-					// answered from what was read before the failure (its request id at least):
-					// nClusterRequest's reader, for one, fails on the null cluster name that every
-					// cluster status request carries, after reading the command.
+					// The frame was read whole but its event failed to decode: the error reply carries
+					// the request id when that much was read, so the caller's wait ends.
 					fLogger.log.report(fLog.DEBUG, "RealmServer " + myServer.getRealmName() + ": event from " + myId + " failed to decode: " + e.Message);
-					evt = factory.takeLast();
-					if (!(evt is nSynchronous))
+					nExceptionEvent failed = new nExceptionEvent(RequestHandlers.sUnsupported, e.Message);
+					nSynchronous request = factory.takeLast() as nSynchronous;
+					if (request != null)
 					{
-						send(new nExceptionEvent(RequestHandlers.sUnsupported, e.Message));
-						continue;
+						failed.setRequestId(request.getRequestId());
 					}
+					send(failed);
+					continue;
 				}
 				Interlocked.Increment(ref myReceivedCount);
 				Interlocked.Exchange(ref myReceivedTime, RealmServer.now());
