@@ -361,8 +361,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		}
 
 		/// <summary>
-		/// Created lazily. Callbacks that touch myMulticastManager directly will see null until
-		/// this has been called once.
+		/// Created lazily.
 		/// </summary>
 		protected internal nMulticastManager getMulticastManager()
 		{
@@ -539,8 +538,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 		}
 
 		/// <summary>
-		/// Applies a batch of live statistics from the server. Drivers are told apart by name
-		/// prefix here, not by config type.
+		/// Applies a batch of live statistics from the server. A multicast driver is told apart
+		/// by its name: the "multicast" prefix or a multicast configuration's name.
 		/// </summary>
 		internal virtual void update(ArrayList status)
 		{
@@ -559,7 +558,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 					continue; //loop
 				}
 
-				if (obj.Name.StartsWith("multicast"))
+				if (obj.Name.StartsWith("multicast") || myMulticastConfigurations.ContainsKey(obj.Name.ToLower(nConstants.getDefaultCulture())))
 				{
 					if (myMulticastConfigurations.ContainsKey(obj.Name.ToLower(nConstants.getDefaultCulture())))
 					{
@@ -718,11 +717,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 				if (cfg is fMulticastConfig)
 				{
 					nMulticastConfiguration m = new nMulticastConfiguration((fMulticastConfig) cfg, this);
-					// This key is not lower-cased, unlike the keys stored by full loads.
-					myMulticastConfigurations.Add(m.Name, m);
-					// Throws, and the error is only logged, if the multicast manager has not been
-					// created yet.
-					myMulticastManager.callNotify(cfg.Name);
+					myMulticastConfigurations.Add(m.Name.ToLower(nConstants.getDefaultCulture()), m);
+					getMulticastManager().callNotify(cfg.Name);
 					return;
 				}
 
@@ -749,10 +745,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 			{
 				if (cfg is fMulticastConfig)
 				{
-					// Removal lower-cases the name, so it only finds entries that were stored
-					// under lower-cased keys.
 					myMulticastConfigurations.Remove(cfg.Name.ToLower(nConstants.getDefaultCulture()));
-					myMulticastManager.callNotify(cfg.Name);
+					getMulticastManager().callNotify(cfg.Name);
 					return;
 				}
 
@@ -783,10 +777,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 
 					if (cfg is fMulticastConfig)
 					{
-						if (myMulticastManager != null)
-						{
-							myMulticastManager.updateInfo((fMulticastConfig) cfg);
-						}
+						getMulticastManager().updateInfo((fMulticastConfig) cfg);
 					}
 					else
 					{

@@ -132,6 +132,8 @@ namespace com.lanritro.nirvana.nAdminAPI
             this.myClientEstablishmentTimeout = cfg.getClientEstablishmentTimeout();
             this.myOutstandingPacketsQueueSize = cfg.getOutstandingPacketsQueueSize();
             this.myTTL = cfg.getTTL();
+            this.myAutoStart = cfg.getAutoStart();
+            this.myMode = cfg.getMode();
         }
 
         /// <summary>
@@ -690,7 +692,7 @@ namespace com.lanritro.nirvana.nAdminAPI
             myUniqueSessionIDSize = 10;
             myClientEstablishmentTimeout = 60000;
             myTTL = 1;
-            // The mode defaults to Nack, and updateInfo never reads the mode from the server.
+            // The mode defaults to Nack.
             myMode = fMulticastConfig.sNackMode;
         }
 

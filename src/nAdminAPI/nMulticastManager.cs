@@ -152,7 +152,7 @@ namespace com.lanritro.nirvana.nAdminAPI
             }
             nMulticastConfiguration h;
             // Returns null when the name is not found.
-            myInterfaceManager.myMulticastConfigurations.TryGetValue(name, out h);
+            myInterfaceManager.myMulticastConfigurations.TryGetValue(name.ToLower(nConstants.getDefaultCulture()), out h);
             return h;
         }
 

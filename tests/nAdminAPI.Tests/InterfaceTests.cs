@@ -213,13 +213,30 @@ namespace nAdminAPI.Tests
 				Assert.Equal(4, held.getTTL());
 				Assert.Equal(1200, held.getPacketSize());
 				Assert.True(held.isUseForChannels());
-				Assert.Equal(1, manager.getNumberOfConfigurations());
+				nMulticastConfiguration named = new nMulticastConfiguration("239.1.8.9", "127.0.0.1", false);
+				named.Name = "J09Multi";
+				named.setMode(com.lanritro.foundation.drivers.configuration.fMulticastConfig.sBroadcast);
+				manager.addMulticastConfiguration(named);
+				waitFor(() => manager.getNumberOfConfigurations() == 2, "the node to see the named configuration");
 
-				// its status comes with each round of the stream, and the interfaces after it still
-				// follow theirs: the nsp interface counts the connection made now
+				// their status comes with each round of the stream, and the interfaces after them
+				// still follow theirs: the nsp interface counts the connection made now
 				waitFor(() => rounds.count >= 1, "the configuration's status");
 				other = connect(server);
 				waitFor(() => rounds.count >= 3 && node.getInterfaceManager().findInterface("nsp0").getTotalConnections() >= 2, "the status stream to go on");
+
+				// a change of the named one's TTL alone keeps its autostart and mode, and reaches
+				// a node that asks for its multicast manager only afterwards
+				nMulticastConfiguration changed = manager.findInterface("J09Multi");
+				changed.setTTL(9);
+				manager.modifyMulticastConfiguration(changed);
+				waitFor(() => manager.findInterface("J09Multi").getTTL() == 9, "the node to see the change");
+				nMulticastManager otherManager = other.getMulticastManager();
+				waitFor(() => otherManager.findInterface("J09Multi").getTTL() == 9, "the other node to see the change");
+				Assert.False(otherManager.findInterface("J09Multi").willAutostart());
+				Assert.Equal(com.lanritro.foundation.drivers.configuration.fMulticastConfig.sBroadcast, otherManager.findInterface("J09Multi").getMode());
+				manager.delMulticastConfiguration(changed);
+				waitFor(() => manager.getNumberOfConfigurations() == 1 && otherManager.getNumberOfConfigurations() == 1, "the named configuration to go");
 
 				manager.disableConfiguration(held);
 				Assert.Equal(nInterfaceStatus.s_stopped, statusOf(node, "multicast0"));

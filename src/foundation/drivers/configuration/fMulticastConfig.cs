@@ -297,6 +297,11 @@ namespace com.lanritro.foundation.drivers.configuration
 		/// <summary>
 		/// One of sAckMode, sNackMode, sBroadcast.
 		/// </summary>
+		public virtual byte getMode()
+		{
+			return myMode;
+		}
+
 		public virtual void setMode(byte mode)
 		{
 			myMode = mode;
