@@ -69,9 +69,9 @@ namespace com.lanritro.nirvana.nAdminAPI
 				// from p_destChan.
 				newAttr = setAttributes(attr, newAttr);
 				newAttr.setName(p_destChan);
-                // The last ID at start marks where the copy ends; events published later are not
-                // waited for.
-                lastKnownChanEid = srcChannel.getLastEID();
+                // The last stored ID at start marks where the copy ends; events published later
+                // are not waited for.
+                lastKnownChanEid = srcChannel.getLastStoredEID();
                 if (mySource.myCurrentNumberOfEvents > 0)
                 {
                     // With stored events the destination is made in go on the first event, so it
@@ -117,7 +117,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 
                 p_attr.setName(p_destChan);
                 newAttr = p_attr;
-                // Unlike the other constructor this uses the last stored ID as the end marker.
+                // The last stored ID is the end marker, as in the other constructor.
                 lastKnownChanEid = srcChannel.getLastStoredEID();
                 if (mySource.myCurrentNumberOfEvents > 0)
                 {

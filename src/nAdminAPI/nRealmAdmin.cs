@@ -140,12 +140,12 @@ namespace com.lanritro.nirvana.nAdminAPI
 
         /// <summary>
         /// True only when the current realm name equals the voted master and the voted master's
-        /// session is connected. getMasterSession runs twice here, and each run can update
-        /// myMaster.
+        /// session is connected. The vote runs first, as it can update myMaster.
         /// </summary>
         public virtual System.Boolean isConnectedToMaster()
         {
-            return this.myName != null && this.myMaster != null && this.myName.Equals(this.myMaster) && this.getMasterSession() != null && this.getMasterSession().isConnected();
+            nAdminSession master = this.getMasterSession();
+            return this.myName != null && this.myMaster != null && this.myName.Equals(this.myMaster) && master != null && master.isConnected();
         }
 
         /// <summary>

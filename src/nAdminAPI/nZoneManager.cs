@@ -143,9 +143,9 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// </param>
 		protected internal void  removeZone(nZone zone)
 		{
-			// The current zone is cleared only when it has the unique id of the one being removed
-			// (the name is not relevant, as for leaveZone); any other zone leaves it unchanged.
-			if (myZone != null && string.Equals(myZone.getUniqueIdentifier(), zone.getUniqueIdentifier()))
+			// The current zone is cleared only when it equals the one being removed; any other
+			// zone leaves it unchanged.
+			if (myZone != null && myZone.Equals(zone))
 			{
 				this.myZone = null;
 			}

@@ -16,7 +16,8 @@ namespace stubs.RealmServer
 		/// <summary>
 		/// Changes the realm ACL by nACLEntryRequests command: sAdd adds the entries (refused when a
 		/// subject is there already), sMod replaces the privileges of entries that are there, sDel
-		/// removes them (both refused when a subject is not there).
+		/// removes them (both refused when a subject is not there). Each entry of the array is then
+		/// the entry as the realm holds (or held) it, in the spelling of its subject there.
 		/// </summary>
 		public virtual string changeRealmAcl(byte command, fAclEntry[] entries)
 		{
@@ -34,9 +35,9 @@ namespace stubs.RealmServer
 						return "The realm ACL has no entry for " + entry.getSubject().getName();
 					}
 				}
-				foreach (fAclEntry entry in entries)
+				for (int i = 0; i < entries.Length; i++)
 				{
-					setEntry(myRealmAcl, entry, command == nACLEntryRequests.sDel);
+					entries[i] = setEntry(myRealmAcl, entries[i], command == nACLEntryRequests.sDel);
 				}
 				return null;
 			}
@@ -55,13 +56,14 @@ namespace stubs.RealmServer
 
 		/// <summary>
 		/// Sets one realm ACL entry (added, or replacing the subject's entry), or removes the subject's
-		/// entry (refused when there is none).
+		/// entry. Returns the entry as the realm holds (or held) it, or null (refused) when there is none
+		/// to remove.
 		/// </summary>
-		public virtual string setRealmAclEntry(fAclEntry entry, bool remove)
+		public virtual fAclEntry setRealmAclEntry(fAclEntry entry, bool remove)
 		{
 			lock (this)
 			{
-				return setEntry(myRealmAcl, entry, remove) ? null : "The realm ACL has no entry for " + entry.getSubject().getName();
+				return remove && myRealmAcl.find(entry.getSubject().getName()) == null ? null : setEntry(myRealmAcl, entry, remove);
 			}
 		}
 
@@ -162,16 +164,19 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
-		/// Sets (adds or replaces) or removes the subject's entry; false when there was none to remove.
+		/// Sets (adds, or replaces the privileges of) or removes the subject's entry; a held subject keeps
+		/// its spelling. Returns the entry as the ACL now holds it, or as it held it when removed.
 		/// </summary>
-		private static bool setEntry(fAclList acl, fAclEntry entry, bool remove)
+		private static fAclEntry setEntry(fAclList acl, fAclEntry entry, bool remove)
 		{
 			fAclEntry held = acl.remove(entry.getSubject().getName());
-			if (!remove)
+			fAclEntry set = new fAclEntry(held != null ? held.getSubject() : entry.getSubject(), entry.getPriv());
+			if (remove)
 			{
-				acl.add(copy(entry));
+				return held;
 			}
-			return held != null || !remove;
+			acl.add(set);
+			return set;
 		}
 
 		/// <summary>

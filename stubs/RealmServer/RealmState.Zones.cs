@@ -27,15 +27,14 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
-		/// Takes the realm out of its zone when that zone has the unique id (the zone's name does not
-		/// matter, as for nZoneManager.leaveZone); returns the zone left, or null when the realm is in
-		/// no zone or in the zone of another id.
+		/// Takes the realm out of its zone when that zone has the name and unique id; returns the zone
+		/// left, or null when the realm is in no zone or in another one.
 		/// </summary>
-		public virtual fZone leaveZone(string uniqueId)
+		public virtual fZone leaveZone(string name, string uniqueId)
 		{
 			lock (this)
 			{
-				if (myZoneName == null || !string.Equals(myZoneId, uniqueId))
+				if (myZoneName == null || !string.Equals(myZoneName, name) || !string.Equals(myZoneId, uniqueId))
 				{
 					return null;
 				}

@@ -19,7 +19,8 @@ namespace stubs.RealmServer
 	public partial class RequestHandlers
 	{
 		/// <summary>
-		/// An nACLEntryRequests (49). Realm entries: the change is told as requested. Store entries: each
+		/// An nACLEntryRequests (49). Realm entries: the change is told with the entries as the realm
+		/// holds them. Store entries: each
 		/// store changed is told of its new ACL (50), then the request is told with an add shown as a
 		/// modify, because the admin listener takes the entries of an add as the store's whole ACL; that
 		/// last push ends the caller's wait.
@@ -91,19 +92,20 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
-		/// 51: the realm's ACL or one entry of it; sessions are told of the change in the same form.
+		/// 51: the realm's ACL or one entry of it; sessions are told of the change in the same form (an
+		/// entry as the realm holds it).
 		/// </summary>
 		private nEvent setRealmAcl(nSecurityEvent request)
 		{
 			nSecurityEvent change;
 			if (request.isAclEntry())
 			{
-				string refusal = myState.setRealmAclEntry(request.getAclEntry(), request.removeAcl());
-				if (refusal != null)
+				fAclEntry told = myState.setRealmAclEntry(request.getAclEntry(), request.removeAcl());
+				if (told == null)
 				{
-					return new nExceptionEvent(nExceptionFactory.ILLEGAL_ARGUMENT, refusal);
+					return new nExceptionEvent(nExceptionFactory.ILLEGAL_ARGUMENT, "The realm ACL has no entry for " + request.getAclEntry().getSubject().getName());
 				}
-				change = new nSecurityEvent(nAdminId.REALM_SET_ACL_ID, (string) null, request.getAclEntry());
+				change = new nSecurityEvent(nAdminId.REALM_SET_ACL_ID, (string) null, told);
 				change.setRemove(request.removeAcl());
 			}
 			else

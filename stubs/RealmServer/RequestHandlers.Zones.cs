@@ -18,7 +18,7 @@ namespace stubs.RealmServer
 		/// <summary>
 		/// The zone: GET answers with the zone the realm is in (no names when none); SET (and
 		/// REPLACE) put the realm in the request's zone, REMOVE takes it out of the zone with the
-		/// request's unique id, and fails when the realm is not in that zone. Sessions are told of a
+		/// request's name and unique id, and fails when the realm is not in that zone. Sessions are told of a
 		/// change: SET when the realm was in no zone, REPLACE when it was in another, REMOVE with the
 		/// zone left.
 		/// </summary>
@@ -45,7 +45,7 @@ namespace stubs.RealmServer
 					}
 					return new nZoneEvent(request.getCommand(), request.getZoneName(), request.getUniqueIdentifier());
 				case nZoneEvent.ZONE_REMOVE:
-					fZone left = myState.leaveZone(request.getUniqueIdentifier());
+					fZone left = myState.leaveZone(request.getZoneName(), request.getUniqueIdentifier());
 					if (left == null)
 					{
 						return new nExceptionEvent(nExceptionFactory.ILLEGAL_ARGUMENT, "Realm " + myState.getName() + " is not in the zone "

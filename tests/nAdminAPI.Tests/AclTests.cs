@@ -68,7 +68,8 @@ namespace nAdminAPI.Tests
 					&& ((nRealmACLEntry) second.getACLs().find("operators")).canManageJoins(), "the modified entries");
 				Assert.False(((nRealmACLEntry) second.getACLs().find("Tester@box")).canManageChannels());
 
-				first.removeRealmACLEntry(user);
+				// the subject named in another case is the realm's entry
+				first.removeRealmACLEntry(new nRealmACLEntry("tester@BOX"));
 				first.removeRealmACLEntry(group);
 				waitFor(() => !second.getACLs().contains("Tester@box") && !second.getACLs().contains("operators"), "the removed entries");
 				Assert.True(second.getACLs().contains("*@*"));

@@ -118,8 +118,10 @@ namespace nAdminAPI.Tests
 			try
 			{
 				nLeafNode source = channel(node, "/copy/source");
-				publish(node, source, 3);
-				waitFor(() => source.getCurrentNumberOfEvents() == 3 && source.getLastEID() == 2, "the status to count the source's events");
+				publish(node, source, 4);
+				// its last event purged, the copy ends at the last one stored
+				node.getSession().findChannel(source.getAttributes()).purgeEvents(3, 3);
+				waitFor(() => source.getCurrentNumberOfEvents() == 3, "the status to count the source's events");
 				nACL acl = source.getACLs();
 				acl.add(new nChannelACLEntry("copier@somehost"));
 				Progress progress = new Progress();

@@ -81,6 +81,9 @@ namespace nAdminAPI.Tests
 				Assert.Equal("zdgZone", zoneName(joiner));
 				waitFor(() => "zdgZone".Equals(zoneName(other)), "the other node to be told of the zone");
 				Assert.Equal("zdgZone", zoneName(connect(server, closers)));
+				// a zone of the same unique id and another name is not the realm's to leave
+				Assert.Throws<nAdminIllegalArgumentException>(() => joiner.getZoneManager().leaveZone(nZoneManager.createZone("zdgOther")));
+				Assert.Equal("zdgZone", zoneName(connect(server, closers)));
 
 				joiner.getZoneManager().leaveZone(zone);
 				Assert.Null(zoneName(joiner));

@@ -35,6 +35,20 @@ namespace com.lanritro.foundation.fbase
 			return myUniqueIdentifier;
 		}
 
+		/// <summary>
+		/// A zone equals another of the same name and unique identifier.
+		/// </summary>
+		public override bool Equals(object other)
+		{
+			fZone zone = other as fZone;
+			return zone != null && string.Equals(myName, zone.myName) && string.Equals(myUniqueIdentifier, zone.myUniqueIdentifier);
+		}
+
+		public override int GetHashCode()
+		{
+			return HashCode.Combine(myName, myUniqueIdentifier);
+		}
+
 		public override string ToString()
 		{
 			return myName + "(" + myUniqueIdentifier + ")";
