@@ -115,7 +115,7 @@ namespace stubs.RealmServer
 			ChannelRecord record = myState.addChannel(attributes, acl, Math.Max(0, request.getInitialEID()));
 			if (record == null)
 			{
-				return new nExceptionEvent(nExceptionFactory.NAME_SPACE_CONFLICT, "The name " + attributes.getName() + " is taken");
+				return new nExceptionEvent(nExceptionFactory.NAME_SPACE_CONFLICT, "The name " + attributes.getName() + " is taken or does not fit the tree");
 			}
 			myHandlers.pushAdmin(new nMakeChannel(copy(record.getAttributes())));
 			return new nCreateChannelRequest(request, copy(record.getAttributes()));

@@ -333,15 +333,24 @@ namespace stubs.RealmServer
 
 		/// <summary>
 		/// Adds a channel or queue under a fresh unique id (set in attributes) and returns its record;
-		/// null when the name is taken.
+		/// null when the name is taken or does not fit the tree: a part of it is empty, a folder of it
+		/// is a store, or it is a folder of a store.
 		/// </summary>
 		public virtual ChannelRecord addChannel(nChannelAttributes attributes, fAclList acl, long initialEID)
 		{
 			lock (this)
 			{
-				if (myChannels.ContainsKey(attributes.getName()))
+				string name = attributes.getName();
+				if (myChannels.ContainsKey(name) || Array.IndexOf(name.Substring(1).Split('/'), "") >= 0)
 				{
 					return null;
+				}
+				foreach (string held in myChannels.Keys)
+				{
+					if (name.StartsWith(held + "/", StringComparison.Ordinal) || held.StartsWith(name + "/", StringComparison.Ordinal))
+					{
+						return null;
+					}
 				}
 				attributes.setUniqueId(myNextUniqueId++);
 				ChannelRecord record = new ChannelRecord(new nSecureChannel(attributes, acl), initialEID, false);

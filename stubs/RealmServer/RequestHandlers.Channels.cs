@@ -82,7 +82,8 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
-		/// The answer to a diagnostic command, as text of this process.
+		/// The answer to a diagnostic command, as text of this process; a thread dump also goes to the
+		/// realm's log, a line for each thread.
 		/// </summary>
 		private nEvent diagnostic(nDiagEvent request)
 		{
@@ -91,7 +92,10 @@ namespace stubs.RealmServer
 			{
 				case nDiagEvent.sThreadDump:
 					text = threadDump();
-					fLogger.log.report(fLog.WARN, text);
+					foreach (string line in text.Split('\n', StringSplitOptions.RemoveEmptyEntries))
+					{
+						log(line);
+					}
 					break;
 				case nDiagEvent.sScheduler:
 					text = threadTimes();

@@ -291,14 +291,12 @@ namespace stubs.RealmServer
 			}
 		}
 
+		/// <summary>
+		/// The number of collections: each of any generation collects generation 0 too.
+		/// </summary>
 		private static long gcCount()
 		{
-			long count = 0;
-			for (int generation = 0; generation <= GC.MaxGeneration; generation++)
-			{
-				count += GC.CollectionCount(generation);
-			}
-			return count;
+			return GC.CollectionCount(0);
 		}
 	}
 }
