@@ -55,10 +55,5 @@ namespace com.lanritro.nirvana.client
 			}
 			return attr;
 		}
-
-		public override string ToString()
-		{
-			return getName();
-		}
 	}
 }

@@ -8,10 +8,6 @@ namespace com.lanritro.nirvana.client
 	/// </summary>
 	public class nBaseClientException : System.Exception
 	{
-		public nBaseClientException() : base()
-		{
-		}
-
 		public nBaseClientException(string message) : base(message)
 		{
 		}

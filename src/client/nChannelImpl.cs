@@ -30,11 +30,6 @@ namespace com.lanritro.nirvana.client
 			return myAttributes;
 		}
 
-		public virtual void setAttributes(nbaseAttributes attributes)
-		{
-			myAttributes = attributes;
-		}
-
 		public virtual nSession getSession()
 		{
 			return mySession;

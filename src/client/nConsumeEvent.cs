@@ -22,10 +22,6 @@ namespace com.lanritro.nirvana.client
 		{
 		}
 
-		public nConsumeEvent(string tag, byte[] data, nEventProperties properties) : this(tag, data, properties, -1, null)
-		{
-		}
-
 		/// <summary>
 		/// An event as received from the server.
 		/// </summary>

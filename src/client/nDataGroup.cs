@@ -171,10 +171,5 @@ namespace com.lanritro.nirvana.client
 				return myGroups.Count;
 			}
 		}
-
-		public override string ToString()
-		{
-			return Name + "(" + myId + ")";
-		}
 	}
 }

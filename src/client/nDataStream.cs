@@ -25,10 +25,5 @@ namespace com.lanritro.nirvana.client
 		{
 			return Name == null ? 0 : Name.GetHashCode();
 		}
-
-		public override string ToString()
-		{
-			return Name;
-		}
 	}
 }

@@ -66,10 +66,5 @@ namespace com.lanritro.nirvana.client
 			myProtocols = ois.readStringArray();
 			myMountPoint = ois.readString();
 		}
-
-		public override string ToString()
-		{
-			return myName + (myProtocols == null ? "" : " [" + string.Join(",", myProtocols) + "]");
-		}
 	}
 }

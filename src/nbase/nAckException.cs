@@ -7,8 +7,5 @@ namespace com.lanritro.nirvana.nbase
 	/// </summary>
 	public class nAckException : nException
 	{
-		public nAckException(string message) : base(message)
-		{
-		}
 	}
 }

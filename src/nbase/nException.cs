@@ -7,16 +7,5 @@ namespace com.lanritro.nirvana.nbase
 	/// </summary>
 	public class nException : Exception
 	{
-		public nException() : base()
-		{
-		}
-
-		public nException(string message) : base(message)
-		{
-		}
-
-		public nException(string message, Exception cause) : base(message, cause)
-		{
-		}
 	}
 }

@@ -7,8 +7,5 @@ namespace com.lanritro.nirvana.nbase
 	/// </summary>
 	public class nTimedOutException : nException
 	{
-		public nTimedOutException(string message) : base(message)
-		{
-		}
 	}
 }

@@ -200,6 +200,79 @@ namespace stubs.RealmServer
 			return new fAclEntry(entry.getSubject(), entry.getPriv());
 		}
 
+		/// <summary>
+		/// True if the named subject ("user@host") holds privilege bit number bit in acl: the union of
+		/// the privileges of every entry that applies to it has the bit.
+		/// </summary>
+		private static bool hasPrivilege(fAclList acl, string subjectName, int bit)
+		{
+			long priv = 0;
+			IEnumerator<fAclEntry> entries = acl.getIterator();
+			while (entries.MoveNext())
+			{
+				if (appliesTo(entries.Current.getSubject(), subjectName, new HashSet<fAclGroup>()))
+				{
+					priv |= entries.Current.getPriv();
+				}
+			}
+			return (priv & (1L << bit)) != 0;
+		}
+
+		/// <summary>
+		/// True if the subject applies to the subject named subjectName: a user subject when its name
+		/// matches it, a group when a member (direct or nested) does, wildcards included. visited holds
+		/// the groups looked into already.
+		/// </summary>
+		private static bool appliesTo(fSubject subject, string subjectName, HashSet<fAclGroup> visited)
+		{
+			fAclGroup group = subject as fAclGroup;
+			if (group == null)
+			{
+				return matches(subject.getName(), subjectName);
+			}
+			if (!visited.Add(group))
+			{
+				return false;
+			}
+			foreach (fSubject member in group.getMembers())
+			{
+				if (appliesTo(member, subjectName, visited))
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// True if pattern ("user@host", either part may be "*") names the subject subjectName.
+		/// Case is ignored.
+		/// </summary>
+		private static bool matches(string pattern, string subjectName)
+		{
+			if (pattern == null || subjectName == null)
+			{
+				return false;
+			}
+			if (string.Equals(pattern, subjectName, StringComparison.OrdinalIgnoreCase))
+			{
+				return true;
+			}
+			int p = pattern.IndexOf('@');
+			int s = subjectName.IndexOf('@');
+			if (p < 0 || s < 0)
+			{
+				return false;
+			}
+			return partMatches(pattern.Substring(0, p), subjectName.Substring(0, s))
+				&& partMatches(pattern.Substring(p + 1), subjectName.Substring(s + 1));
+		}
+
+		private static bool partMatches(string pattern, string value)
+		{
+			return pattern == "*" || string.Equals(pattern, value, StringComparison.OrdinalIgnoreCase);
+		}
+
 		private static string trimSlash(string name)
 		{
 			return name != null && name.StartsWith("/", StringComparison.Ordinal) ? name.Substring(1) : (name == null ? "" : name);

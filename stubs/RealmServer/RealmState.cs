@@ -78,6 +78,11 @@ namespace stubs.RealmServer
 			createConfiguration();
 			fSocketConfig nsp = new fSocketConfig("nsp0", host, port);
 			myInterfaces.Add(new nDriverStatus(nsp, sInterfaceStarted, null));
+			// the plugin HTTP interfaces can host (the stand-in runs none: its interfaces only keep
+			// their plugins' configuration)
+			Hashtable fileServer = new Hashtable();
+			fileServer["Root"] = "Directory the files are served from";
+			myPlugins.Add(new nPluginDetails("FileServer", "Serves the files of a directory", fileServer));
 			myStatusChannel = addRealmChannel(sStatusChannelName, sStatusChannelCapacity, true);
 			myDefaultGroupId = myNextUniqueId++;
 			myTransactionChannel = addRealmChannel(sTransactionChannelName, sTransactionChannelCapacity, false);
@@ -119,11 +124,6 @@ namespace stubs.RealmServer
 		public virtual string getHost()
 		{
 			return myHost;
-		}
-
-		public virtual int getPort()
-		{
-			return myPort;
 		}
 
 		/// <summary>
@@ -266,7 +266,7 @@ namespace stubs.RealmServer
 		{
 			lock (this)
 			{
-				return myRealmAcl.hasPrivilege(subject, bit);
+				return hasPrivilege(myRealmAcl, subject, bit);
 			}
 		}
 
@@ -481,7 +481,7 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
-		/// The configured plugins (a copy of the list of nPluginDetails).
+		/// The plugins HTTP interfaces can host (a copy of the list of nPluginDetails).
 		/// </summary>
 		public virtual ArrayList getPlugins()
 		{

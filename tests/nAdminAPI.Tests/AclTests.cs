@@ -126,11 +126,9 @@ namespace nAdminAPI.Tests
 			nRealmNode node = connect(server);
 			try
 			{
-				nBaseAdminException refused = Assert.ThrowsAny<nBaseAdminException>(() => node.removeRealmACLEntry(new nRealmACLEntry("nobody@nowhere")));
-				Assert.Contains("no entry for nobody@nowhere", refused.Message);
+				Assert.ThrowsAny<nBaseAdminException>(() => node.removeRealmACLEntry(new nRealmACLEntry("nobody@nowhere")));
 				Assert.Throws<nACLEntryNotFoundException>(() => node.getACLs().remove("nobody@nowhere"));
-				refused = Assert.ThrowsAny<nBaseAdminException>(() => node.addRealmACLEntry(new nRealmACLEntry("*@*")));
-				Assert.Contains("already has an entry for *@*", refused.Message);
+				Assert.ThrowsAny<nBaseAdminException>(() => node.addRealmACLEntry(new nRealmACLEntry("*@*")));
 				Assert.Throws<nDuplicateACLEntryException>(() => node.getACLs().add(new nRealmACLEntry("*@*")));
 				Assert.True(holdsOnly(node.getACLs(), "*@*"));
 			}

@@ -27,7 +27,7 @@ namespace nAdminAPI.Tests
 			try
 			{
 				Assert.Equal("connectTestsRead", node.Name);
-				Assert.Equal("120000", node.findConfigGroup("ClientTimeoutValues").find("EventTimeout").Value);
+				Assert.Equal(server.getState().getConfigValue("ClientTimeoutValues", "EventTimeout"), node.findConfigGroup("ClientTimeoutValues").find("EventTimeout").Value);
 				nInterfaceStatus nsp = node.getInterfaceManager().findInterface("nsp0");
 				Assert.Equal(server.getPort(), nsp.getInterface().getPort());
 				Assert.Equal(nInterfaceStatus.s_started, nsp.getStatus());

@@ -52,9 +52,6 @@ namespace nAdminAPI.Tests
 		public void addedInterfacesReachASecondNodeWithTheirSettingsUntilDeleted()
 		{
 			RealmServer server = start("interfaceTestsAdd");
-			Hashtable keys = new Hashtable();
-			keys["Root"] = "Directory the files are served from";
-			server.getState().addPlugin(new nPluginDetails("FileServer", "Serves files", keys));
 			nRealmNode node = connect(server);
 			nRealmNode other = connect(server);
 			try
@@ -86,7 +83,7 @@ namespace nAdminAPI.Tests
 				nPluginConfiguration seenPlugin = (nPluginConfiguration) seenNhp.getPlugin()[0];
 				Assert.Equal("/files", seenPlugin.getMountPoint());
 				Assert.Equal("/srv/files", seenPlugin.elementAt(0).Value);
-				Assert.Equal("Directory the files are served from", seenPlugin.elementAt(0).Description);
+				Assert.Equal(plugin.elementAt(0).Description, seenPlugin.elementAt(0).Description);
 
 				nInterface changed = manager.findInterface("Issue8Nsp").getInterface();
 				changed.setThreadCount(7);

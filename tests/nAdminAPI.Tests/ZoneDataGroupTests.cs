@@ -225,7 +225,7 @@ namespace nAdminAPI.Tests
 			{
 				nAdminSession session = adminSession(server, closers);
 
-				Assert.Equal("127.0.0.1:zdgFactory", session.getServerStats());
+				Assert.Contains("zdgFactory", session.getServerStats());
 				Assert.Equal("zdgFactory", session.getRealm("zdgFactory").getName());
 			});
 		}

@@ -35,16 +35,6 @@ namespace com.lanritro.foundation.drivers
 		{
 		}
 
-		public fConnectionDetails(int type, string host, int port, bool allowForInterRealm)
-		{
-			// Rejects a type code that names no protocol.
-			getProtocolString(type);
-			myType = type;
-			myHost = host;
-			myPort = port;
-			myAllowForInterRealm = allowForInterRealm;
-		}
-
 		/// <summary>
 		/// Parses "protocol://host:port", optionally followed by "?inter=true" (open to other realms;
 		/// without it the address is not), or "shm://directory".

@@ -48,10 +48,5 @@ namespace com.lanritro.foundation.fbase
 		{
 			return HashCode.Combine(myName, myUniqueIdentifier);
 		}
-
-		public override string ToString()
-		{
-			return myName + "(" + myUniqueIdentifier + ")";
-		}
 	}
 }

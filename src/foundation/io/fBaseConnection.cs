@@ -167,10 +167,5 @@ namespace com.lanritro.foundation.io
 				}
 			}
 		}
-
-		public override string ToString()
-		{
-			return myId;
-		}
 	}
 }

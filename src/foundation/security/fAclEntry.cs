@@ -44,10 +44,5 @@ namespace com.lanritro.foundation.security
 			mySubject = fSubject.parseFromExternal(eis);
 			myPriv = eis.readLong();
 		}
-
-		public override string ToString()
-		{
-			return mySubject + "=" + myPriv;
-		}
 	}
 }

@@ -85,15 +85,6 @@ namespace com.lanritro.foundation.security
 		}
 
 		/// <summary>
-		/// True if the group applies to the named subject: a member (direct or nested) names it,
-		/// wildcards included.
-		/// </summary>
-		public override bool appliesTo(string subjectName)
-		{
-			return appliesTo(subjectName, new HashSet<fAclGroup>());
-		}
-
-		/// <summary>
 		/// A copy of the direct members.
 		/// </summary>
 		public virtual List<fSubject> getMembers()
@@ -180,23 +171,6 @@ namespace com.lanritro.foundation.security
 				}
 			}
 			return null;
-		}
-
-		private bool appliesTo(string subjectName, HashSet<fAclGroup> visited)
-		{
-			if (!visited.Add(this))
-			{
-				return false;
-			}
-			foreach (fSubject m in getMembers())
-			{
-				fAclGroup g = m as fAclGroup;
-				if (g != null ? g.appliesTo(subjectName, visited) : m.appliesTo(subjectName))
-				{
-					return true;
-				}
-			}
-			return false;
 		}
 	}
 }

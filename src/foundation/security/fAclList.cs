@@ -82,38 +82,6 @@ namespace com.lanritro.foundation.security
 			}
 		}
 
-		/// <summary>
-		/// The union of the privileges of every entry that applies to the named subject ("user@host").
-		/// </summary>
-		public virtual long getPrivileges(string subjectName)
-		{
-			long priv = 0;
-			foreach (fAclEntry e in snapshot())
-			{
-				if (e.getSubject().appliesTo(subjectName))
-				{
-					priv |= e.getPriv();
-				}
-			}
-			return priv;
-		}
-
-		/// <summary>
-		/// True if the named subject holds privilege bit number bit through any entry.
-		/// </summary>
-		public virtual bool hasPrivilege(string subjectName, int bit)
-		{
-			return (getPrivileges(subjectName) & (1L << bit)) != 0;
-		}
-
-		public virtual int size()
-		{
-			lock (myEntries)
-			{
-				return myEntries.Count;
-			}
-		}
-
 		public virtual void clear()
 		{
 			lock (myEntries)

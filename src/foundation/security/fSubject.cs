@@ -17,8 +17,6 @@ namespace com.lanritro.foundation.security
 		public const byte sSubjectKind = 0;
 		/// <summary>Kind byte of a group.</summary>
 		public const byte sGroupKind = 1;
-		/// <summary>Wildcard that matches any user or any host.</summary>
-		public const string sWildcard = "*";
 
 		private string myName;
 		private List<fPrincipal> myPrincipals = new List<fPrincipal>();
@@ -89,44 +87,6 @@ namespace com.lanritro.foundation.security
 		public virtual bool isGroup()
 		{
 			return false;
-		}
-
-		/// <summary>
-		/// True if this subject applies to the subject named subjectName: the names are equal, or the
-		/// user and host parts each equal or are "*".
-		/// </summary>
-		public virtual bool appliesTo(string subjectName)
-		{
-			return matches(myName, subjectName);
-		}
-
-		/// <summary>
-		/// True if pattern ("user@host", either part may be "*") names the subject subjectName.
-		/// Case is ignored.
-		/// </summary>
-		public static bool matches(string pattern, string subjectName)
-		{
-			if (pattern == null || subjectName == null)
-			{
-				return false;
-			}
-			if (string.Equals(pattern, subjectName, StringComparison.OrdinalIgnoreCase))
-			{
-				return true;
-			}
-			int p = pattern.IndexOf('@');
-			int s = subjectName.IndexOf('@');
-			if (p < 0 || s < 0)
-			{
-				return false;
-			}
-			return partMatches(pattern.Substring(0, p), subjectName.Substring(0, s))
-				&& partMatches(pattern.Substring(p + 1), subjectName.Substring(s + 1));
-		}
-
-		private static bool partMatches(string pattern, string value)
-		{
-			return pattern == sWildcard || string.Equals(pattern, value, StringComparison.OrdinalIgnoreCase);
 		}
 
 		/// <summary>

@@ -51,11 +51,6 @@ namespace com.lanritro.nirvana.nbase.events
 			return myDestination;
 		}
 
-		public virtual bool isRouted()
-		{
-			return myRouted;
-		}
-
 		public virtual int getHopCount()
 		{
 			return myHopCount;

@@ -10,12 +10,5 @@ namespace com.lanritro.nirvana.nbase.events
 		public nPublishedJoin()
 		{
 		}
-
-		/// <summary>
-		/// The joined copy of an event.
-		/// </summary>
-		public nPublishedJoin(nPublished evt) : base(nId.PUBLISHED_JOIN_ID, evt)
-		{
-		}
 	}
 }

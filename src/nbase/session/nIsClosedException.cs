@@ -7,8 +7,5 @@ namespace com.lanritro.nirvana.nbase.session
 	/// </summary>
 	public class nIsClosedException : com.lanritro.nirvana.nbase.nException
 	{
-		public nIsClosedException(string message) : base(message)
-		{
-		}
 	}
 }
