@@ -27,14 +27,14 @@ namespace stubs.RealmServer
 		}
 
 		/// <summary>
-		/// Takes the realm out of its zone when that zone has the name and unique id; returns the zone
-		/// left, or null when the realm is in no zone or in another one.
+		/// Takes the realm out of its zone when that zone has the unique id (the name is not relevant);
+		/// returns the zone it held, or null when the realm is in no zone or in one of another id.
 		/// </summary>
-		public virtual fZone leaveZone(string name, string uniqueId)
+		public virtual fZone leaveZone(string uniqueId)
 		{
 			lock (this)
 			{
-				if (myZoneName == null || !string.Equals(myZoneName, name) || !string.Equals(myZoneId, uniqueId))
+				if (myZoneName == null || !string.Equals(myZoneId, uniqueId))
 				{
 					return null;
 				}

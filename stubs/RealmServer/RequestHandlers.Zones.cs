@@ -45,7 +45,7 @@ namespace stubs.RealmServer
 					}
 					return new nZoneEvent(request.getCommand(), request.getZoneName(), request.getUniqueIdentifier());
 				case nZoneEvent.ZONE_REMOVE:
-					fZone left = myState.leaveZone(request.getZoneName(), request.getUniqueIdentifier());
+					fZone left = myState.leaveZone(request.getUniqueIdentifier());
 					if (left == null)
 					{
 						return new nExceptionEvent(nExceptionFactory.ILLEGAL_ARGUMENT, "Realm " + myState.getName() + " is not in the zone "

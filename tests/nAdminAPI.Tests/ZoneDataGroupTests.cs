@@ -81,13 +81,14 @@ namespace nAdminAPI.Tests
 				Assert.Equal("zdgZone", zoneName(joiner));
 				waitFor(() => "zdgZone".Equals(zoneName(other)), "the other node to be told of the zone");
 				Assert.Equal("zdgZone", zoneName(connect(server, closers)));
-				// a zone of the same unique id and another name is not the realm's to leave
-				Assert.Throws<nAdminIllegalArgumentException>(() => joiner.getZoneManager().leaveZone(nZoneManager.createZone("zdgOther")));
+				// a zone of the same name and another unique id is not the realm's to leave
+				Assert.Throws<nAdminIllegalArgumentException>(() => joiner.getZoneManager().leaveZone(new nZone("zdgZone", "otherSystem")));
 				Assert.Equal("zdgZone", zoneName(connect(server, closers)));
 
-				joiner.getZoneManager().leaveZone(zone);
-				Assert.Null(zoneName(joiner));
-				waitFor(() => zoneName(other) == null, "the other node to be told the realm left the zone");
+				// only the unique id matters: a zone of another name leaves it
+				joiner.getZoneManager().leaveZone(nZoneManager.createZone("zdgOther"));
+				// the session hands its listener the zone asked for, so the realm's push is what clears it
+				waitFor(() => zoneName(joiner) == null && zoneName(other) == null, "both nodes to be told the realm left the zone");
 				Assert.Throws<nAdminIllegalArgumentException>(() => joiner.getZoneManager().leaveZone(zone));
 			});
 		}
