@@ -1435,7 +1435,7 @@ namespace com.lanritro.nirvana.nAdmin
 			nEvent resp = writeEvent(c);
 			if (resp is nConfiguration)
 			{
-				nConfiguration rc = (nConfiguration) writeEvent(c);
+				nConfiguration rc = (nConfiguration) resp;
 				System.Collections.ArrayList al = rc.getConfigObjects();
 				return al;
 			}

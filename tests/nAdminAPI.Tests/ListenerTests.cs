@@ -399,6 +399,8 @@ namespace nAdminAPI.Tests
 				waitFor(() => realm.added("watcher") != null, "the watcher's connection");
 				int told = connections.myCount;
 				int fetched = configurationRequests(server, "watcher@127.0.0.1");
+				// the node fetched the configuration once, when it connected
+				Assert.Equal(1, fetched);
 
 				// the session is dropped and reconnects, then renews the listeners it holds, after
 				// fetching the configuration again
