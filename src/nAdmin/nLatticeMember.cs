@@ -205,8 +205,8 @@ namespace com.lanritro.nirvana.nAdmin
 				lEnt.writeExternal(oss);
 			}
 
-			// myEngine must be set even for remote members, since its state is always written.
-			oss.writeInt(myEngine.getState());
+			// The local member writes the live engine state, any other the last state received.
+			oss.writeInt(getState());
 
 			oss.writeBoolean(_isLocal);
 

@@ -246,7 +246,7 @@ namespace com.lanritro.nirvana.nAdmin
         }
 
         /// <summary>
-        /// After reading, the priority queue is not created even if the priority bit is set.
+        /// After reading, the priority queue is created when the priority bit is set.
         /// </summary>
         public virtual void readExternal(fEventInputStream ois)
         {
@@ -257,6 +257,8 @@ namespace com.lanritro.nirvana.nAdmin
             byte bm = ois.readByte();
             _isClusterWide = ((bm & 1) != 0);
             _isPriorityEnabled = ((bm & 2) != 0);
+            if (_isPriorityEnabled)
+                myPriorityQueue = new LinkedList<object>();
         }
     }
 }

@@ -78,10 +78,9 @@ namespace com.lanritro.nirvana.nAdmin
         }
 
         /// <summary>
-        /// This hides rather than overrides object.Equals, so collections using object.Equals do
-        /// not see it.
+        /// Entries are equal when they name the same channel, as GetHashCode hashes the name.
         /// </summary>
-        public bool Equals(Object o)
+        public override bool Equals(Object o)
         {
             if (o == null)
                 return false;

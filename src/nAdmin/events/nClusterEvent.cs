@@ -75,9 +75,8 @@ namespace com.lanritro.nirvana.nAdmin.events
 		private const int bsClusterId = 0x200;
 
 		/// <summary>
-		/// No setter exists, so outgoing events normally leave this field zero. The write path also
-		/// never sets this bit in the flags word, even though it writes the byte when the field is
-		/// non-zero.
+		/// No setter exists, so outgoing events normally leave this field zero; an event read with
+		/// the byte writes it again with this bit set.
 		/// </summary>
 		private const int uniqueRealmByteId = 0x400;
 
@@ -144,6 +143,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 			this._isBcast = evt._isBcast;
 			this.mySourceRealm = evt.mySourceRealm;
 			this.mySourceConId = evt.mySourceConId;
+			this.myConfig = evt.myConfig;
 			if (myEvent != null)
 			{
 				isSync = myEvent.isSynchronous();
@@ -385,6 +385,10 @@ namespace com.lanritro.nirvana.nAdmin.events
 			if (myClusterId != -1)
 			{
 				flags += bsClusterId;
+			}
+			if (myUniqueRealmId != 0)
+			{
+				flags += uniqueRealmByteId;
 			}
 			
 			oos.writeInt(myCommand);
