@@ -66,11 +66,12 @@ namespace com.lanritro.nirvana.nAdmin
             myChannelList.addSub(em, (nChannelQueue)myChannel);
             nEvent evt = new nUserSubscribe(getAttributes(), eid, selector, -1, -1, false);
             nEvent resp = writeEvent(evt);
-            // A reply that is not a subscribe drops the listener from the local list, while the
-            // channel-list registration stays.
+            // A reply that is not a subscribe drops the listener from the local list and the
+            // channel list.
             if (!(resp is nUserSubscribe))
             {
                 myListenerList.Remove(em);
+                myChannelList.removeSub(em);
             }
         }
 

@@ -68,7 +68,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 		}
 		/// <summary>
 		/// A null list is sent as a count of zero. An entry that is not an fConfigObject, or that
-		/// fails to write, is skipped silently, but the count written still includes it.
+		/// fails to write, throws, so no event with a wrong count is sent.
 		/// </summary>
 		public override void writeExternal(fEventOutputStream oos)
 		{
@@ -87,6 +87,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 				}
 				catch (Exception)
 				{
+					throw;
 				}
 			}
 		}

@@ -122,8 +122,8 @@ namespace com.lanritro.nirvana.nAdmin.events
 
 			try
 			{
-				// Everything is in the try block, so a failed read is only printed and the event
-				// keeps partly filled fields instead of passing the error on.
+				// Everything is in the try block: a failed read is printed and passed on, so no
+				// partly filled event is used.
 				base.readExternal(ois);
 
 				myCommand = ois.readInt();
@@ -158,8 +158,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 						Hashtable help = new Hashtable();
 						for (int j = 0; j < valueCount; j++)
 						{
-							// Hashtable.Add throws on a duplicate key, which ends the read at that
-							// point.
+							// Hashtable.Add throws on a duplicate key, which fails the read.
 							help.Add(ois.readString(), ois.readString());
 						}
 						myHelp.Add(key, help);
@@ -214,6 +213,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 			catch (Exception e)
 			{
 				Console.WriteLine(e.StackTrace);
+				throw;
 			}
 		}
 
