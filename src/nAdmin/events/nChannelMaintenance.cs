@@ -26,7 +26,8 @@ namespace com.lanritro.nirvana.nAdmin.events
 			return new nChannelMaintenance();
 		}
 
-		public nChannelMaintenance()
+		public nChannelMaintenance():
+			base(44)
 		{
 		}
 
