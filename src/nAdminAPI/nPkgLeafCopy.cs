@@ -28,6 +28,7 @@ namespace com.lanritro.nirvana.nAdminAPI
         private bool abort = true;
 		private readonly Object waitObject = new System.Object();
 		private bool finished;
+		private Exception failure;
 		private readonly nCommandStatus myCommandStatus;
 		private nRealmNode toRealm;
 		private readonly nACL myACL;
@@ -42,8 +43,8 @@ namespace com.lanritro.nirvana.nAdminAPI
         private long totalHandled;
         
 		/// <summary>
-		/// Any failure while setting up the copy is swallowed, leaving no destination channel and
-		/// no error to the caller.
+		/// A failure while setting up the copy, or one the copy meets while the caller waits for it,
+		/// reaches the caller as an nBaseAdminException.
 		/// </summary>
 		public nPkgLeafCopy(nRealmNode p_toRealm, nLeafNode source, string p_destChan, bool p_waitForComplete, nACL acl, nCommandStatus cmdStatus)
 		{
@@ -93,8 +94,9 @@ namespace com.lanritro.nirvana.nAdminAPI
                     destChannel = tmpLeaf.myClientChannel;
                 }
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
+				throw new nBaseAdminException(e.Message);
 			}
 		}
 		
@@ -138,7 +140,7 @@ namespace com.lanritro.nirvana.nAdminAPI
             }
             catch (Exception e)
             {
-                Console.WriteLine(e.StackTrace);
+                throw new nBaseAdminException(e.Message);
             }
         }
 		
@@ -174,7 +176,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 
         /// <summary>
         /// Blocks until go has marked the copy finished (on completion or abort), also when that
-        /// came before this wait; if it never comes, the caller waits without limit.
+        /// came before this wait; if it never comes, the caller waits without limit. A failure the
+        /// copy met is then thrown to the caller.
         /// </summary>
         private void waitForComplete()
         {
@@ -190,6 +193,8 @@ namespace com.lanritro.nirvana.nAdminAPI
             {
 
             }
+            if (failure != null)
+                throw failure;
         }
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -205,8 +210,9 @@ namespace com.lanritro.nirvana.nAdminAPI
                     // whose first stored event is 5 starts at 5.
                     destChannel = toRealm.createChannel(newAttr, currentEid, myACL).myClientChannel;
                 }
-                catch (nBaseClientException)
+                catch (nBaseClientException e)
                 {
+                    failure = e;
                 }
                 missedEvents = 0;
             }
@@ -264,9 +270,9 @@ namespace com.lanritro.nirvana.nAdminAPI
                 missedEvents = 0;
             }
             events.Add(event_Renamed);
-            // Flushes every ten events, or at once when the last known ID arrives so the tail is
-            // not left behind.
-            if (events.Count == 10 || currentEid == lastKnownChanEid)
+            // Flushes every ten events, or at once when the last known ID (or, that one gone, a
+            // later one) arrives so the tail is not left behind.
+            if (events.Count == 10 || currentEid >= lastKnownChanEid)
             {
                 try
                 {
@@ -358,7 +364,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		}
 
 		/// <summary>
-		/// One transaction per batch; a failure drops that batch silently.
+		/// One transaction per batch; a failure drops that batch and is kept for a waiting caller.
 		/// </summary>
 		private void  publishEvents(List<nConsumeEvent> p_events)
 		{
@@ -372,8 +378,10 @@ namespace com.lanritro.nirvana.nAdminAPI
 
 				tx.commit();
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
+				if (failure == null)
+					failure = e;
 			}
 		}
 		
@@ -442,8 +450,10 @@ namespace com.lanritro.nirvana.nAdminAPI
 					tx.commit();
 				}
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
+				if (failure == null)
+					failure = e;
 			}
 		}
 	}

@@ -23,6 +23,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		private System.Collections.ArrayList events = new ArrayList();
 		private readonly System.Object waitObject = new System.Object();
 		private bool finished;
+		private System.Exception failure;
 		private nTransactionAttributes TXAttrib;
 		private nTransaction tx;
 
@@ -46,8 +47,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 		}
 
 		/// <summary>
-		/// Creates the destination queue on the target realm; any failure is printed to the console
-		/// and the copy thread is never started.
+		/// Creates the destination queue on the target realm; a failure here, or one the copy meets
+		/// while the caller waits for it, reaches the caller as an nBaseAdminException.
 		/// </summary>
 		public nPkgQLeafCopy(nRealmNode p_toRealm, nLeafNode source, System.String p_destQueue, bool p_waitForComplete, nACL acl, nCommandStatus cmdStatus)
 		{
@@ -82,7 +83,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			}
 			catch (System.Exception cnfe)
 			{
-                System.Console.WriteLine(cnfe.StackTrace);
+                throw new nBaseAdminException(cnfe.Message);
 			}
 		}
 
@@ -119,7 +120,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			}
 			catch (System.Exception cnfe)
 			{
-                System.Console.WriteLine(cnfe.StackTrace);
+                throw new nBaseAdminException(cnfe.Message);
 			}
 		}
 
@@ -225,8 +226,9 @@ namespace com.lanritro.nirvana.nAdminAPI
 					}
 				}
 			}
-			catch (nBaseClientException)
+			catch (nBaseClientException e)
 			{
+				failure = e;
 			}
 			finally
 			{
@@ -239,7 +241,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 		}
 
 		/// <summary>
-		/// Blocks until run has ended, also when it ended before this wait began.
+		/// Blocks until run has ended, also when it ended before this wait began, then throws a
+		/// failure the copy met.
 		/// </summary>
 		void  waitForComplete()
 		{
@@ -254,6 +257,8 @@ namespace com.lanritro.nirvana.nAdminAPI
                 {
                 }
 			}
+			if (failure != null)
+				throw failure;
 		}
 
 		/// <summary>
@@ -288,8 +293,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 		}
 
 		/// <summary>
-		/// Pushes the whole batch in one transaction so it commits together; failures are
-		/// swallowed.
+		/// Pushes the whole batch in one transaction so it commits together; a failure drops the
+		/// batch and is kept for a waiting caller.
 		/// </summary>
 		void  publishEvents(System.Collections.ArrayList p_events)
 		{
@@ -303,8 +308,9 @@ namespace com.lanritro.nirvana.nAdminAPI
 				}
 				tx.commit();
 			}
-			catch (System.Exception)
+			catch (System.Exception e)
 			{
+				failure = e;
 			}
 		}
 	}

@@ -224,9 +224,18 @@ namespace nAdminAPI.Tests
 				Assert.Throws<nBaseAdminException>(() => source.join(gone, false, -1, ""));
 				Assert.Equal(0, source.getOutboundJoinCount());
 
+				// an empty store's copy makes its destination at once, in either constructor
+				nLeafNode empty = channel(node, "/errors/empty");
+				nChannelAttributes attr = new nChannelAttributes();
+				attr.setName("/errors/taken");
+				Assert.Throws<nBaseAdminException>(() => empty.copy("/errors/taken", false, null, null));
+				Assert.Throws<nBaseAdminException>(() => empty.copy(false, attr, null, null));
+				Assert.Throws<nBaseAdminException>(() => queue(node, "/errors/queue").copy("/errors/taken", false, null, null));
+
 				publish(node, source, 3);
 				waitFor(() => source.getCurrentNumberOfEvents() == 3, "the status to count the source's events");
-				source.copy("/errors/taken", true, null, null);
+				// with events the destination is made on the first one, and the caller who waits is told
+				Assert.Throws<nBaseAdminException>(() => source.copy("/errors/taken", true, null, null));
 				Assert.Equal(-1, node.getSession().findChannel(taken.getAttributes()).getLastEID());
 			}
 			finally
