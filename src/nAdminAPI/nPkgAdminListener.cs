@@ -418,7 +418,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				else
 				{
 					destRealm = myRealm.findRealm(join.getDestination().getRealm().getName());
-					destChannel = (nLeafNode) destRealm.findNode(join.getDestination().getName());
+					destChannel = destRealm == null ? null : (nLeafNode) destRealm.findNode(join.getDestination().getName());
 					if (destChannel == null)
 					{
 						return;

@@ -179,8 +179,8 @@ namespace com.lanritro.nirvana.nAdminAPI
                     node = (nDataGroupNode)myDataGroups.find(group.getID());
                     if (node != null)
                     {
-                        // Only the first subgroup found is unlinked from this group before the
-                        // loop stops; any further subgroup nodes stay.
+                        // Every subgroup is unlinked from this group; getNodes walks a copy of the
+                        // children, so the removals do not disturb it.
                         System.Collections.IEnumerator it = node.getNodes();
                         while (it.MoveNext())
                         {
@@ -188,7 +188,6 @@ namespace com.lanritro.nirvana.nAdminAPI
                             if (nNode is nDataGroupNode)
                             {
                                 doRemove(group, ((nDataGroupNode)nNode).getDataGroup());
-                                break;
                             }
                         }
                         // Remove this group from all groups it is a subgroup of

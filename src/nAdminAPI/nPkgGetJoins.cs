@@ -35,9 +35,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			}
 		}
 		
-		/// <summary>
-		/// Not synchronized, unlike the methods that add and drain the list.
-		/// </summary>
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void  close()
 		{
             list.Clear();

@@ -38,7 +38,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// </summary>
 		public void  disconnected(nSession anSession)
 		{
-			if (myRealm.isClosed)
+			if (myRealm == null || myRealm.isClosed)
 				return ;
 			if (myRealm.isConnected())
 			{
@@ -96,7 +96,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// </summary>
 		public void  reconnected(nSession anSession)
 		{
-			if (myRealm.isClosed)
+			if (myRealm == null || myRealm.isClosed)
 			{
 				try
 				{

@@ -40,9 +40,10 @@ namespace com.lanritro.nirvana.nAdminAPI
         /// </summary>
         public void closed(nRealmNode node)
         {
-            if (node.Equals(myRealm))
+            nRealmNode realm = myRealm;
+            if (node.Equals(realm))
             {
-                lock (myRealm)
+                lock (realm)
                 {
                     myRealm = null;
                 }
@@ -56,7 +57,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 
         /// <summary>
         /// The count rises before any other step, so haveAllCompleted reports false from here until
-        /// the queued callback's finally block runs.
+        /// the queued callback's finally block runs, or until the constructor gives it back when
+        /// the realm's details make no working node.
         /// </summary>
         public nPkgThreadUpdate(nRealmNode realmNode, nSecureRealm realm) : base()
         {
@@ -92,6 +94,11 @@ namespace com.lanritro.nirvana.nAdminAPI
             }
             catch (Exception)
             {
+                lock (myLock)
+                {
+                    myActiveCount--;
+                }
+                return;
             }
             myWorkingRealm.myRealm = myBRealm;
             myWorkingRealm.myName = realm.Name;
@@ -252,7 +259,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                 {
                     string rootName = myWorkingRealm.Name; //For a join this would be the join name
                     myWorkingRealm.connectToRealm();
-                    if (myBRealm.getMountPoint() != null)
+                    if (myBRealm != null && myBRealm.getMountPoint() != null)
                     {
                         myWorkingRealm.myRealm.setMountPoint(myBRealm.getMountPoint());
                     }
@@ -303,10 +310,11 @@ namespace com.lanritro.nirvana.nAdminAPI
         /// </summary>
         private void close()
         {
-            if (myRealm == null) return;
-            lock (myRealm)
+            nRealmNode realm = myRealm;
+            if (realm == null) return;
+            lock (realm)
             {
-                if(myRealm.isClosed)
+                if(realm.isClosed)
                 {
                     myWorkingRealm.close();
                 }

@@ -125,10 +125,9 @@ namespace com.lanritro.nirvana.nAdminAPI
                     return;
                 }
                 channelStats = myRealm.mySession.getRealmStats();
-                // This dereferences channelStats before the null check on the next line.
-                myRealm.myNoOfRealms = channelStats.Count;
                 if (channelStats != null)
                 {
+                    myRealm.myNoOfRealms = channelStats.Count;
                     // Held across the loop so the realm list cannot change between the lookup and
                     // starting the updater.
                     lock (nRealmNode.myRealmLists)

@@ -133,6 +133,25 @@ namespace nAdminAPI.Tests
 		}
 
 		[Fact]
+		public void realmAddedWithoutAnAddressLeavesTheNamespaceToBeWaitedFor()
+		{
+			RealmServer[] servers = start("rcnoaddra", "rcnoaddrb");
+			nRealmNode node = connect(servers[0]);
+			try
+			{
+				node.getSession().addRealm(new nRealm("rcnoaddrx", new string[0]), null);
+				node.getSession().addRealm(new nRealm("rcnoaddrb", new string[] { servers[1].getAddress() }), null);
+				// the realm list is read on each addition in turn, so the one without an address was met
+				waitFor(() => listsRealm(node, "rcnoaddrb"), "the realm added after it to be listed");
+				Assert.True(System.Threading.Tasks.Task.Run(() => node.waitForEntireNameSpace()).Wait(20000), "the namespace wait to end");
+			}
+			finally
+			{
+				stop(servers, node);
+			}
+		}
+
+		[Fact]
 		public void clusterOfTwoGetsAThirdMemberLosesItAndIsDestroyed()
 		{
 			RealmServer[] servers = start("rcclustera", "rcclusterb", "rcclusterc");
