@@ -83,7 +83,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// <exception cref="nConnectionException">If the session could not connect to the Realm</exception>
 		/// <exception cref="nBaseClientException">General exceptions such as the following:-
 		/// Server returns more nodes than asked for or Server returns incorrectly encoded message</exception>
-		public nClusterMemberConfiguration(nRealmNode realmNode):this(realmNode,true)
+		public nClusterMemberConfiguration(nRealmNode realmNode):this(realmNode,false)
 		{
 		}// end of constructor
 

@@ -482,10 +482,10 @@ public sealed class nClusterNode : nContainer, nPkgCloseListener {
         if (!node.getNode().isConnected() || !node.getNode().isAuthorised()) {
             throw new nSecurityException("Unable to connect to remote realm to add to existing cluster");
         }
-        // The add request goes through the known master; for a one-member cluster the sole member
-        // is used instead.
+        // The add request goes through the known master; for a one-member cluster whose master is
+        // not yet known the sole member is used instead.
         nRealmNode db = myMaster;
-        if (myMaster != null && getSize() == 1) {
+        if (myMaster == null && getSize() == 1) {
             db = (nRealmNode)myNodes.Values[0];
         }
 
@@ -657,7 +657,7 @@ public sealed class nClusterNode : nContainer, nPkgCloseListener {
                     } catch (nBaseClientException e) {
                         // A security error saying the cluster is not active on a realm is
                         // tolerated, so destroying a partly removed cluster can still finish.
-                        if (e is nSecurityException && e.Message.IndexOf("Is not active on this realm")==-1) {
+                        if (!(e is nSecurityException) || e.Message.IndexOf("Is not active on this realm")==-1) {
                             throw e;
                         }
                     }
@@ -1078,6 +1078,7 @@ public sealed class nClusterNode : nContainer, nPkgCloseListener {
             nClusterStatus status = (nClusterStatus)myStatus[i];
             if (status.Name.Equals(node.Name)) {
                 myStatus.Remove(status);
+                i--;
                 for (int j = 0; j < myListeners.Count; j++) {
                     nClusterEventListener cl = (nClusterEventListener)myListeners[j];
                     cl.memberDeleted((nRealmNode)node);

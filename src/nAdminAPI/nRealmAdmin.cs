@@ -242,8 +242,8 @@ namespace com.lanritro.nirvana.nAdminAPI
                 try
                 {
                     // Registers this session under its realm name. A name not yet listed is added.
-                    // A listed session that is still connected is replaced by the new one. A
-                    // listed session that is not connected is left as it is. Errors here are
+                    // A listed session that is no longer connected is replaced by the new one. A
+                    // listed session that is still connected is left as it is. Errors here are
                     // swallowed, so a failed registration does not fail the connect.
                     lock (mySessionList)
                     {
@@ -254,7 +254,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                                 mySessionList.Add(myName, mySession);
                                 myRealmList.Add(myName, myRealm);
                             }
-                            else if (((nSession)mySessionList.find(myName)).isConnected())
+                            else if (!((nSession)mySessionList.find(myName)).isConnected())
                             {
                                 mySessionList.Remove(myName);
                                 myRealmList.Remove(myName);
@@ -651,9 +651,9 @@ namespace com.lanritro.nirvana.nAdminAPI
             {
                 lock (obj)
                 {
+                    attr = (obj is nChannel ? ((nChannel)obj).getChannelAttributes() : ((nQueue)obj).getQueueAttributes());
                     fAclList nSessionAcl = new fAclList();
                     convertTofAclList(acl, nSessionAcl);
-                    attr = (obj is nChannel ? ((nChannel)obj).getChannelAttributes() : ((nQueue)obj).getQueueAttributes());
                     this.mySession.setChannelACL(attr, nSessionAcl);
                 }
             }
@@ -843,7 +843,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                         String nodeName = namedAcl.getSubject().getName();
                         if (e.Message != null)
                         {
-                            if (e.Message.ToLower().Equals("Elements not in order") || e.Message.ToLower().Equals("Duplicates not allowed"))
+                            if (e.Message.ToLower().Equals("elements not in order") || e.Message.ToLower().Equals("duplicates not allowed"))
                                 throw new nNodeException(getConnectedRealmName() + " : " + nodeName);
                             else
                                 throw new nBaseAdminException("Unknown exception thrown create ACL Entry: " + getConnectedRealmName() + " : " + nodeName);
@@ -933,7 +933,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                 }
                 catch (System.Exception e)
                 {
-                    if (e.Message.ToLower().Equals("Elements not in order") || e.Message.ToLower().Equals("Duplicates not allowed"))
+                    if (e.Message.ToLower().Equals("elements not in order") || e.Message.ToLower().Equals("duplicates not allowed"))
                         throw new nNodeException(getConnectedRealmName() + " : " + je.getSubject());
                     else
                         throw new nBaseAdminException("Unknown exception thrown constructing the realm: " + getConnectedRealmName() + " : " + je.getSubject());
@@ -1028,8 +1028,8 @@ namespace com.lanritro.nirvana.nAdminAPI
                                 catch (System.Exception) { }
                             }
 
-                            // Blocks until the connect succeeds. On success the admin's session,
-                            // name and realm switch to this realm.
+                            // Tries the connect once. On success the admin's session, name and
+                            // realm switch to this realm.
                             new RealmConnect(this, realm, true);
                         }
                     }
@@ -1162,7 +1162,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 
         /// <summary>
         /// Opens a session to another realm by pointing the owning admin's attributes at that
-        /// realm's connections and calling create until it succeeds. Creating it connects at once.
+        /// realm's connections and calling create once. Creating it connects at once.
         /// </summary>
         private class RealmConnect
         {
@@ -1234,11 +1234,14 @@ namespace com.lanritro.nirvana.nAdminAPI
             }
 
             /// <summary>
-            /// Retries with no delay or limit until create succeeds. Only nBaseAdminException is
-            /// retried; any other exception leaves the loop and is logged by the constructor.
+            /// Tries create once. An nBaseAdminException (the realm cannot be reached) is logged and
+            /// the admin keeps the session it had; any other exception leaves the loop and is logged
+            /// by the constructor.
             /// </summary>
             private void connect()
             {
+                nSessionAttributes attr = myAdmin.myAttr;
+                nAdminSession session = myAdmin.mySession;
                 while (!connected)
                 {
                     try
@@ -1250,6 +1253,9 @@ namespace com.lanritro.nirvana.nAdminAPI
                     catch (nBaseAdminException e)
                     {
                         fLogger.log.report(3, e);
+                        myAdmin.myAttr = attr;
+                        myAdmin.mySession = session;
+                        break;
                     }
                 }
             }

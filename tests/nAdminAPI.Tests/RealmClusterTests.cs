@@ -135,7 +135,7 @@ namespace nAdminAPI.Tests
 		[Fact]
 		public void clusterOfTwoGetsAThirdMemberLosesItAndIsDestroyed()
 		{
-			RealmServer[] servers = start("rcclustera", "rcclusterb", "rcclusterc");
+			RealmServer[] servers = start("rcclustera", "rcclusterd", "rcclusterc");
 			nRealmNode na = connect(servers[0]);
 			nRealmNode nb = connect(servers[1]);
 			nRealmNode nc = connect(servers[2]);
@@ -146,19 +146,21 @@ namespace nAdminAPI.Tests
 				// not asked to convert: the realm's store stays a local one
 				Assert.False(na.getSession().getChannels()[0].isClusterWide());
 				Assert.Same(cluster, nb.getCluster());
-				Assert.True(cluster.hasMember("rcclustera") && cluster.hasMember("rcclusterb"));
+				Assert.True(cluster.hasMember("rcclustera") && cluster.hasMember("rcclusterd"));
 				Assert.Equal("rcclustera", cluster.getMaster(20000).Name);
 				waitFor(() => allSeeMaster(cluster, "rcclustera", 2), "both members to see the master");
 				Assert.Throws<nIllegalArgumentException>(() => nClusterNode.create("rcclusterone", new nClusterMemberConfiguration[] { new nClusterMemberConfiguration(na, true), new nClusterMemberConfiguration(nc, true) }));
 				Assert.Throws<nBaseClientException>(() => cluster.deleteMember(nc));
 
-				cluster.addMember(new nClusterMemberConfiguration(nc, false));
+				// made from its node alone, a member may not be master
+				cluster.addMember(new nClusterMemberConfiguration(nc));
 				waitFor(() => cluster.hasMember("rcclusterc") && nc.isClustered() && allSeeMaster(cluster, "rcclustera", 3), "the third member to join");
 				Assert.False(cluster.canBeMaster(nc));
 				cluster.modifyMember(new nClusterMemberConfiguration(nc, true));
 				waitFor(() => nc.isClustered() && cluster.canBeMaster(nc), "the third member to rejoin as one that may be master");
 				cluster.deleteMember(nc);
-				waitFor(() => !cluster.hasMember("rcclusterc") && !nc.isClustered(), "the third member to leave");
+				// the status of the member after it in name order forgets it too
+				waitFor(() => !cluster.hasMember("rcclusterc") && !nc.isClustered() && statusOf(cluster, "rcclusterd").getStatus("rcclusterc") == null, "the third member to leave");
 
 				cluster.destroy();
 				waitFor(() => !na.isClustered() && !nb.isClustered(), "the members to leave the destroyed cluster");
@@ -195,7 +197,7 @@ namespace nAdminAPI.Tests
 		[Fact]
 		public void convertedClusterWithPrimeSiteFollowedToItsMasterAndOnToTheNext()
 		{
-			RealmServer[] servers = start("rcsitea", "rcsiteb");
+			RealmServer[] servers = start("rcsitea", "rcsiteb", "rcsitec");
 			RealmServer a = servers[0];
 			RealmServer b = servers[1];
 			nRealmNode na = connect(a);
@@ -219,6 +221,9 @@ namespace nAdminAPI.Tests
 				waitFor(() => !statusOf(cluster, "rcsitea").hasSite(), "the member to leave the deleted site");
 				Assert.False(cluster.getSites().MoveNext());
 
+				// a realm a knows that cannot be reached is left out
+				servers[2].stop();
+				a.getState().addRealm(new nRealm("rcsitec", new string[] { servers[2].getAddress() }));
 				admin = new nRealmAdmin(new nSessionAttributes(a.getAddress()), true);
 				Assert.True(admin.isConnectedToMaster());
 				Assert.Equal("rcsiteb", admin.getConnectedRealmName());
