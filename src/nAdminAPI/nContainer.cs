@@ -585,8 +585,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 				nNode sibling = ((nContainer)from).getNextSibling();
 				// For leaf and data stream siblings the walk advances by offset from 'from' and
 				// not from the sibling, with dgidx rising by one each time so later leaf siblings
-				// are reached.
-				int dgidx=-1;
+				// are reached: the first leaf sibling follows 'from', the next is one further on.
+				int dgidx=1;
 				while(sibling!=null)
 				{
 					nNode rc=findNode(find, sibling);
@@ -952,8 +952,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		}
 		
 		/// <summary>
-		/// Same walk as parseName, but only the first segment is left unadded here; deeper segments
-		/// are passed to parseName, which does add nodes.
+		/// Same walk as parseName, but no node is added: deeper segments are validated the same way.
 		/// </summary>
 		internal virtual nNode validateName(string name, nSecureChannel nsl)
 		{
@@ -971,7 +970,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				{
 					cnt = new nContainer(str, this);
 				}
-				return cnt.parseName(name, nsl);				
+				return cnt.validateName(name, nsl);				
 			}
 			nLeafNode leaf = new nLeafNode(name, nsl, this);
 			return leaf;
@@ -1023,7 +1022,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 							// added again, but it is still returned and announced.
 							if (!anode.isNested()  && !anode.isReadOnly())
 							{
-								myNodes.Add(node.Name, node);
+								myNodes.Add(node.Name+"[namespace error]", node);
 							}
 						}
 						catch(Exception e)
@@ -1041,7 +1040,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 						node = new nDataGroupNode(anode,(nDataGroupNode)this);
 						try
 						{
-							myNodes.Add(node.Name, node);
+							myNodes.Add(node.Name+"[namespace error]", node);
 						}
 						catch(Exception e)
 						{
@@ -1055,9 +1054,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 						}
 					}
 					
-					// The suffix is applied after Add, so the key in myNodes stays the plain name
-					// while the node's own name carries the marker; lookups by the marked name
-					// will not find it.
+					// The node is kept under its name with the marker, which its own name then
+					// carries too, so it sits beside the node that holds the plain name.
 					node.myName=node.myName+"[namespace error]";
 				}
 			}

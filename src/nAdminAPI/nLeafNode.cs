@@ -519,8 +519,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 		internal virtual void disconnected()
 		{
 			// Each connection is reported as removed to the listener before the table is replaced
-			// with an empty one.
-			System.Collections.IEnumerator it = myConnections.Values.GetEnumerator();
+			// with an empty one. The walk goes over a copy: the listener takes each one out.
+			System.Collections.IEnumerator it = new System.Collections.ArrayList(myConnections.Values).GetEnumerator();
 			while (it.MoveNext())
 			{
 				nConnectionDetails c = (nConnectionDetails) it.Current;

@@ -61,9 +61,11 @@ namespace com.lanritro.nirvana.nAdminAPI {
         }
 
         /// <summary>
-        /// Clears every reference; the link cannot be used after this.
+        /// Stops listening for the viewed realm's close and clears every reference; the link cannot
+        /// be used after this.
         /// </summary>
         internal virtual void close() {
+            if (myActualNode != null) myActualNode.delCloseListener(this);
             myActualNode = null;
             myParent = null;
             myNodes = null;

@@ -246,13 +246,15 @@ namespace com.lanritro.nirvana.nAdminAPI
                         // b) auth issues ( bad session constructor )
                         // c) the server is unavailable
 				    }
-				    // The search goes into the first realm node it does not match and returns that
-				    // result even when it is null, so realms listed after it in the same container
-				    // are never checked.
-				    return locateRealm(name,(nContainer)item);
 			    }
-			    else if ( item is nContainer )
-				    return locateRealm( name, (nContainer)item);
+			    // The search goes into a realm node it does not match, as into any container, and
+			    // goes on with the nodes after it when that finds nothing.
+			    if ( item is nContainer )
+			    {
+				    nRealmNode found = locateRealm( name, (nContainer)item);
+				    if ( found != null )
+					    return found;
+			    }
 		    }
 
 		    return null;

@@ -155,6 +155,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 							node.close();
 						}
 						triggerUpdates(node, false);
+						i--;
 					}
 				}
 			}
@@ -181,9 +182,9 @@ namespace com.lanritro.nirvana.nAdminAPI
 				removeUnusedRealmNodes(realmsList);
 				
 				// Second pass over the server list. A realm that is neither this realm nor already
-				// a child realm node either gets a background loader (when no realm node is
-				// registered under its name yet) or becomes a link node pointing at the registered
-				// one.
+				// a child realm node or a link node either gets a background loader (when no realm
+				// node is registered under its name yet) or becomes a link node pointing at the
+				// registered one.
 				for (int i = 0; i < realmsList.Count; i++)
 				{
 					com.lanritro.nirvana.nbase.nSecureRealm realm = (com.lanritro.nirvana.nbase.nSecureRealm) realmsList[i];
@@ -198,7 +199,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 								found = true;
 							}
 						}
-						if (!found && !realm.Name.Equals(myRealm.getName()))
+						if (!found && !realm.Name.Equals(myRealm.getName()) && !isMemberOfLinkNodeList(realm.Name))
 						{
 							// synchronized realm list
 							
@@ -776,7 +777,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 				clustCfg.close();
 			}
 			
-			myConfigObjects.Clear();
+			if (myConfigObjects != null)
+				myConfigObjects.Clear();
 			cleanup();
 			
 			// Clearing the parent last detaches the node from the tree. remove() treats a null
@@ -3180,7 +3182,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 					node = (nRealmNode) cont.myNodes.ElementAt(i).Value;
 					if ((node.myRealm.getName()).Equals(name))
 						return node;
-					node = node.scanForRealm(node, name);
+					node = scanForRealm(node, name);
 					if (node != null)
 						return node;
 				}

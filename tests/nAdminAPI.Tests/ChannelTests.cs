@@ -11,6 +11,7 @@ using com.lanritro.nirvana.nAdminAPI;
 using stubs.RealmServer;
 using Xunit;
 using static nAdminAPI.Tests.TestRealm;
+using nConnectionListener = com.lanritro.nirvana.nAdminAPI.nConnectionListener;
 
 namespace nAdminAPI.Tests
 {
@@ -93,10 +94,106 @@ namespace nAdminAPI.Tests
 				Assert.Equal(1, node.getNoOfChannels());
 				Assert.Equal(0, node.getNoOfQueues());
 				Assert.Equal(0, ((nLeafNode) node.findNode("dup/channel")).getAttributes().getMaxEvents());
+				// an ACL that names one subject twice, in two cases, gives the error too
+				nACL acl = nLeafNode.createACL();
+				acl.add(new nChannelACLEntry("Reader@box"));
+				acl.add(new nChannelACLEntry("reader@box"));
+				nChannel channel = node.getSession().findChannel(((nLeafNode) node.findNode("dup/channel")).getAttributes());
+				Assert.Throws<nBaseAdminException>(() => admin.setACL(acl, channel));
 			}
 			finally
 			{
 				admin.close();
+				node.close();
+				server.stop();
+			}
+		}
+
+		[Fact]
+		public void findingANodeGoesOnPastAFolderToTheStoresAfterIt()
+		{
+			RealmServer server = new RealmServer("channelTestsFind", 0);
+			server.start();
+			nRealmNode node = connect(server);
+			try
+			{
+				// in "find", the folder "folder" comes after the store "first" and before the store
+				// "leaf" and the folder "more"
+				node.createChannel(attributes("find/first", 0, 0));
+				node.createChannel(attributes("find/folder/inner", 0, 0));
+				node.createChannel(attributes("find/leaf", 0, 0));
+				nLeafNode last = node.createChannel(attributes("find/more/last", 0, 0));
+				Assert.Same(last, node.findNode(last, true));
+			}
+			finally
+			{
+				node.close();
+				server.stop();
+			}
+		}
+
+		[Fact]
+		public void aChannelsConnectionListenerHearsEverySubscriberGoWhenTheRealmDisconnects()
+		{
+			RealmServer server = new RealmServer("channelTestsDisconnect", 0);
+			server.start();
+			nRealmNode node = connect(server);
+			List<nSession> visitors = new List<nSession>();
+			try
+			{
+				nLeafNode leaf = node.createChannel(attributes("watched/channel", 0, 0));
+				Connections realm = new Connections();
+				Connections channel = new Connections();
+				node.addConnectionListener(realm);
+				leaf.addListener(channel);
+				for (int i = 0; i < 2; i++)
+				{
+					nSession visitor = new nSession(new nSessionAttributes(server.getAddress()), (NetworkCredential) null);
+					visitors.Add(visitor);
+					visitor.init(false);
+					visitor.findChannel(leaf.getAttributes()).addSubscriber(new Ignored(), 0);
+				}
+				waitFor(() => channel.getAdded() == 2, "both subscribers on the channel");
+				// only the channel's listener is left to be told who went
+				node.delConnectionListener(realm);
+				server.stop();
+				waitFor(() => channel.getGone() == 2, "the channel's listener to hear both go");
+			}
+			finally
+			{
+				foreach (nSession visitor in visitors)
+				{
+					visitor.close();
+				}
+				node.close();
+				server.stop();
+			}
+		}
+
+		[Fact]
+		public void nodeMadeWithoutAsynchronousUpdatesLetsItsStoresGoWhenClosed()
+		{
+			RealmServer server = new RealmServer("channelTestsNoUpdates", 0);
+			server.start();
+			nRealmNode node;
+			nRealmNode.setAsyncUpdateFlag(false);
+			try
+			{
+				node = connect(server);
+			}
+			finally
+			{
+				nRealmNode.setAsyncUpdateFlag(true);
+			}
+			try
+			{
+				node.createChannel(attributes("quiet/channel", 0, 0));
+				Assert.Equal(1, node.getNoOfChannels());
+				node.close();
+				Assert.Equal(0, node.getNoOfChannels());
+			}
+			finally
+			{
 				node.close();
 				server.stop();
 			}
@@ -233,6 +330,42 @@ namespace nAdminAPI.Tests
 			internal int getCount()
 			{
 				return Volatile.Read(ref myCount);
+			}
+		}
+
+		/// <summary>
+		/// Counts the connections a connection listener was told of and told went.
+		/// </summary>
+		private sealed class Connections : nConnectionListener
+		{
+			private int myAdded;
+			private int myGone;
+
+			public void add(nConnectionDetails details)
+			{
+				Interlocked.Increment(ref myAdded);
+			}
+
+			public void del(nConnectionDetails details)
+			{
+				Interlocked.Increment(ref myGone);
+			}
+
+			internal int getAdded()
+			{
+				return Volatile.Read(ref myAdded);
+			}
+
+			internal int getGone()
+			{
+				return Volatile.Read(ref myGone);
+			}
+		}
+
+		private sealed class Ignored : nEventListener
+		{
+			public void go(nConsumeEvent evt)
+			{
 			}
 		}
 
