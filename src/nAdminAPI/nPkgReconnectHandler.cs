@@ -56,7 +56,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 					try
 					{
 						myRealm.myListener.delConnection(cd.getId(), cd.wasClosedByClient());
-						System.Collections.IEnumerator we=cd.myData.myUsers.Keys.GetEnumerator();
+						// A copy: each leaf's listener takes itself out of myUsers.
+						System.Collections.IEnumerator we=new System.Collections.ArrayList(cd.myData.myUsers.Keys).GetEnumerator();
 						while (we.MoveNext())
 						{
 							object t=we.Current;
