@@ -60,9 +60,8 @@ namespace com.lanritro.nirvana.nAdminAPI
         public nChannelACLEntry(String subject, nACLEntry copy):
             base(subject)
         {
-            // The permissions are shared by reference with copy, so later edits to either entry
-            // change both.
-            myBitSet = copy.myBitSet;
+            // The permissions are copied, so later edits to either entry leave the other alone.
+            myBitSet = (BitArray)copy.myBitSet.Clone();
         }
         /// <summary>
         /// Constructs the default ACL entry on the current user group.

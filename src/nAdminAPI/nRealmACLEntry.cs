@@ -76,9 +76,9 @@ namespace com.lanritro.nirvana.nAdminAPI
 	  /// <param name="copy"> The anonymous instance to use </param>
 	  public nRealmACLEntry(string subject, nACLEntry copy) : base(subject)
 	  {
-	    // Copies the reference to the bit set, not its contents, so later changes through either
-	    // entry affect both.
-	    myBitSet = copy.myBitSet;
+	    // Copies the bit set's contents, so later changes through either entry leave the other
+	    // alone.
+	    myBitSet = (BitArray)copy.myBitSet.Clone();
 	  }
 
 	  /// <summary>

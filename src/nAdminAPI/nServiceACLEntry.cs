@@ -44,9 +44,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// <param name="copy"> the original entry </param>
 		public nServiceACLEntry(string subject, nACLEntry copy) : base(subject)
 		{
-			// The bit set is shared with the copied entry, not duplicated, so changes to one show
-			// in the other.
-			myBitSet = copy.myBitSet;
+			// The bit set is duplicated, so changes to one entry do not show in the other.
+			myBitSet = (System.Collections.BitArray)copy.myBitSet.Clone();
 		}
 
 		/// <summary>

@@ -51,12 +51,17 @@ namespace nAdminAPI.Tests
 				user.setManageChannels(true);
 				nRealmACLEntry group = new nRealmACLEntry(new nSecurityGroup("operators"));
 				group.setConfigureRealm(true);
+				// an entry made from another for a new subject has rights of its own
+				nRealmACLEntry copied = new nRealmACLEntry("copied@box", user);
+				copied.setManageChannels(false);
 				first.addRealmACLEntry(user);
 				first.addRealmACLEntry(group);
-				// a node that connects now reads both from the realm's ACL
+				first.addRealmACLEntry(copied);
+				// a node that connects now reads them from the realm's ACL
 				second = connect(server);
 				Assert.True(second.getACLs().contains("Tester@box") && second.getACLs().contains("operators"));
 				Assert.True(((nRealmACLEntry) second.getACLs().find("Tester@box")).canManageChannels());
+				Assert.False(((nRealmACLEntry) second.getACLs().find("copied@box")).canManageChannels());
 				Assert.True(second.getACLs().find("operators").isGroup());
 
 				user.setManageChannels(false);
@@ -155,9 +160,18 @@ namespace nAdminAPI.Tests
 				nLeafNode queueNode = (nLeafNode) node.findNode("acl/prices/queue");
 
 				nACL acl = nLeafNode.createACL();
-				acl.add(reader("reader@box"));
+				nChannelACLEntry held = reader("reader@box");
+				acl.add(held);
+				// an entry made from another for a new subject has rights of its own
+				nChannelACLEntry purger = new nChannelACLEntry("purger@box", held);
+				purger.setRead(false);
+				purger.setPurge(true);
+				acl.add(purger);
 				admin.setACL(acl, channel);
-				waitFor(() => holdsOnly(channelNode.getACLs(), "reader@box"), "the channel's ACL");
+				waitFor(() => channelNode.getACLs().size() == 2 && channelNode.getACLs().contains("purger@box"), "the channel's ACL");
+				Assert.True(((nChannelACLEntry) channelNode.getACLs().find("reader@box")).canRead());
+				Assert.False(((nChannelACLEntry) channelNode.getACLs().find("reader@box")).canPurge());
+				Assert.False(((nChannelACLEntry) channelNode.getACLs().find("purger@box")).canRead());
 
 				acl = nLeafNode.createACL();
 				acl.add(reader("popper@box"));
