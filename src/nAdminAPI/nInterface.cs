@@ -192,15 +192,19 @@ namespace com.lanritro.nirvana.nAdminAPI
 		public virtual void  setViaList(nACL acl)
 		{
 			// Passing the same list again still runs the push below, so a changed shape on the
-			// current list is applied.
+			// current list is applied. A null list clears it: an empty list that counts as changed.
 			lock(this)
 			{
+				if (acl == null)
+				{
+					acl = new nACL();
+					acl.removeAll();
+				}
 				if (myACLs != acl)
 				{
 					myACLs = acl;
 				}
 			}
-			// Locking on myACLs throws if both the current and the new list are null.
 			lock(myACLs)
 			{
 				try
@@ -335,9 +339,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 		
 		internal nInterface(System.String name, System.String protocol, System.String adapter, int port, bool autoStart)
 		{
-			// Null, one space, empty and the listed escape string are rejected; other whitespace
-			// passes and is trimmed below.
-			if (adapter == null || adapter.Equals(" ") || adapter.Equals("") || adapter.Equals("\0000"))
+			// Null, blank (spaces or tabs only) and the listed escape string are rejected.
+			if (adapter == null || adapter.Trim().Equals("") || adapter.Equals("\0000"))
 			{
 				throw new nAdminIllegalArgumentException("Adapter can not be " + adapter);
 			}

@@ -154,6 +154,11 @@ namespace nAdminAPI.Tests
 				admin.setInterfaceACL("Issue8Via", read);
 				waitFor(() => other.getInterfaceManager().findInterface("Issue8Via").getInterface().getViaList().contains("second@127.0.0.1"), "the node to see the via list set through the realm admin");
 				Assert.Equal(2, other.getInterfaceManager().findInterface("Issue8Via").getInterface().getViaList().size());
+
+				// no list clears it
+				iface.setViaList(null);
+				waitFor(() => other.getInterfaceManager().findInterface("Issue8Via").getInterface().getViaList().size() == 0, "the node to see the via list cleared");
+				Assert.Equal(0, admin.getInterfaceACL("Issue8Via").size());
 			}
 			finally
 			{
