@@ -50,6 +50,7 @@ namespace com.lanritro.nirvana.nAdminAPI
             myProtocol = cfg.getProtocol();
             myAdapter = cfg.getAdapter();
             myPort = cfg.getPort();
+            myAutoStart = cfg.getAutoStart();
         }
 
         /// <summary>
@@ -307,14 +308,13 @@ namespace com.lanritro.nirvana.nAdminAPI
         /// <exception cref="nAdminIllegalArgumentException">Thrown when the adapter or port contain invalid data</exception>
         protected nBaseInterface(String name, String protocol, String adapter, int port, bool autoStart)
         {
-            // Null, a single space, an empty string and the text "\0000" are rejected; other blank
-            // forms pass and are trimmed below.
-            if (adapter == null || adapter.Equals(" ") || adapter.Equals("") || adapter.Equals("\0000"))
+            // Null, a blank string (spaces or tabs only) and the text "\0000" are rejected.
+            if (adapter == null || adapter.Trim().Equals("") || adapter.Equals("\0000"))
             {
                 throw new nAdminIllegalArgumentException("Adapter can not be " + adapter);
             }
-            // Ports 1 to 65536 inclusive are accepted.
-            if (port < 1 || port > 65536)
+            // Ports 1 to 65535 inclusive are accepted.
+            if (port < 1 || port > 65535)
             {
                 throw new nAdminIllegalArgumentException("Port can not be " + port);
             }
@@ -322,8 +322,6 @@ namespace com.lanritro.nirvana.nAdminAPI
             myProtocol = protocol;
             myAutoStart = autoStart;
             myPort = port;
-            // The adapter is trimmed only after the checks, so a value of several spaces passes
-            // and is stored as empty.
             myAdapter = adapter.Trim();
         }
     }
