@@ -172,10 +172,9 @@ namespace com.lanritro.nirvana.nAdminAPI
 					{
 						break;
 					}
-					// Each pass sleeps 500 ms but adds 1000 to the counter. With the default
-					// timeout of 120000, the loop gives up after about 60 seconds of real time,
-					// not 120.
-					start += 1000;
+					// Each pass sleeps 500 ms and counts 500, so the loop gives up after the
+					// timeout.
+					start += 500;
 					if (start >= timeout)
 					{
 						break;
@@ -185,6 +184,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				if (connected)
 				{
 					fLogger.log.report(3, "nInterfaceManager.modInterface() : got reconnected to interface [" + modInterface.Name + "]");
+					myRealm.mySession.modInterface(modInterface.convert());
 				}
 				else
 				{

@@ -94,8 +94,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                 {
                     try
                     {
-                        // Each turn sleeps 500 ms but counts 1000, so the real wait is about half
-                        // the timeout, e.g. a 10000 timeout gives about 5 seconds.
+                        // Each turn sleeps 500 ms and counts 500, so the wait lasts the timeout.
                         Thread.Sleep(500);
                     }
                     catch (Exception)
@@ -103,20 +102,19 @@ namespace com.lanritro.nirvana.nAdminAPI
                         // Failed to sleep... Stop trying
                         break;
                     }
-                    waitedFor += 1000;
+                    waitedFor += 500;
                     if (waitedFor >= myInterfaceManager.timeout)
                     {
                         // Should have reconnected by now... Stop trying
                         break;
                     }
-                    // A reconnect does not send the change again; the caller gets no error even
-                    // though the change may never have been applied.
                     reconnected = myInterfaceManager.myRealm.mySession.isConnected();
                 }
                 if (reconnected)
                 {
                     fLogger.log.report(3, "nMulticastManager.modifyMulticastConfiguration() : got reconnected "+
                             "to interface [" + modMulticastConfiguration.Name + "]");
+                    myInterfaceManager.myRealm.mySession.modInterface(modMulticastConfiguration.convert());
                 }
                 else
                 {

@@ -170,6 +170,55 @@ namespace nAdminAPI.Tests
 		}
 
 		[Fact]
+		public void aChangeMadeWhileTheSessionIsDownIsSentOnceItReconnects()
+		{
+			RealmServer server = start("interfaceTestsReconnect");
+			nRealmNode node = connect(server);
+			nRealmNode fresh = null;
+			try
+			{
+				nInterfaceManager manager = node.getInterfaceManager();
+				nMulticastManager multicast = node.getMulticastManager();
+				manager.addInterface(socketInterface("Issue8Down"));
+				multicast.addMulticastConfiguration(new nMulticastConfiguration("239.1.8.10", "127.0.0.1"));
+				waitFor(() => manager.findInterface("Issue8Down") != null && multicast.findInterface("multicast0") != null, "the node to see the interfaces");
+				nInterface changed = manager.findInterface("Issue8Down").getInterface();
+				changed.setThreadCount(6);
+				restartWhile(server, node, () => manager.modInterface(changed));
+				nMulticastConfiguration changedMulticast = multicast.findInterface("multicast0");
+				changedMulticast.setTTL(7);
+				restartWhile(server, node, () => multicast.modifyMulticastConfiguration(changedMulticast));
+
+				fresh = connect(server);
+				Assert.Equal(6, fresh.getInterfaceManager().findInterface("Issue8Down").getInterface().getThreadCount());
+				Assert.Equal(7, fresh.getMulticastManager().findInterface("multicast0").getTTL());
+			}
+			finally
+			{
+				node.close();
+				if (fresh != null)
+				{
+					fresh.close();
+				}
+				server.stop();
+			}
+		}
+
+		/// <summary>
+		/// Stops the realm and makes the change while the node is disconnected; the realm starts
+		/// again a second later.
+		/// </summary>
+		private static void restartWhile(RealmServer server, nRealmNode node, Action change)
+		{
+			server.stop();
+			waitFor(() => !node.isConnected(), "the node to see the realm stop");
+			Thread restart = new Thread(() => { Thread.Sleep(1000); server.start(); });
+			restart.Start();
+			change();
+			restart.Join();
+		}
+
+		[Fact]
 		public void addingATakenNameOrStartingOrDeletingAMissingInterfaceFails()
 		{
 			RealmServer server = start("interfaceTestsErrors");
