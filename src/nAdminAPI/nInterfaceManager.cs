@@ -41,8 +41,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// </summary>
 		internal long timeout = 120000;
 		internal nRealmNode myRealm;
-		private fSortedList<string, nInterfaceStatus> myInterfaces;
-		internal fSortedList<string, nMulticastConfiguration> myMulticastConfigurations;
+		private fSortedList<string, nInterfaceStatus> myInterfaces = new fSortedList<string, nInterfaceStatus>();
+		internal fSortedList<string, nMulticastConfiguration> myMulticastConfigurations = new fSortedList<string, nMulticastConfiguration>();
 
 		internal nMulticastManager myMulticastManager;
 		private ArrayList myConfiguredPlugins;
@@ -458,7 +458,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		internal virtual void loadInterfaces(string inter)
 		{
 			// When updates are globally disabled, nothing is loaded and myInterfaces stays as it
-			// was, possibly null.
+			// was (empty at first).
 			if (!nRealmNode.sMyEnableUpdates)
 			{
 				return;
