@@ -255,9 +255,11 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// <param name="channelName"> the channel to delete </param>
 		internal void del(string channelName)
 		{
-			// Unlike the other cache paths this takes no lock on channelEntries, and removing a
-			// missing name is a no-op.
-			channelEntries.Remove(channelName);
+			// Removing a missing name is a no-op.
+			lock (channelEntries)
+			{
+				channelEntries.Remove(channelName);
+			}
 		}
 
 		/// <summary>

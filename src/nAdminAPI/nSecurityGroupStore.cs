@@ -111,10 +111,10 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// <param name="group"> the group to remove </param>
 		/// <exception cref="nAdminAuthenticationException">
 		/// @since 3.3 </exception>
+        [MethodImpl(MethodImplOptions.Synchronized)]
 		public virtual void deleteGroup(fAclGroup group)
 		{
-			// Throws if the group is absent; unlike the others, this and deleteGroups are not
-			// synchronized.
+			// Throws if the group is absent.
 			fAclGroup grp = groups[group.Name.ToLower()];
 			grp.deregister();
 			groups.Remove(grp.Name.ToLower());
@@ -126,6 +126,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// <param name="groups"> the list of groups to remove </param>
 		/// <exception cref="nAdminAuthenticationException">
 		/// @since 3.3 </exception>
+        [MethodImpl(MethodImplOptions.Synchronized)]
 		public virtual void deleteGroups(string[] groups)
 		{
 			fAclGroup grp;
