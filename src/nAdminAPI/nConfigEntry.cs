@@ -198,18 +198,16 @@ namespace com.lanritro.nirvana.nAdminAPI{
 							break;
 	
 					}
-					// The local value is set before the parent write, and a failure in
-					// changeKeyValuePair is swallowed, so the entry can hold a value the parent
-					// never took.
-					myValue = value;
-					
+					// The parent takes the value first; a value it refuses is not kept here.
 					try
 					{
-						myParent.changeKeyValuePair(myName, myValue, false);
+						myParent.changeKeyValuePair(myName, value, false);
 					}
-					catch (Exception)
+					catch (Exception e)
 					{
+						throw new nConfigurationException("Cannot set the value for " + myName + ": " + e.Message);
 					}
+					myValue = value;
 					setChanged();
 					try
 					{
@@ -392,9 +390,8 @@ namespace com.lanritro.nirvana.nAdminAPI{
 				try
 				{
 					String val = co.getValue(myName);
-					// The comparison ignores case, so a change that only alters case is neither
-					// stored nor reported. Any exception, including a null value, is swallowed.
-					if(!myValue.ToLower().Equals(val.ToLower()))
+					// Any exception, including a null value, is swallowed.
+					if(!myValue.Equals(val))
 					{
 						myValue = co.getValue(myName);
 						// the group's config object follows, so a later commit sends the realm's value
