@@ -167,10 +167,9 @@ namespace com.lanritro.nirvana.nAdminAPI{
 				{
 					try
 					{
-						// Values differing only in case count as unchanged and trigger no
-						// notification. Exceptions here, such as a null value, are swallowed, so
-						// that key is skipped.
-						if(!ent.Value.ToLower().Equals(co.getValue(key).ToLower()))
+						// Exceptions here, such as a null value, are swallowed, so that key is
+						// skipped.
+						if(!ent.Value.Equals(co.getValue(key)))
 						{
 							ent.update(co);
 							setChanged();
