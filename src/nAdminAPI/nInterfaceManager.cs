@@ -527,12 +527,11 @@ namespace com.lanritro.nirvana.nAdminAPI
 
 				if (obj is fMulticastConfig)
 				{
-					nMulticastConfiguration cfg = myMulticastConfigurations[obj.Name];
+					nMulticastConfiguration cfg = myMulticastConfigurations[obj.Name.ToLower(nConstants.getDefaultCulture())];
 					continue;
 				}
 
-				// This lookup uses the raw name, while full loads store lower-cased keys.
-				nInterfaceStatus infO = myInterfaces[obj.Name];
+				nInterfaceStatus infO = myInterfaces[obj.Name.ToLower(nConstants.getDefaultCulture())];
 				infO.setErrorMessage(oc.getErrorMessage());
 			}
 		}
