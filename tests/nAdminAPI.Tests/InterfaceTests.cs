@@ -170,7 +170,7 @@ namespace nAdminAPI.Tests
 		}
 
 		[Fact]
-		public void aChangeMadeWhileTheSessionIsDownIsSentOnceItReconnects()
+		public void changesMadeWhileTheSessionIsDownAreSentOnceItReconnects()
 		{
 			RealmServer server = start("interfaceTestsReconnect");
 			nRealmNode node = connect(server);
@@ -184,10 +184,21 @@ namespace nAdminAPI.Tests
 				waitFor(() => manager.findInterface("Issue8Down") != null && multicast.findInterface("multicast0") != null, "the node to see the interfaces");
 				nInterface changed = manager.findInterface("Issue8Down").getInterface();
 				changed.setThreadCount(6);
-				restartWhile(server, node, () => manager.modInterface(changed));
 				nMulticastConfiguration changedMulticast = multicast.findInterface("multicast0");
 				changedMulticast.setTTL(7);
-				restartWhile(server, node, () => multicast.modifyMulticastConfiguration(changedMulticast));
+
+				// both are made while the node is disconnected; the realm starts again a second later
+				server.stop();
+				waitFor(() => !node.isConnected(), "the node to see the realm stop");
+				Thread restart = new Thread(() => { Thread.Sleep(1000); server.start(); });
+				Exception failed = null;
+				Thread modify = new Thread(() => { try { manager.modInterface(changed); } catch (Exception e) { failed = e; } });
+				restart.Start();
+				modify.Start();
+				multicast.modifyMulticastConfiguration(changedMulticast);
+				modify.Join();
+				restart.Join();
+				Assert.Null(failed);
 
 				fresh = connect(server);
 				Assert.Equal(6, fresh.getInterfaceManager().findInterface("Issue8Down").getInterface().getThreadCount());
@@ -202,20 +213,6 @@ namespace nAdminAPI.Tests
 				}
 				server.stop();
 			}
-		}
-
-		/// <summary>
-		/// Stops the realm and makes the change while the node is disconnected; the realm starts
-		/// again a second later.
-		/// </summary>
-		private static void restartWhile(RealmServer server, nRealmNode node, Action change)
-		{
-			server.stop();
-			waitFor(() => !node.isConnected(), "the node to see the realm stop");
-			Thread restart = new Thread(() => { Thread.Sleep(1000); server.start(); });
-			restart.Start();
-			change();
-			restart.Join();
 		}
 
 		[Fact]
