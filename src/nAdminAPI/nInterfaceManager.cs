@@ -41,8 +41,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// </summary>
 		internal long timeout = 120000;
 		internal nRealmNode myRealm;
-		private fSortedList<string, nInterfaceStatus> myInterfaces;
-		internal fSortedList<string, nMulticastConfiguration> myMulticastConfigurations;
+		private fSortedList<string, nInterfaceStatus> myInterfaces = new fSortedList<string, nInterfaceStatus>();
+		internal fSortedList<string, nMulticastConfiguration> myMulticastConfigurations = new fSortedList<string, nMulticastConfiguration>();
 
 		internal nMulticastManager myMulticastManager;
 		private ArrayList myConfiguredPlugins;
@@ -172,10 +172,9 @@ namespace com.lanritro.nirvana.nAdminAPI
 					{
 						break;
 					}
-					// Each pass sleeps 500 ms but adds 1000 to the counter. With the default
-					// timeout of 120000, the loop gives up after about 60 seconds of real time,
-					// not 120.
-					start += 1000;
+					// Each pass sleeps 500 ms and counts 500, so the loop gives up after the
+					// timeout.
+					start += 500;
 					if (start >= timeout)
 					{
 						break;
@@ -185,6 +184,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				if (connected)
 				{
 					fLogger.log.report(3, "nInterfaceManager.modInterface() : got reconnected to interface [" + modInterface.Name + "]");
+					myRealm.mySession.modInterface(modInterface.convert());
 				}
 				else
 				{
@@ -458,7 +458,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		internal virtual void loadInterfaces(string inter)
 		{
 			// When updates are globally disabled, nothing is loaded and myInterfaces stays as it
-			// was, possibly null.
+			// was (empty at first).
 			if (!nRealmNode.sMyEnableUpdates)
 			{
 				return;
@@ -527,12 +527,11 @@ namespace com.lanritro.nirvana.nAdminAPI
 
 				if (obj is fMulticastConfig)
 				{
-					nMulticastConfiguration cfg = myMulticastConfigurations[obj.Name];
+					nMulticastConfiguration cfg = myMulticastConfigurations[obj.Name.ToLower(nConstants.getDefaultCulture())];
 					continue;
 				}
 
-				// This lookup uses the raw name, while full loads store lower-cased keys.
-				nInterfaceStatus infO = myInterfaces[obj.Name];
+				nInterfaceStatus infO = myInterfaces[obj.Name.ToLower(nConstants.getDefaultCulture())];
 				infO.setErrorMessage(oc.getErrorMessage());
 			}
 		}

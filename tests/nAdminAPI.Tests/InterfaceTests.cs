@@ -154,12 +154,63 @@ namespace nAdminAPI.Tests
 				admin.setInterfaceACL("Issue8Via", read);
 				waitFor(() => other.getInterfaceManager().findInterface("Issue8Via").getInterface().getViaList().contains("second@127.0.0.1"), "the node to see the via list set through the realm admin");
 				Assert.Equal(2, other.getInterfaceManager().findInterface("Issue8Via").getInterface().getViaList().size());
+
+				// no list clears it
+				iface.setViaList(null);
+				waitFor(() => other.getInterfaceManager().findInterface("Issue8Via").getInterface().getViaList().size() == 0, "the node to see the via list cleared");
+				Assert.Equal(0, admin.getInterfaceACL("Issue8Via").size());
 			}
 			finally
 			{
 				admin.close();
 				node.close();
 				other.close();
+				server.stop();
+			}
+		}
+
+		[Fact]
+		public void changesMadeWhileTheSessionIsDownAreSentOnceItReconnects()
+		{
+			RealmServer server = start("interfaceTestsReconnect");
+			nRealmNode node = connect(server);
+			nRealmNode fresh = null;
+			try
+			{
+				nInterfaceManager manager = node.getInterfaceManager();
+				nMulticastManager multicast = node.getMulticastManager();
+				manager.addInterface(socketInterface("Issue8Down"));
+				multicast.addMulticastConfiguration(new nMulticastConfiguration("239.1.8.10", "127.0.0.1"));
+				waitFor(() => manager.findInterface("Issue8Down") != null && multicast.findInterface("multicast0") != null, "the node to see the interfaces");
+				nInterface changed = manager.findInterface("Issue8Down").getInterface();
+				changed.setThreadCount(6);
+				nMulticastConfiguration changedMulticast = multicast.findInterface("multicast0");
+				changedMulticast.setTTL(7);
+
+				// both are made while the node is disconnected; the realm starts again a second later
+				server.stop();
+				waitFor(() => !node.isConnected(), "the node to see the realm stop");
+				Thread restart = new Thread(() => { Thread.Sleep(1000); server.start(); });
+				Exception failed = null;
+				Thread modify = new Thread(() => { try { manager.modInterface(changed); } catch (Exception e) { failed = e; } });
+				restart.Start();
+				modify.Start();
+				multicast.modifyMulticastConfiguration(changedMulticast);
+				modify.Join();
+				restart.Join();
+				Assert.Null(failed);
+
+				fresh = connect(server);
+				Assert.Equal(6, fresh.getInterfaceManager().findInterface("Issue8Down").getInterface().getThreadCount());
+				Assert.Equal(7, fresh.getMulticastManager().findInterface("multicast0").getTTL());
+			}
+			finally
+			{
+				node.close();
+				if (fresh != null)
+				{
+					fresh.close();
+				}
 				server.stop();
 			}
 		}
