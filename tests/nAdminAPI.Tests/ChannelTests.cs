@@ -11,7 +11,6 @@ using com.lanritro.nirvana.nAdminAPI;
 using stubs.RealmServer;
 using Xunit;
 using static nAdminAPI.Tests.TestRealm;
-using nConnectionListener = com.lanritro.nirvana.nAdminAPI.nConnectionListener;
 
 namespace nAdminAPI.Tests
 {
@@ -127,44 +126,6 @@ namespace nAdminAPI.Tests
 			}
 			finally
 			{
-				node.close();
-				server.stop();
-			}
-		}
-
-		[Fact]
-		public void aChannelsConnectionListenerHearsEverySubscriberGoWhenTheRealmDisconnects()
-		{
-			RealmServer server = new RealmServer("channelTestsDisconnect", 0);
-			server.start();
-			nRealmNode node = connect(server);
-			List<nSession> visitors = new List<nSession>();
-			try
-			{
-				nLeafNode leaf = node.createChannel(attributes("watched/channel", 0, 0));
-				Connections realm = new Connections();
-				Connections channel = new Connections();
-				node.addConnectionListener(realm);
-				leaf.addListener(channel);
-				for (int i = 0; i < 2; i++)
-				{
-					nSession visitor = new nSession(new nSessionAttributes(server.getAddress()), (NetworkCredential) null);
-					visitors.Add(visitor);
-					visitor.init(false);
-					visitor.findChannel(leaf.getAttributes()).addSubscriber(new Ignored(), 0);
-				}
-				waitFor(() => channel.getAdded() == 2, "both subscribers on the channel");
-				// only the channel's listener is left to be told who went
-				node.delConnectionListener(realm);
-				server.stop();
-				waitFor(() => channel.getGone() == 2, "the channel's listener to hear both go");
-			}
-			finally
-			{
-				foreach (nSession visitor in visitors)
-				{
-					visitor.close();
-				}
 				node.close();
 				server.stop();
 			}
@@ -330,42 +291,6 @@ namespace nAdminAPI.Tests
 			internal int getCount()
 			{
 				return Volatile.Read(ref myCount);
-			}
-		}
-
-		/// <summary>
-		/// Counts the connections a connection listener was told of and told went.
-		/// </summary>
-		private sealed class Connections : nConnectionListener
-		{
-			private int myAdded;
-			private int myGone;
-
-			public void add(nConnectionDetails details)
-			{
-				Interlocked.Increment(ref myAdded);
-			}
-
-			public void del(nConnectionDetails details)
-			{
-				Interlocked.Increment(ref myGone);
-			}
-
-			internal int getAdded()
-			{
-				return Volatile.Read(ref myAdded);
-			}
-
-			internal int getGone()
-			{
-				return Volatile.Read(ref myGone);
-			}
-		}
-
-		private sealed class Ignored : nEventListener
-		{
-			public void go(nConsumeEvent evt)
-			{
 			}
 		}
 

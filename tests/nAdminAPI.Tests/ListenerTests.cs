@@ -308,6 +308,44 @@ namespace nAdminAPI.Tests
 		}
 
 		[Fact]
+		public void aChannelsConnectionListenerHearsEverySubscriberGoWhenTheRealmDisconnects()
+		{
+			RealmServer server = new RealmServer("listenerTestsDisconnect", 0);
+			server.start();
+			nRealmNode node = connect(server, "watcher");
+			List<nSession> visitors = new List<nSession>();
+			try
+			{
+				nLeafNode leaf = node.createChannel(attributes("watched/channel"));
+				Connections realm = new Connections();
+				Connections channel = new Connections();
+				node.addConnectionListener(realm);
+				leaf.addListener(channel);
+				foreach (string user in new string[] { "first", "second" })
+				{
+					nSession visitor = new nSession(new nSessionAttributes(address(server)), new NetworkCredential(user, ""));
+					visitors.Add(visitor);
+					visitor.init(false);
+					visitor.findChannel(leaf.getAttributes()).addSubscriber(new Ignored(), 0);
+				}
+				waitFor(() => channel.added("first") != null && channel.added("second") != null, "both subscribers on the channel");
+				// only the channel's listener is left to be told who went
+				node.delConnectionListener(realm);
+				server.stop();
+				waitFor(() => channel.gone("first") != null && channel.gone("second") != null, "the channel's listener to hear both go");
+			}
+			finally
+			{
+				foreach (nSession visitor in visitors)
+				{
+					visitor.close();
+				}
+				node.close();
+				server.stop();
+			}
+		}
+
+		[Fact]
 		public void removeConnectionDropsThatSessionAndAListenerAddedAgainHearsOnlyTheSessionsThere()
 		{
 			RealmServer server = new RealmServer("listenerTestsRemove", 0);
