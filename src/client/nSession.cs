@@ -1298,6 +1298,10 @@ namespace com.lanritro.nirvana.client
 					{
 						container.removeGroup(group);
 					}
+					foreach (nDataGroup member in group.getGroups())
+					{
+						group.removeGroup(member);
+					}
 					if (listener != null)
 					{
 						listener.deletedGroup(group);

@@ -148,6 +148,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                         if (node2.findNode(node.Name) == null)
                         {
                             node = (nDataGroupNode)node2.parseName(group);
+                            myDataGroups[group.getID()] = node;
                         }
                     }
                 }
@@ -241,7 +242,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                             // the tree by parseName.
                             if (list == null || list.Length == 0)
                             {
-                                myContainer.parseName(group);
+                                myDataGroups[group.getID()] = (nDataGroupNode)myContainer.parseName(group);
                             }
                         }
                     }

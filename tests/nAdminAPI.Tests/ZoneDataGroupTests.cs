@@ -12,6 +12,7 @@ using stubs.RealmServer;
 using Xunit;
 using static nAdminAPI.Tests.TestRealm;
 using nbaseAttributes = com.lanritro.nirvana.nbase.nChannelAttributes;
+using nDataGroupEvent = com.lanritro.nirvana.nbase.events.nDataGroupEvent;
 using nEvent = com.lanritro.nirvana.nbase.events.nEvent;
 using nSchedulerRequest = com.lanritro.nirvana.nAdmin.events.nSchedulerRequest;
 
@@ -177,6 +178,37 @@ namespace nAdminAPI.Tests
 				waitFor(() => { lock (recorder) { return recorder.myDeleted.Contains(name); } }, "the node to be told the stream went");
 				Assert.DoesNotContain(name, streams());
 				Assert.Null(group.findNode(name));
+			});
+		}
+
+		[Fact]
+		public void subgroupsOfADeletedDataGroupMoveToTheTopOfTheTree()
+		{
+			run("zdgNested", (server, closers) =>
+			{
+				nRealmNode node = connect(server, closers);
+				nDataGroupsContainer groups = node.getDataGroups();
+				// the stand-in makes no groups itself, so the test tells the node's session what a realm would
+				Action<nDataGroupEvent> push = evt => server.getConnections().FindAll(con => con.getDataGroupListener()).ForEach(con => con.send(evt));
+				nDataGroupEvent created = new nDataGroupEvent(nDataGroupEvent.CREATED);
+				created.setRecords(new List<nDataGroupEvent.GroupRecord> {
+					new nDataGroupEvent.GroupRecord(101, "zdgParent", false),
+					new nDataGroupEvent.GroupRecord(102, "zdgFirst", false),
+					new nDataGroupEvent.GroupRecord(103, "zdgSecond", false) });
+				push(created);
+				push(new nDataGroupEvent(nDataGroupEvent.GROUP_ADDED, 101, 102, null, false));
+				push(new nDataGroupEvent(nDataGroupEvent.GROUP_ADDED, 101, 103, null, false));
+				waitFor(() => groups.findNode("zdgParent") != null && ((nContainer) groups.findNode("zdgParent")).findNode("zdgSecond") != null, "both subgroups to be under their group");
+				Assert.Null(groups.findNode("zdgFirst"));
+				// a stream joining a moved group shows under the group's node where it now stands
+				push(new nDataGroupEvent(nDataGroupEvent.STREAM_ADDED, 102, 0, "zdgStream", false));
+				waitFor(() => ((nContainer) ((nContainer) groups.findNode("zdgParent")).findNode("zdgFirst")).findNode("zdgStream") != null, "the stream under the subgroup");
+
+				push(new nDataGroupEvent(nDataGroupEvent.DELETED, 101, 0, null, false));
+				waitFor(() => groups.findNode("zdgParent") == null, "the group to leave the tree");
+				Assert.NotNull(groups.findNode("zdgFirst"));
+				push(new nDataGroupEvent(nDataGroupEvent.STREAM_ADDED, 103, 0, "zdgStream", false));
+				waitFor(() => ((nContainer) groups.findNode("zdgSecond")).findNode("zdgStream") != null, "the stream under the group at the top");
 			});
 		}
 
