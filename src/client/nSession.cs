@@ -1294,10 +1294,8 @@ namespace com.lanritro.nirvana.client
 					{
 						myDataGroups.Remove(group.getID());
 					}
-					foreach (nDataGroup container in group.getGroupsContaining())
-					{
-						container.removeGroup(group);
-					}
+					// its subgroups let go of it first, and the groups it was in after the listener
+					// has taken it out of them
 					foreach (nDataGroup member in group.getGroups())
 					{
 						group.removeGroup(member);
@@ -1305,6 +1303,10 @@ namespace com.lanritro.nirvana.client
 					if (listener != null)
 					{
 						listener.deletedGroup(group);
+					}
+					foreach (nDataGroup container in group.getGroupsContaining())
+					{
+						container.removeGroup(group);
 					}
 					return true;
 				case nDataGroupEvent.GROUP_ADDED:

@@ -41,9 +41,9 @@ namespace com.lanritro.nirvana.nAdminAPI
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void  addDataGroup(nDataGroupNode node)
 		{
-			// A second add with the same ID goes to fSortedList.Add, which createdGroup guards
-			// against with ContainsKey.
-			myDataGroups.Add(node.getDataGroup().getID(), node);
+			// Every node built for a group registers itself; one built again where the group now
+			// stands in the tree takes the place of the old one, so later changes reach it.
+			myDataGroups[node.getDataGroup().getID()] = node;
 		}
 		
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -148,7 +148,6 @@ namespace com.lanritro.nirvana.nAdminAPI
                         if (node2.findNode(node.Name) == null)
                         {
                             node = (nDataGroupNode)node2.parseName(group);
-                            myDataGroups[group.getID()] = node;
                         }
                     }
                 }
@@ -242,7 +241,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                             // the tree by parseName.
                             if (list == null || list.Length == 0)
                             {
-                                myDataGroups[group.getID()] = (nDataGroupNode)myContainer.parseName(group);
+                                myContainer.parseName(group);
                             }
                         }
                     }

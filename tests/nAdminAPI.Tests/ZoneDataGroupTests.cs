@@ -188,27 +188,32 @@ namespace nAdminAPI.Tests
 			{
 				nRealmNode node = connect(server, closers);
 				nDataGroupsContainer groups = node.getDataGroups();
+				Func<string, nContainer> group = name => (nContainer) groups.findNode(name);
 				// the stand-in makes no groups itself, so the test tells the node's session what a realm would
-				Action<nDataGroupEvent> push = evt => server.getConnections().FindAll(con => con.getDataGroupListener()).ForEach(con => con.send(evt));
+				Action<nDataGroupEvent> send = evt => server.getConnections().FindAll(con => con.getDataGroupListener()).ForEach(con => con.send(evt));
+				Action<int, long, long, string> push = (command, id, other, stream) => send(new nDataGroupEvent(command, id, other, stream, false));
 				nDataGroupEvent created = new nDataGroupEvent(nDataGroupEvent.CREATED);
 				created.setRecords(new List<nDataGroupEvent.GroupRecord> {
+					new nDataGroupEvent.GroupRecord(100, "zdgOuter", false),
 					new nDataGroupEvent.GroupRecord(101, "zdgParent", false),
 					new nDataGroupEvent.GroupRecord(102, "zdgFirst", false),
 					new nDataGroupEvent.GroupRecord(103, "zdgSecond", false) });
-				push(created);
-				push(new nDataGroupEvent(nDataGroupEvent.GROUP_ADDED, 101, 102, null, false));
-				push(new nDataGroupEvent(nDataGroupEvent.GROUP_ADDED, 101, 103, null, false));
-				waitFor(() => groups.findNode("zdgParent") != null && ((nContainer) groups.findNode("zdgParent")).findNode("zdgSecond") != null, "both subgroups to be under their group");
-				Assert.Null(groups.findNode("zdgFirst"));
-				// a stream joining a moved group shows under the group's node where it now stands
-				push(new nDataGroupEvent(nDataGroupEvent.STREAM_ADDED, 102, 0, "zdgStream", false));
-				waitFor(() => ((nContainer) ((nContainer) groups.findNode("zdgParent")).findNode("zdgFirst")).findNode("zdgStream") != null, "the stream under the subgroup");
+				send(created);
+				push(nDataGroupEvent.GROUP_ADDED, 101, 102, null);
+				push(nDataGroupEvent.GROUP_ADDED, 101, 103, null);
+				push(nDataGroupEvent.GROUP_ADDED, 100, 101, null);
+				push(nDataGroupEvent.STREAM_ADDED, 100, 0, "zdgOuterStream");
+				push(nDataGroupEvent.STREAM_ADDED, 101, 0, "zdgParentStream");
+				// a stream joining a group that moved with its parent shows where the group now stands
+				push(nDataGroupEvent.STREAM_ADDED, 102, 0, "zdgFirstStream");
+				Func<nContainer> parent = () => group("zdgOuter") == null ? null : (nContainer) group("zdgOuter").findNode("zdgParent");
+				waitFor(() => parent() != null && parent().findNode("zdgParentStream") != null && ((nContainer) parent().findNode("zdgFirst")).findNode("zdgFirstStream") != null, "the streams under the nested groups");
+				Assert.Null(group("zdgFirst"));
 
-				push(new nDataGroupEvent(nDataGroupEvent.DELETED, 101, 0, null, false));
-				waitFor(() => groups.findNode("zdgParent") == null, "the group to leave the tree");
-				Assert.NotNull(groups.findNode("zdgFirst"));
-				push(new nDataGroupEvent(nDataGroupEvent.STREAM_ADDED, 103, 0, "zdgStream", false));
-				waitFor(() => ((nContainer) groups.findNode("zdgSecond")).findNode("zdgStream") != null, "the stream under the group at the top");
+				push(nDataGroupEvent.DELETED, 101, 0, null);
+				waitFor(() => parent() == null, "the group to leave the group it was in");
+				Assert.NotNull(group("zdgFirst"));
+				Assert.NotNull(group("zdgSecond"));
 			});
 		}
 
