@@ -703,8 +703,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 					fLogger.log.report(4, e);
 				}
 				// A container left empty removes itself from its parent, which can cascade up the
-				// tree; cluster nodes do not start that cascade.
-				if(myNodes.Count==0 && !(node is nClusterNode))
+				// tree; cluster nodes do not start that cascade, and data groups stay while empty.
+				if(myNodes.Count==0 && !(node is nClusterNode) && !(this is nDataGroupNode || this is nDataGroupsContainer))
 				{//Non cluster nodes can remove themselves from their parents...
 					if(myParent!=null)
 						((nContainer)myParent).delNode(this);

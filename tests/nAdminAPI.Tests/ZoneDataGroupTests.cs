@@ -202,7 +202,6 @@ namespace nAdminAPI.Tests
 				push(nDataGroupEvent.GROUP_ADDED, 101, 102, null);
 				push(nDataGroupEvent.GROUP_ADDED, 101, 103, null);
 				push(nDataGroupEvent.GROUP_ADDED, 100, 101, null);
-				push(nDataGroupEvent.STREAM_ADDED, 100, 0, "zdgOuterStream");
 				push(nDataGroupEvent.STREAM_ADDED, 101, 0, "zdgParentStream");
 				// a stream joining a group that moved with its parent shows where the group now stands
 				push(nDataGroupEvent.STREAM_ADDED, 102, 0, "zdgFirstStream");
@@ -214,6 +213,13 @@ namespace nAdminAPI.Tests
 				waitFor(() => parent() == null, "the group to leave the group it was in");
 				Assert.NotNull(group("zdgFirst"));
 				Assert.NotNull(group("zdgSecond"));
+				// groups left empty stay, and so do the data groups once the last group is gone
+				Assert.NotNull(group("zdgOuter"));
+				push(nDataGroupEvent.DELETED, 100, 0, null);
+				push(nDataGroupEvent.DELETED, 102, 0, null);
+				push(nDataGroupEvent.DELETED, 103, 0, null);
+				waitFor(() => group("zdgSecond") == null, "the last group to go");
+				Assert.NotNull(node.findNode(groups));
 			});
 		}
 
