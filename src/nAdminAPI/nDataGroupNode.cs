@@ -59,7 +59,7 @@ namespace com.lanritro.nirvana.nAdminAPI{
 			}
 			
 			/// <summary>
-			/// Nested nodes add every subgroup without the containment check.
+			/// Nested nodes add every subgroup without the containment check, and the group's streams.
 			/// </summary>
 			internal nDataGroupNode(nDataGroup group, nDataGroupNode node) : base(group.Name, node)
 			{
@@ -71,6 +71,10 @@ namespace com.lanritro.nirvana.nAdminAPI{
 					{	
 						addNode(new nDataGroupNode(subGroup,this));
 					}	
+					foreach(nDataStream stream in group.getStreams())
+					{
+						addNode(new nDataStreamNode(stream, this));
+					}
 					((nPkgDataGroupListener)this.getRealmNode().getDataGroupListener()).addDataGroup(this);
 				}
 				catch(Exception ex)

@@ -201,9 +201,9 @@ namespace nAdminAPI.Tests
 				send(created);
 				push(nDataGroupEvent.GROUP_ADDED, 101, 102, null);
 				push(nDataGroupEvent.GROUP_ADDED, 101, 103, null);
-				push(nDataGroupEvent.GROUP_ADDED, 100, 101, null);
 				push(nDataGroupEvent.STREAM_ADDED, 101, 0, "zdgParentStream");
-				// a stream joining a group that moved with its parent shows where the group now stands
+				push(nDataGroupEvent.GROUP_ADDED, 100, 101, null);
+				// a moved group keeps its streams, and one joining a group that moved with it shows there
 				push(nDataGroupEvent.STREAM_ADDED, 102, 0, "zdgFirstStream");
 				Func<nContainer> parent = () => group("zdgOuter") == null ? null : (nContainer) group("zdgOuter").findNode("zdgParent");
 				waitFor(() => parent() != null && parent().findNode("zdgParentStream") != null && ((nContainer) parent().findNode("zdgFirst")).findNode("zdgFirstStream") != null, "the streams under the nested groups");
