@@ -88,19 +88,19 @@ namespace com.lanritro.nirvana.nAdmin.events
         /// </summary>
         public bool setChannels()
         {
-            return ((myTypeFlag & 1) != 0);
+            return ((myTypeFlag & sChannels) != 0);
         }
         public bool setQueues()
         {
-            return ((myTypeFlag & 2) != 0);
+            return ((myTypeFlag & sQueues) != 0);
         }
         public bool setP2P()
         {
-            return ((myTypeFlag & 4) != 0);
+            return ((myTypeFlag & sP2P) != 0);
         }
         public bool setRealm()
         {
-            return ((myTypeFlag & 8) != 0);
+            return ((myTypeFlag & sRealm) != 0);
         }
         public fAclEntry[] getEntries()
         {

@@ -201,7 +201,7 @@ namespace com.lanritro.nirvana.nAdmin.events
             // an IOException.
             if (based == null)
             {
-                fLogger.println(4, String.Concat(String.Concat("Unknown event requested, see stack trace, requesting Event ID > ", (int)id), " result in a null"));
+                fLogger.println(fLog.WARN, String.Concat(String.Concat("Unknown event requested, see stack trace, requesting Event ID > ", id), " result in a null"));
                 if (debug)
                 {
                     // In debug mode an exception is thrown and caught at once, only so that a
@@ -214,7 +214,7 @@ namespace com.lanritro.nirvana.nAdmin.events
                     }
                     catch (System.Exception exc)
                     {
-                        fLogger.println(6, exc);
+                        fLogger.println(fLog.CRIT, exc);
                         Console.WriteLine(exc.StackTrace);
                     }
                 }

@@ -18,7 +18,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 		private long myEID;
 		private string myConId;
 		private bool _waitForConfirm;
-		private bool Remove = false;
+		private bool remove = false;
 
 		public override nEvent createInstance()
 		{ 
@@ -40,12 +40,12 @@ namespace com.lanritro.nirvana.nAdmin.events
 
 		public virtual bool removeFromList()
 		{
-			return Remove;
+			return remove;
 		}
 
 		public virtual void setRemoveFromList(bool flag)
 		{
-			Remove = flag;
+			remove = flag;
 		}
 
 		public virtual string getConnectionId()
@@ -96,7 +96,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 			{
 				value = (byte) 1;
 			}
-			if (Remove)
+			if (remove)
 			{
 				value = (byte)((int) value + 2);
 			}
@@ -112,7 +112,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 			myEID = ois.readLong();
 			byte value = ois.readByte();
 			_waitForConfirm = ((value & (byte) 1) != 0);
-			Remove = ((value & (byte) 2) != 0);
+			remove = ((value & (byte) 2) != 0);
 			myConId = ois.readString();
 		}
 	}

@@ -55,9 +55,9 @@ namespace com.lanritro.nirvana.nAdmin.events
 			myCommand = command;
 		}
 
-		public nClusterRequest(int command, nSecureRealm realmName):this(command)
+		public nClusterRequest(int command, nSecureRealm remoteRealm):this(command)
 		{
-			myRemoteRealmName = realmName.Name;
+			myRemoteRealmName = remoteRealm.Name;
 		}
 
 		public nClusterRequest(int command, string clusterName):this(command)

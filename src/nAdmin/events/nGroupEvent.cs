@@ -199,7 +199,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 					oos.writeInt(myGroups.Count);
 					for (int lp = 0; lp < myGroups.Count; lp++)
 					{
-						fAclGroup aGrp = (fAclGroup)myGroups[lp];
+						fAclGroup aGrp = myGroups[lp];
 						((fSubject)aGrp).writeExternal(oos);
 					}
 				}
@@ -230,7 +230,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 					oos.writeInt(myGroups.Count);
 					for (int lp = 0; lp < myGroups.Count; lp++)
 					{
-						fAclGroup aGrp = (fAclGroup)myGroups[lp];
+						fAclGroup aGrp = myGroups[lp];
 						((fSubject)aGrp).writeExternal(oos);
 					}
 				}
@@ -256,7 +256,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 						oos.writeInt(myMembers.Count);
 						for (int lp = 0; lp < myMembers.Count; lp++)
 						{
-							fSubject mem = (fSubject)myMembers[lp];
+							fSubject mem = myMembers[lp];
 							mem.writeExternal(oos);
 						}
 					}

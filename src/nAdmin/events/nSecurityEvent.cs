@@ -24,7 +24,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 		private long myChanId;
 		private bool aclEntry;
 		private bool acl;
-		private bool Remove;
+		private bool remove;
 
 		private bool _setChannels;
 		private bool _setQueues;
@@ -46,7 +46,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 			_setChannels = false;
 			_setQueues = false;
 			_setServices = false;
-			Remove = false;
+			remove = false;
 			acl = false;
 			aclEntry = false;
 		}
@@ -58,7 +58,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 			_setChannels = false;
 			_setQueues = false;
 			_setServices = false;
-			Remove = false;
+			remove = false;
 			aclEntry = false;
 			acl = p_isContainerAcl;
 		}
@@ -70,7 +70,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 			_setChannels = false;
 			_setQueues = false;
 			_setServices = false;
-			Remove = false;
+			remove = false;
 			this.acl = false;
 			aclEntry = true;
 		}
@@ -83,7 +83,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 			_setChannels = false;
 			_setQueues = false;
 			_setServices = false;
-			Remove = false;
+			remove = false;
 			acl = false;
 			aclEntry = false;
 		}
@@ -96,7 +96,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 			_setChannels = false;
 			_setQueues = false;
 			_setServices = false;
-			Remove = false;
+			remove = false;
 			this.acl = false;
 			aclEntry = true;
 		}
@@ -140,12 +140,12 @@ namespace com.lanritro.nirvana.nAdmin.events
 
 		virtual public bool removeAcl()
 		{
-			return Remove;
+			return remove;
 		}
 
 		virtual public void setRemove(bool toRemove)
 		{
-			Remove = toRemove;
+			remove = toRemove;
 		}
 
 		virtual public bool isSetServices()
@@ -204,7 +204,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 			oos.writeByte(type);
 
 			oos.writeBoolean(this.acl);
-			oos.writeBoolean(this.Remove);
+			oos.writeBoolean(this.remove);
 
 			oos.writeBoolean(!(myName == null));
 			if (!(myName == null))
@@ -256,7 +256,7 @@ namespace com.lanritro.nirvana.nAdmin.events
 			}
 
 			acl = ois.readBoolean();
-			Remove = ois.readBoolean();
+			remove = ois.readBoolean();
 			if (ois.readBoolean())
 			{
 				myName = ois.readString();

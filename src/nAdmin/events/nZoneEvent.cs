@@ -78,15 +78,13 @@ namespace com.lanritro.nirvana.nAdmin.events
             {
                 // The long written here acts as a presence flag: 1 means the two strings follow, 0
                 // means none do.
-                Int64 bytes = 1;
-                oos.writeLong(bytes);
+                oos.writeLong(1);
                 oos.writeString(zoneName);
                 oos.writeString(uniqueIdentifier);
             }
             else
             {
-                Int64 bytes = 0;
-                oos.writeLong(bytes);
+                oos.writeLong(0);
             }
         }
         override public void performRead(fEventInputStream ois)
