@@ -236,7 +236,7 @@ namespace com.lanritro.nirvana.nAdmin
 		{
 			// Code 50 targets a channel by its unique id. Code 51 targets the realm and 62 an
 			// interface by name.
-			nSecurityEvent nse = new nSecurityEvent(50,
+			nSecurityEvent nse = new nSecurityEvent(com.lanritro.nirvana.nAdmin.events.nId.CHANNEL_SET_ACL_ID,
 												  ncl.getAttributes().getUniqueId(),
 												  ncl.getACL());
 			nEvent response = writeEvent(nse);
@@ -268,7 +268,7 @@ namespace com.lanritro.nirvana.nAdmin
 		/// </seealso>
 		public void setChannelACL(com.lanritro.nirvana.client.nChannelAttributes nca, fAclList acl)
 		{
-			nSecurityEvent nse = new nSecurityEvent(50, nca.getUniqueId(), acl);
+			nSecurityEvent nse = new nSecurityEvent(com.lanritro.nirvana.nAdmin.events.nId.CHANNEL_SET_ACL_ID, nca.getUniqueId(), acl);
 			nEvent response = writeEvent(nse);
 
 			if (response is nSecurityEvent)
@@ -296,7 +296,7 @@ namespace com.lanritro.nirvana.nAdmin
 		/// </seealso>
 		public virtual void setInterfaceACL(fDriverConfig dc)
 		{
-			nSecurityEvent nse = new nSecurityEvent(62,
+			nSecurityEvent nse = new nSecurityEvent(com.lanritro.nirvana.nAdmin.events.nId.INTERFACE_VIAS_SET_ACL_ID,
 												  dc.Name,
 												  dc.getACL());
 			nEvent response = writeEvent(nse);
@@ -325,7 +325,7 @@ namespace com.lanritro.nirvana.nAdmin
 		/// </seealso>
 		public void setInterfaceACL(string name, fAclList acl)
 		{
-			nSecurityEvent nse = new nSecurityEvent(62, name, acl);
+			nSecurityEvent nse = new nSecurityEvent(com.lanritro.nirvana.nAdmin.events.nId.INTERFACE_VIAS_SET_ACL_ID, name, acl);
 			nEvent response = writeEvent(nse);
 			if (response is nSecurityEvent)
 				return;
@@ -351,7 +351,7 @@ namespace com.lanritro.nirvana.nAdmin
 		{
 			// Group request codes are 1 for add, 2 for remove group, 3 for list, 4 for add member
 			// and 5 for remove member.
-			nGroupEvent ngrp = new nGroupEvent(3);
+			nGroupEvent ngrp = new nGroupEvent(nGroupEvent.GET_GROUPS);
 			nEvent response = writeEvent(ngrp);
 			if (response is nGroupEvent)
 			{
@@ -373,7 +373,7 @@ namespace com.lanritro.nirvana.nAdmin
 		/// </seealso>
 		public virtual void addSecurityGroup(fAclGroup grp)
 		{
-			nGroupEvent ngrp = new nGroupEvent(1);
+			nGroupEvent ngrp = new nGroupEvent(nGroupEvent.ADD_GROUP);
 			ngrp.addGroup(grp);
 			nEvent response = writeEvent(ngrp);
 			if (response is nGroupEvent)
@@ -395,7 +395,7 @@ namespace com.lanritro.nirvana.nAdmin
 		/// </seealso>
 		public virtual void addSecurityGroups(List<fAclGroup> grps)
 		{
-			nGroupEvent ngrp = new nGroupEvent(1);
+			nGroupEvent ngrp = new nGroupEvent(nGroupEvent.ADD_GROUP);
 			ngrp.setGroups(grps);
 			nEvent response = writeEvent(ngrp);
 			if (response is nGroupEvent)
@@ -417,7 +417,7 @@ namespace com.lanritro.nirvana.nAdmin
 		/// </seealso>
 		public virtual void removeSecurityGroup(string group)
 		{
-			nGroupEvent ngrp = new nGroupEvent(2);
+			nGroupEvent ngrp = new nGroupEvent(nGroupEvent.REMOVE_GROUP);
 			// A single name is wrapped in a one-element array because the event only takes arrays.
 			ngrp.setGroupNames(new string[] { group });
 			nEvent response = writeEvent(ngrp);
@@ -467,7 +467,7 @@ namespace com.lanritro.nirvana.nAdmin
 		/// </seealso> 
 		public virtual void removeAclGroupMember(string group, string member)
 		{
-			nGroupEvent ngrp = new nGroupEvent(5);
+			nGroupEvent ngrp = new nGroupEvent(nGroupEvent.REMOVE_GROUP_MEMBER);
 			ngrp.setGroupNames(new string[] { group });
 			ngrp.setMemberNames(new string[] { member });
 			nEvent response = writeEvent(ngrp);
@@ -492,7 +492,7 @@ namespace com.lanritro.nirvana.nAdmin
 		/// </seealso> 
 		public virtual void removeAclGroupMembers(string group, string[] members)
 		{
-			nGroupEvent ngrp = new nGroupEvent(5);
+			nGroupEvent ngrp = new nGroupEvent(nGroupEvent.REMOVE_GROUP_MEMBER);
 			ngrp.setGroupNames(new string[] { group });
 			ngrp.setMemberNames(members);
 			nEvent response = writeEvent(ngrp);
@@ -517,7 +517,7 @@ namespace com.lanritro.nirvana.nAdmin
 		/// </seealso> 
 		public virtual void removeAclGroupMembers(string[] groups, string[] members)
 		{
-			nGroupEvent ngrp = new nGroupEvent(5);
+			nGroupEvent ngrp = new nGroupEvent(nGroupEvent.REMOVE_GROUP_MEMBER);
 			ngrp.setGroupNames(groups);
 			ngrp.setMemberNames(members);
 			nEvent response = writeEvent(ngrp);
@@ -567,7 +567,7 @@ namespace com.lanritro.nirvana.nAdmin
 		public virtual void AddAclGroupMember(string group, fSubject member)
 		{
 			// Code 4 adds the one subject given, as a one-element member list.
-			nGroupEvent ngrp = new nGroupEvent(4);
+			nGroupEvent ngrp = new nGroupEvent(nGroupEvent.ADD_GROUP_MEMBER);
 			ngrp.setGroupNames(new string[] { group });
 			List<fSubject> l = new List<fSubject>();
 			l.Add(member);
@@ -639,7 +639,7 @@ namespace com.lanritro.nirvana.nAdmin
 		{
 			// Code 63 applies the entry to every object under the container path. The three flags
 			// choose which kinds of object are included.
-			nSecurityEvent nse = new nSecurityEvent(63, container, entry);
+			nSecurityEvent nse = new nSecurityEvent(com.lanritro.nirvana.nAdmin.events.nId.CONTAINER_SET_ACL_ID, container, entry);
 			nse.setRemove(remove);
 		    nse.setChannels(onChannels);
 		    nse.setQueues(onQueues);
@@ -685,7 +685,7 @@ namespace com.lanritro.nirvana.nAdmin
 		{
 			// This overload always sends the ACL with the fourth constructor argument set to true.
 			// There is no remove flag here.
-			nSecurityEvent nse = new nSecurityEvent(63, container, acl, true);
+			nSecurityEvent nse = new nSecurityEvent(com.lanritro.nirvana.nAdmin.events.nId.CONTAINER_SET_ACL_ID, container, acl, true);
 		    nse.setChannels(onChannels);
 		    nse.setQueues(onQueues);
 		    nse.setServices(onServices);
@@ -732,7 +732,7 @@ namespace com.lanritro.nirvana.nAdmin
 			// Request codes are 0 for add, 1 for modify and 2 for delete. The last argument is
 			// true only for realm-level requests, which pass null nodes and both object flags
 			// false.
-			nACLEntryRequests req = new nACLEntryRequests(0, entry, nodes, channels, queues, false);
+			nACLEntryRequests req = new nACLEntryRequests(nACLEntryRequests.sAdd, entry, nodes, channels, queues, false);
 			nEvent response = writeEvent(req);
 			if (response is nACLEntryRequests)
 				return;
@@ -772,7 +772,7 @@ namespace com.lanritro.nirvana.nAdmin
 		/// <seealso cref="#setGetMasterRealm"/>
 		public void delACLs(fAclEntry[] entry, string[] nodes, bool channels, bool queues)
 		{
-			nACLEntryRequests req = new nACLEntryRequests(2, entry, nodes, channels, queues, false);
+			nACLEntryRequests req = new nACLEntryRequests(nACLEntryRequests.sDel, entry, nodes, channels, queues, false);
 			nEvent response = writeEvent(req);
 			if (response is nACLEntryRequests)
 				return;
@@ -799,7 +799,7 @@ namespace com.lanritro.nirvana.nAdmin
 		public void addRealmACL(fAclEntry[] entries)
 		{
 			// Realm entries carry no node names, and the channel and queue flags are off.
-			nACLEntryRequests req = new nACLEntryRequests(0, entries, null, false, false, true);
+			nACLEntryRequests req = new nACLEntryRequests(nACLEntryRequests.sAdd, entries, null, false, false, true);
 			nEvent response = writeEvent(req);
 			if (response is nACLEntryRequests)
 				return;
@@ -825,7 +825,7 @@ namespace com.lanritro.nirvana.nAdmin
 		/// <seealso cref="#setGetMasterRealm"/>
 		public void delRealmACL(fAclEntry[] entries)
 		{
-			nACLEntryRequests req = new nACLEntryRequests(2, entries, null, false, false, true);
+			nACLEntryRequests req = new nACLEntryRequests(nACLEntryRequests.sDel, entries, null, false, false, true);
 			nEvent response = writeEvent(req);
 			if (response is nACLEntryRequests)
 				return;
@@ -851,7 +851,7 @@ namespace com.lanritro.nirvana.nAdmin
 		/// <seealso cref="#setGetMasterRealm"/>
 		public void modRealmACL(fAclEntry[] entries)
 		{
-			nACLEntryRequests req = new nACLEntryRequests(1, entries, null, false, false, true);
+			nACLEntryRequests req = new nACLEntryRequests(nACLEntryRequests.sMod, entries, null, false, false, true);
 			nEvent response = writeEvent(req);
 			if (response is nACLEntryRequests)
 				return;
@@ -879,7 +879,7 @@ namespace com.lanritro.nirvana.nAdmin
 		/// </seealso>
 		public virtual void setACLEntry(fAclEntry entry, nSecureChannel chan, bool remove)
 		{
-			nSecurityEvent nse = new nSecurityEvent(50,
+			nSecurityEvent nse = new nSecurityEvent(com.lanritro.nirvana.nAdmin.events.nId.CHANNEL_SET_ACL_ID,
 												  chan.getAttributes().getUniqueId(),
 												  entry);
 			nse.setRemove(remove);
@@ -911,7 +911,7 @@ namespace com.lanritro.nirvana.nAdmin
 		/// </seealso>
 		public virtual void setRealmACL(fAclEntry entry, bool remove)
 		{
-			nSecurityEvent nse = new nSecurityEvent(51,
+			nSecurityEvent nse = new nSecurityEvent(com.lanritro.nirvana.nAdmin.events.nId.REALM_SET_ACL_ID,
 												  null,
 												  entry);
 			// With remove set, the entry's subject is taken off the realm ACL and not updated.
@@ -943,7 +943,7 @@ namespace com.lanritro.nirvana.nAdmin
 		/// </seealso>
 		public virtual void setRealmACL(nSecureRealm nr)
 		{
-			nSecurityEvent nse = new nSecurityEvent(51,
+			nSecurityEvent nse = new nSecurityEvent(com.lanritro.nirvana.nAdmin.events.nId.REALM_SET_ACL_ID,
 												  null,
 												  nr.getACL());
 			nEvent response = writeEvent(nse);
@@ -974,7 +974,7 @@ namespace com.lanritro.nirvana.nAdmin
 		{
 			// Code 0 stops and code 1 starts the adapter. The reply is ignored, so failures are
 			// not reported.
-			nControlAdapters evt = new nControlAdapters(name, 0);
+			nControlAdapters evt = new nControlAdapters(name, nControlAdapters.STOP);
 			writeEvent(evt);
 		}
 
@@ -986,7 +986,7 @@ namespace com.lanritro.nirvana.nAdmin
 		/// </seealso>
 		public virtual void startInterface(string name)
 		{
-			nControlAdapters evt = new nControlAdapters(name, 1);
+			nControlAdapters evt = new nControlAdapters(name, nControlAdapters.START);
 			writeEvent(evt);
 		}
 
@@ -1014,7 +1014,7 @@ namespace com.lanritro.nirvana.nAdmin
 		{
 			// On success the name chosen by the server is copied back into the caller's config,
 			// which changes the argument passed in.
-			nManageAdapters evt = new nManageAdapters(cfg, 0, 0);
+			nManageAdapters evt = new nManageAdapters(cfg, nManageAdapters.ADD, 0);
 			nEvent response = writeEvent(evt);
 			if (response is nManageAdapters)
 			{
@@ -1032,7 +1032,7 @@ namespace com.lanritro.nirvana.nAdmin
 		/// <exception cref="nUnexpectedResponseException"></exception>
 		public virtual void modInterface(fDriverConfig cfg)
 		{
-			nManageAdapters evt = new nManageAdapters(cfg, 2, 0);
+			nManageAdapters evt = new nManageAdapters(cfg, nManageAdapters.MOD, 0);
 			nEvent response = writeEvent(evt);
 			if (response is nManageAdapters)
 				return;
@@ -1047,7 +1047,7 @@ namespace com.lanritro.nirvana.nAdmin
 		/// <exception cref="nUnexpectedResponseException"></exception>
 		public virtual void delInterface(fDriverConfig cfg)
 		{
-			nManageAdapters evt = new nManageAdapters(cfg, 1, 0);
+			nManageAdapters evt = new nManageAdapters(cfg, nManageAdapters.DEL, 0);
 			nEvent response = writeEvent(evt);
 			if (response is nManageAdapters)
 				return;
@@ -1327,7 +1327,7 @@ namespace com.lanritro.nirvana.nAdmin
 			catch (System.Exception ex)
 			{
 				// Unlike the log subscription, a failed audit subscription is logged at level 4.
-				fLogger.log.report(4, ex);
+				fLogger.log.report(fLog.WARN, ex);
 			}
 		}
 
@@ -1436,8 +1436,7 @@ namespace com.lanritro.nirvana.nAdmin
 			if (resp is nConfiguration)
 			{
 				nConfiguration rc = (nConfiguration) resp;
-				System.Collections.ArrayList al = rc.getConfigObjects();
-				return al;
+				return rc.getConfigObjects();
 			}
 			else if (resp is nSecurity)
 			{
@@ -1502,11 +1501,11 @@ namespace com.lanritro.nirvana.nAdmin
         {
             // Realm names are compared without case. If none matches, null is returned, and a null
             // name throws.
-            System.Collections.ArrayList myRealms = getRealmStats();
-            System.Collections.IEnumerator iOuter = myRealms.GetEnumerator();
-            while (iOuter.MoveNext())
+            System.Collections.ArrayList realms = getRealmStats();
+            System.Collections.IEnumerator it = realms.GetEnumerator();
+            while (it.MoveNext())
             {
-                object o = iOuter.Current;
+                object o = it.Current;
                 nSecureRealm aRealm = (nSecureRealm)o;
                 // ToLower uses the current culture, so a match can depend on the machine's locale.
                 if (aRealm.Name.ToLower().Equals(sRealmName.ToLower()))
@@ -1584,7 +1583,7 @@ namespace com.lanritro.nirvana.nAdmin
 		/// <param name="convertLocal">Whether we are converting a local realm to a cluster of one</param>
 		public virtual void createCluster(string name, bool convertLocal, nClusterConversionStatus callback)
 		{
-			nClusterRequest req = new nClusterRequest(1, name);
+			nClusterRequest req = new nClusterRequest(nClusterRequest.sCreate, name);
 			// Converting a local realm asks the server to convert (delete and remake) the existing
 			// stores; the flag defaults to true, so it is set either way.
 			req.setDeleteStore(convertLocal);
@@ -1601,7 +1600,7 @@ namespace com.lanritro.nirvana.nAdmin
 				// The server answers with command 2 while the conversion is still running, so the
 				// request is resent until another command comes back. A reply that is not an
 				// nClusterRequest ends the loop without an exception.
-				while (creq.getCommand() == 2)
+				while (creq.getCommand() == nClusterRequest.sConverting)
 				{
 					try
 					{
@@ -1613,23 +1612,23 @@ namespace com.lanritro.nirvana.nAdmin
 					{
 					}
 
-					req = new nClusterRequest(2, name);
+					req = new nClusterRequest(nClusterRequest.sConverting, name);
 					req.setSynchronous(true);
 					response = writeEvent(req);
 					if (!(response is nClusterRequest))
 						break;
 
 					creq = (nClusterRequest) response;
-					if (callback != null && creq.getCommand() == 2)
+					if (callback != null && creq.getCommand() == nClusterRequest.sConverting)
 					{
 						// While polling, the remote realm name holds a progress record of four
 						// colon-separated fields: host, current size, maximum size and percent.
 						// For example, "nodeA:250:1000:25" reports 250 of 1000 at 25 percent.
 						// Parse throws if a number field is not numeric.
-						System.String host = creq.getRemoteRealmName();
-						if (host != null)
+						System.String progress = creq.getRemoteRealmName();
+						if (progress != null)
 						{
-							System.String[] split = host.Split(':');
+							System.String[] split = progress.Split(':');
 							System.String hostName = split[0].ToString();
 							System.String currSize = split[1].ToString();
 							System.String maxSize = split[2].ToString();
@@ -1663,7 +1662,7 @@ namespace com.lanritro.nirvana.nAdmin
 		    var remoteSecureRealm = new nSecureRealm(remote.getName(),
 		                                            remote.getProtocols());
 
-			nClusterRequest req = new nClusterRequest(10, remoteSecureRealm);
+			nClusterRequest req = new nClusterRequest(nClusterRequest.sAddMember, remoteSecureRealm);
 			// The same flag field carries "can be master" for add and join requests.
 			req.setMasterOrDeleteStoreFlag(canBeMaster);
 			nEvent response = writeEvent(req);
@@ -1685,7 +1684,7 @@ namespace com.lanritro.nirvana.nAdmin
             var remoteSecureRealm = new nSecureRealm(remote.getName(),
                                         remote.getProtocols());
 
-			nClusterRequest req = new nClusterRequest(15, clusterName, remoteSecureRealm);
+			nClusterRequest req = new nClusterRequest(nClusterRequest.sInsertRequest, clusterName, remoteSecureRealm);
 			req.setMasterOrDeleteStoreFlag(canBeMaster);
 			nEvent response = writeEvent(req);
 
@@ -1712,14 +1711,14 @@ namespace com.lanritro.nirvana.nAdmin
 			if (realm == null)
 			{
 				sRealm.Name = getServerRealmName();
-				req = new nClusterRequest(40, sRealm);
+				req = new nClusterRequest(nClusterRequest.sDestroy, sRealm);
 				req.setClusterName(clusterName);
 				req.setDeleteStore(removeStore);
 			}
 			else
 			{
 				sRealm.Name = realm;
-				req = new nClusterRequest(30, sRealm);
+				req = new nClusterRequest(nClusterRequest.sDelMember, sRealm);
 				req.setClusterName(clusterName);
 				req.setDeleteStore(removeStore);
 			}
@@ -1745,7 +1744,7 @@ namespace com.lanritro.nirvana.nAdmin
 
 		public virtual nClusterRequest getClusterStatus()
 		{
-			nClusterRequest req = new nClusterRequest(20);
+			nClusterRequest req = new nClusterRequest(nClusterRequest.sGetMembers);
 			nEvent response = writeEvent(req);
 
 			if (response is nClusterRequest)
@@ -1946,7 +1945,7 @@ namespace com.lanritro.nirvana.nAdmin
 				// Config (53) and connection (76) events go through the queue so listeners run on
 				// the queue thread, not the receiving thread.
 				case 53:
-				case 76:
+				case com.lanritro.nirvana.nbase.events.nId.CONNECTION_UPDATE_ID:
 					if (adminQ != null)
 						adminQ.push(evt);
 					return true;
@@ -2117,7 +2116,7 @@ namespace com.lanritro.nirvana.nAdmin
 
     						break;
 						}
-					case 76:
+					case com.lanritro.nirvana.nbase.events.nId.CONNECTION_UPDATE_ID:
 						{
 							nConnectionUpdate cu = (nConnectionUpdate) evt;
 							// Only updates with channel attributes id 0 are realm-level connection
@@ -2131,13 +2130,13 @@ namespace com.lanritro.nirvana.nAdmin
 									// State 0 means a new connection. Any other state is a
 									// disconnection, and state 2 is passed on as the boolean flag
 									// to delConnection.
-									if (cu.getState() == 0)
+									if (cu.getState() == nConnectionUpdate.NEW_CONNECTION)
 									{
 										myAdmin.myListener.newConnection(cu.getConnectionId(), cu.getSubject(), "", cu.getProtocol());
 									}
 									else
 									{
-										myAdmin.myListener.delConnection(cu.getConnectionId(), cu.getState() == 2);
+										myAdmin.myListener.delConnection(cu.getConnectionId(), cu.getState() == nConnectionUpdate.CONNECTION_CLOSED);
 									}
 								}
 							}
@@ -2222,7 +2221,7 @@ namespace com.lanritro.nirvana.nAdmin
         {
             // Remote interest codes are 0 for add, 1 for remove and 2 for list. Single entries and
             // sets use the same codes.
-            nRemoteInterestEvent evt = new nRemoteInterestEvent(0, entry);
+            nRemoteInterestEvent evt = new nRemoteInterestEvent(nRemoteInterestEvent.ADD, entry);
             nEvent response = writeEvent(evt);
             if (response is nRemoteInterestEvent)
             {
@@ -2254,7 +2253,7 @@ namespace com.lanritro.nirvana.nAdmin
         /// <seealso cref="nSubject"/>
         public void addRemoteInterestEntries(IEnumerable<nRemoteInterestEntry> entries)
         {
-            nRemoteInterestEvent evt = new nRemoteInterestEvent(0, entries);
+            nRemoteInterestEvent evt = new nRemoteInterestEvent(nRemoteInterestEvent.ADD, entries);
             nEvent response = writeEvent(evt);
             if (response is nRemoteInterestEvent)
             {
@@ -2283,7 +2282,7 @@ namespace com.lanritro.nirvana.nAdmin
         /// <seealso cref="nSubject"/>
         public void removeRemoteInterestEntry(nRemoteInterestEntry entry)
         {
-            nRemoteInterestEvent evt = new nRemoteInterestEvent(1, entry);
+            nRemoteInterestEvent evt = new nRemoteInterestEvent(nRemoteInterestEvent.DELETE, entry);
             nEvent response = writeEvent(evt);
             if (response is nRemoteInterestEvent)
             {
@@ -2312,7 +2311,7 @@ namespace com.lanritro.nirvana.nAdmin
         /// <seealso cref="nSubject"/>
         public void removeRemoteInterestEntries(IEnumerable<nRemoteInterestEntry> entries)
         {
-            nRemoteInterestEvent evt = new nRemoteInterestEvent(1, entries);
+            nRemoteInterestEvent evt = new nRemoteInterestEvent(nRemoteInterestEvent.DELETE, entries);
             nEvent response = writeEvent(evt);
             if (response is nRemoteInterestEvent)
             {
@@ -2338,7 +2337,7 @@ namespace com.lanritro.nirvana.nAdmin
         /// <see cref="nRemoteInterestEntry"/>
         public IEnumerator<nRemoteInterestEntry> getRemoteInterestEntries()
         {
-            nRemoteInterestEvent evt = new nRemoteInterestEvent(2);
+            nRemoteInterestEvent evt = new nRemoteInterestEvent(nRemoteInterestEvent.GET);
             nEvent response = writeEvent(evt);
             if (response is nRemoteInterestEvent)
             {
@@ -2365,8 +2364,8 @@ namespace com.lanritro.nirvana.nAdmin
 
 		public virtual nZone getZone()
 		{
-		    nZoneEvent zone = new nZoneEvent(0);
-		    nEvent response = writeEvent(zone);
+		    nZoneEvent zoneEvent = new nZoneEvent(nZoneEvent.ZONE_GET);
+		    nEvent response = writeEvent(zoneEvent);
 		    if (response is nZoneEvent)
 		    {
 		        nZoneEvent evt = (nZoneEvent)response;
@@ -2391,7 +2390,7 @@ namespace com.lanritro.nirvana.nAdmin
 
 		public virtual void joinZone(nZone zone)
 		{
-		    nZoneEvent zoneEvent = new nZoneEvent(1, zone.getName(),zone.getUniqueIdentifier());
+		    nZoneEvent zoneEvent = new nZoneEvent(nZoneEvent.ZONE_SET, zone.getName(),zone.getUniqueIdentifier());
 		    nEvent response = writeEvent(zoneEvent);
 		    if (response is nZoneEvent)
 		    {
@@ -2416,7 +2415,7 @@ namespace com.lanritro.nirvana.nAdmin
 
 		public virtual void leaveZone(nZone zone)
 		{
-		    nZoneEvent zoneEvent = new nZoneEvent(2, zone.getName(), zone.getUniqueIdentifier());
+		    nZoneEvent zoneEvent = new nZoneEvent(nZoneEvent.ZONE_REMOVE, zone.getName(), zone.getUniqueIdentifier());
 		    nEvent response = writeEvent(zoneEvent);
 		    if (response is nZoneEvent)
 		    {

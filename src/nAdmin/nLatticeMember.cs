@@ -344,8 +344,7 @@ namespace com.lanritro.nirvana.nAdmin
 			{
 				for (int i = 0; i < update.myEntries.Count; i++)
 				{
-					KeyValuePair<string, object> pair = myEntries.ElementAt(i);
-					nLatticeEntry myEntry = (nLatticeEntry)pair.Value;
+					nLatticeEntry myEntry = (nLatticeEntry)myEntries.ElementAt(i).Value;
 					nLatticeEntry upEntry = (nLatticeEntry)update.myEntries.ElementAt(i).Value;
 					if (myEntry.isOnline() != upEntry.isOnline())
 					{

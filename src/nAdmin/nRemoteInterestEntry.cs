@@ -128,15 +128,13 @@ namespace com.lanritro.nirvana.nAdmin
         public virtual void writeExternal(fEventOutputStream eventOutputStream)
         {
             eventOutputStream.writeString(getChannelName());
-            long mask = packState();
-            eventOutputStream.writeLong(mask);
+            eventOutputStream.writeLong(packState());
         }
 
         public virtual void readExternal(fEventInputStream eventInputStream)
         {
             channelName = eventInputStream.readString();
-            long mask = eventInputStream.readLong();
-            readState(mask);
+            readState(eventInputStream.readLong());
         }
     }
 }

@@ -85,9 +85,9 @@ namespace com.lanritro.nirvana.nAdmin
             private nStatusListener myListener;
             private MemoryStream baos;
 
-            protected internal nEventMapping(nStatusListener list)
+            protected internal nEventMapping(nStatusListener listener)
             {
-                myListener = list;
+                myListener = listener;
             }
 
             protected internal virtual nStatusListener getStatusListener()
@@ -140,8 +140,7 @@ namespace com.lanritro.nirvana.nAdmin
                     baos.Flush();
                     // GetBuffer returns the whole internal buffer, which may extend past the bytes
                     // written.
-                    var data = baos.GetBuffer();
-                    bais = new MemoryStream(data);
+                    bais = new MemoryStream(baos.GetBuffer());
                     // The buffer is dropped, so the next message must start again at fragment 0.
                     baos = null;
                 }
@@ -168,7 +167,7 @@ namespace com.lanritro.nirvana.nAdmin
                 }
                 catch (Exception e)
                 {
-                    fLogger.log.report(4, e);
+                    fLogger.log.report(fLog.WARN, e);
                 }
             }
         }
