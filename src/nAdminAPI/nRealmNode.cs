@@ -147,8 +147,8 @@ namespace com.lanritro.nirvana.nAdminAPI
 						// The child is only closed and unhooked when no realm node is registered
 						// under its name in the static registry. Otherwise another part of the
 						// tree still uses it, and it is just dropped from this node's list.
-						bool bool_Renamed = myRealmLists.find(node.Name) == null;
-						if (bool_Renamed)
+						bool unregistered = myRealmLists.find(node.Name) == null;
+						if (unregistered)
 						{
 							removeRealm(node.Name, this);
 							node.myNodes.Clear();
@@ -314,11 +314,11 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// <summary>
 		/// Calls remove(true) on each removable node in the enumeration; other nodes are skipped.
 		/// </summary>
-		private void  searchNodes(IEnumerator enum1)
+		private void  searchNodes(IEnumerator nodes)
 		{
-			while (enum1.MoveNext())
+			while (nodes.MoveNext())
 			{
-				System.Object node = enum1.Current;
+				System.Object node = nodes.Current;
 				if (node is nRemovable)
 				{
 					nRemovable n = (nRemovable) node;
@@ -388,7 +388,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 						}
 						catch (System.Exception e)
 						{
-							fLogger.log.report(4, e);
+							fLogger.log.report(fLog.WARN, e);
 						}
 					}
 					else
@@ -486,7 +486,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 					}
 					catch (System.Exception e)
 					{
-						fLogger.log.report(4, e);
+						fLogger.log.report(fLog.WARN, e);
 					}
 				}
 			}
@@ -1504,11 +1504,11 @@ namespace com.lanritro.nirvana.nAdminAPI
 				}
 				catch (nBaseAdminException nr)
 				{
-					fLogger.log.report(4, nr);
+					fLogger.log.report(fLog.WARN, nr);
 				}
 				catch (nBaseClientException nr)
 				{
-					fLogger.log.report(4, nr);
+					fLogger.log.report(fLog.WARN, nr);
 				}
 			}
 			
@@ -1550,11 +1550,11 @@ namespace com.lanritro.nirvana.nAdminAPI
 				}
 				catch (nBaseAdminException nr)
 				{
-					fLogger.log.report(4, nr);
+					fLogger.log.report(fLog.WARN, nr);
 				}
 				catch (nBaseClientException nr)
 				{
-					fLogger.log.report(4, nr);
+					fLogger.log.report(fLog.WARN, nr);
 				}
 			}
 			
@@ -2041,11 +2041,11 @@ namespace com.lanritro.nirvana.nAdminAPI
 			addConnectionListenersToLeafNodes(getNodes(), listener);
 		}
 		
-		private void  addConnectionListenersToLeafNodes(IEnumerator enum1, nConnectionListener listener)
+		private void  addConnectionListenersToLeafNodes(IEnumerator nodes, nConnectionListener listener)
 		{
-			while (enum1.MoveNext())
+			while (nodes.MoveNext())
 			{
-				System.Object node = enum1.Current;
+				System.Object node = nodes.Current;
 				if (node is nLeafNode)
 				{
 					try
@@ -2258,7 +2258,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		{
 			// When the last local listener is removed the server registration is dropped and the
 			// field cleared, so the next add registers again.
-			myLogListener.delListener((nLogListener) listener);
+			myLogListener.delListener(listener);
 			if (myLogListener.size() == 0)
 			{
 				mySession.delLogListener(myLogListener);
@@ -2275,7 +2275,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public virtual void  delPluginAccessListener(nLogListener listener)
 		{
-			myAccessListener.delListener((nLogListener) listener);
+			myAccessListener.delListener(listener);
 			if (myAccessListener.size() == 0)
 			{
 				mySession.delAccessListener(myAccessListener);
@@ -2292,7 +2292,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public virtual void  delPluginErrorListener(nLogListener listener)
 		{
-			myErrorListener.delListener((nLogListener) listener);
+			myErrorListener.delListener(listener);
 			if (myErrorListener.size() == 0)
 			{
 				mySession.delErrorListener(myErrorListener);
@@ -2309,7 +2309,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public virtual void  delPluginLogListener(nLogListener listener)
 		{
-			myPluginListener.delListener((nLogListener) listener);
+			myPluginListener.delListener(listener);
 			if (myPluginListener.size() == 0)
 			{
 				mySession.delPluginListener(myPluginListener);
@@ -2557,7 +2557,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			{
 				// The diagnostic request codes 10, 16 and 12 each choose a server action. Client
 				// errors from these requests are ignored.
-				mySession.diagnosticRequest(10);
+				mySession.diagnosticRequest(nDiagEvent.sThreadDump);
 			}
 			catch (nBaseClientException e)
 			{
@@ -2583,7 +2583,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		{
 			try
 			{
-				mySession.diagnosticRequest(12);
+				mySession.diagnosticRequest(nDiagEvent.sMemoryClear);
 			}
 			catch (nBaseClientException e)
 			{
@@ -2599,7 +2599,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			System.Collections.ArrayList threadCpuList = new System.Collections.ArrayList();
 			try
 			{
-				System.String details = mySession.diagnosticRequest(11);
+				System.String details = mySession.diagnosticRequest(nDiagEvent.sScheduler);
 				while (details.Length > 0)
 				{
 					// Each line of the diagnostic reply is cut at its newline and the remainder
@@ -2722,7 +2722,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				for (int k = 0; k < sortedList.Count; k++)
 				{
 					nRealmNode realmNode2 = (nRealmNode)sortedList[k];
-					if (((string)realmNode2.Name).CompareTo(realmNode1.Name) > 0)
+					if (realmNode2.Name.CompareTo(realmNode1.Name) > 0)
 					{
 						sortedList.Insert(k, realmNode1);
 						done = true;
@@ -3235,9 +3235,9 @@ namespace com.lanritro.nirvana.nAdminAPI
 						if (control)
 						{
 							shuffleConnectionList(realmi);
-							bool bool_copy = realmi.getMountPoint() != null && !realmi.getMountPoint().Equals("/");
+							bool mountP = realmi.getMountPoint() != null && !realmi.getMountPoint().Equals("/");
 							
-							if (bool_copy)
+							if (mountP)
 							{
 								new nPkgThreadUpdate(this, realmi);
 							}
@@ -3311,7 +3311,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			}
 			catch (System.Exception e)
 			{
-				fLogger.log.report(4, e);
+				fLogger.log.report(fLog.WARN, e);
 			}
 			_isNamespaceComplete = true;
 		}
@@ -3331,17 +3331,17 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// matching name is removed from its own parent and the search stops. Realm nodes are also
 		/// removed from both static registries.
 		/// </summary>
-		private void  removeRealm(string node, nContainer cont)
+		private void  removeRealm(string name, nContainer cont)
 		{
-			IEnumerator enum1 = cont.getNodes();
+			IEnumerator nodes = cont.getNodes();
 			
-			while (enum1.MoveNext())
+			while (nodes.MoveNext())
 			{
-				nNode n = (nNode) enum1.Current;
+				nNode n = (nNode) nodes.Current;
 				if (n is nRealmNode)
 				{
 					nRealmNode node2 = (nRealmNode) n;
-					if (node2.Name.Equals(node))
+					if (node2.Name.Equals(name))
 					{
 						((nContainer) node2.myParent).delNode(node2);
 						myRealmLists.Remove(node2.Name);
@@ -3352,7 +3352,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				else if (n is nLinkNode)
 				{
 					nLinkNode node3 = (nLinkNode) n;
-					if (node3.Name.Equals(node))
+					if (node3.Name.Equals(name))
 					{
 						((nContainer) node3.myParent).delNode(node3);
 						return ;
@@ -3360,7 +3360,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				}
 				else if (n is nContainer)
 				{
-					removeRealm(node, (nContainer) n);
+					removeRealm(name, (nContainer) n);
 				}
 			}
 		}
@@ -3433,11 +3433,11 @@ namespace com.lanritro.nirvana.nAdminAPI
 					try
 					{
 						KeyValuePair<long, object> kvp = myLeafNodeIndex.ElementAt(j);
-						nACL secureNode = ((nPkgLeafNodeIndex)kvp.Value).myNode.getACLs();
-						lock (secureNode)
+						nACL leafACL = ((nPkgLeafNodeIndex)kvp.Value).myNode.getACLs();
+						lock (leafACL)
 						{
-							secureNode.remove(theEntry);
-							secureNode.sendToObservers(theEntry);
+							leafACL.remove(theEntry);
+							leafACL.sendToObservers(theEntry);
 						}
 					}
 					catch (System.Exception e)
