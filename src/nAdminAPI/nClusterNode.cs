@@ -236,8 +236,8 @@ public sealed class nClusterNode : nContainer, nPkgCloseListener {
             if (realmsWithStores.Count > 1) {
                 String realmList = "";
                 for (int i = 0; i < realmsWithStores.Count; i++) {
-                    nClusterMemberConfiguration str = (nClusterMemberConfiguration)realmsWithStores[i];
-                    realmList = realmList + "Realm "+str.getNode().Name+ " already has stores configured, can not be used\n";
+                    nClusterMemberConfiguration config = (nClusterMemberConfiguration)realmsWithStores[i];
+                    realmList = realmList + "Realm "+config.getNode().Name+ " already has stores configured, can not be used\n";
                 }
                 throw new nIllegalArgumentException("More than one realm has local stores present, can not migrate into a cluster : "+realmList);
             }
@@ -700,12 +700,12 @@ public sealed class nClusterNode : nContainer, nPkgCloseListener {
             int size = myNodes.Count;
             fSortedList<String, int> masters = new fSortedList<String, int>();
             for (int i = 0; i < myStatus.Count; i++) {
-                nClusterStatus cluster = (nClusterStatus)myStatus[i];
-                if (cluster.getElectedMaster() != null) {
-                    if (masters.ContainsKey(cluster.getElectedMaster())) {
-                        masters[cluster.getElectedMaster()]++;
+                nClusterStatus status = (nClusterStatus)myStatus[i];
+                if (status.getElectedMaster() != null) {
+                    if (masters.ContainsKey(status.getElectedMaster())) {
+                        masters[status.getElectedMaster()]++;
                     } else {
-                        masters.Add(cluster.getElectedMaster(), 1);
+                        masters.Add(status.getElectedMaster(), 1);
                     }
                 }
             }
@@ -714,8 +714,7 @@ public sealed class nClusterNode : nContainer, nPkgCloseListener {
             // master whose name sorts first in the sorted list wins the vote.
             for (int i = 0; i < masters.Count; i++) {
                 KeyValuePair<string,int> k = masters.ElementAt(i);
-                int tmp = k.Value;
-                if (tmp > cnt) {
+                if (k.Value > cnt) {
                     cnt = masters.ElementAt(i).Value;
                     master = masters.ElementAt(i).Key;
                 }
@@ -725,9 +724,9 @@ public sealed class nClusterNode : nContainer, nPkgCloseListener {
             // 4 members also at least 3, since integer division gives 4/2 = 2 and the test is
             // strict.
             if (cnt > (size/2)) {
-                nRealmNode mymaster = (nRealmNode)nRealmNode.myRealmLists.find(master);
-                if (mymaster != null) {
-                    this.myMaster = mymaster;
+                nRealmNode newMaster = (nRealmNode)nRealmNode.myRealmLists.find(master);
+                if (newMaster != null) {
+                    this.myMaster = newMaster;
                     lock(this) {
                         Monitor.PulseAll(this);
                     }
@@ -976,12 +975,12 @@ public sealed class nClusterNode : nContainer, nPkgCloseListener {
         if (names != null) {
             for (int i = 0; i < names.Length; i++) {
                 String name = names[i];
-                String sitee = "";
+                String siteName = "";
                 // A member entry may carry a site as "realm:site", optionally followed by ":true"
                 // or ":false" giving the site's prime flag, for example "r1:east:true" gives realm
                 // r1 in prime site east.
-                int tmp = name.IndexOf(":");
-                if (tmp != -1) {
+                int idx = name.IndexOf(":");
+                if (idx != -1) {
                     /* Added to account for master : flag on config update */
                     bool master = false;
                     if (name.EndsWith(":true")) {
@@ -992,15 +991,15 @@ public sealed class nClusterNode : nContainer, nPkgCloseListener {
                         name = name.Substring(0,name.IndexOf(":false"));
                     }
                     /* End new primary flag */
-                    sitee = name.Substring(tmp+1);
-                    name = name.Substring(0,tmp);
-                    nClusterSite site = getSite(sitee);
+                    siteName = name.Substring(idx+1);
+                    name = name.Substring(0,idx);
+                    nClusterSite site = getSite(siteName);
                     // The prime flag is set only when the site is first created from this list;
                     // later entries for the same site do not change it.
                     if (site == null) {
-                        site = new nClusterSite(sitee,this);
+                        site = new nClusterSite(siteName,this);
                         try {
-                            mySites.Add(sitee,site);
+                            mySites.Add(siteName,site);
                             site.setPrime(master);
                         } catch (Exception ex){
                             Console.WriteLine(ex.StackTrace);

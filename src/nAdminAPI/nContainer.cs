@@ -98,8 +98,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 					// and the rest of the path is then resolved inside that realm.
 					if(hasRealmAt(str))
 					{
-						nRealmNode node2=getRealmAt(str);
-						return node2.findNode(name);
+						return getRealmAt(str).findNode(name);
 					}
 					return null;
 				}
@@ -700,7 +699,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 					notifyObservers(node);
 				}catch(Exception e)
 				{
-					fLogger.log.report(4, e);
+					fLogger.log.report(fLog.WARN, e);
 				}
 				// A container left empty removes itself from its parent, which can cascade up the
 				// tree; cluster nodes do not start that cascade, and data groups stay while empty.
@@ -788,7 +787,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 						notifyObservers(cnt);
 					}catch(Exception e)
 					{
-						fLogger.log.report(4, e);
+						fLogger.log.report(fLog.WARN, e);
 					}
 				}
 				return cnt.parseName(name, nsl);				
@@ -836,7 +835,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				notifyObservers(leaf);
 			}catch(Exception e)
 			{
-				fLogger.log.report(4, e);
+				fLogger.log.report(fLog.WARN, e);
 			}
 			return leaf;
 		}
@@ -899,7 +898,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 						notifyObservers(cnt);
 					}catch(Exception e)
 					{
-						fLogger.log.report(4, e);
+						fLogger.log.report(fLog.WARN, e);
 					}
 				}
 				return cnt.parseName(name,node);				
@@ -946,7 +945,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				notifyObservers(node);
 			}catch(Exception e)
 			{
-				fLogger.log.report(4, e);
+				fLogger.log.report(fLog.WARN, e);
 			}
 			return node;
 		}
@@ -972,8 +971,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				}
 				return cnt.validateName(name, nsl);				
 			}
-			nLeafNode leaf = new nLeafNode(name, nsl, this);
-			return leaf;
+			return new nLeafNode(name, nsl, this);
 		}
 
 		/// <summary>
@@ -1065,7 +1063,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				notifyObservers(node);
 			}catch(Exception e)
 			{
-				fLogger.log.report(4, e);
+				fLogger.log.report(fLog.WARN, e);
 			}		
 			return node;
 		}		
@@ -1117,7 +1115,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				notifyObservers(node);
 			}catch(Exception e)
 			{
-				fLogger.log.report(4, e);
+				fLogger.log.report(fLog.WARN, e);
 			}		
 			return node;
 		}		
@@ -1168,7 +1166,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 						notifyObservers(cnt);
 					}catch(Exception e)
 					{
-						fLogger.log.report(4, e);
+						fLogger.log.report(fLog.WARN, e);
 					}
 				}
 				return cnt.parseName(name, realm);				
@@ -1204,7 +1202,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				notifyObservers(realm);
 			}catch(Exception e)
 			{
-				fLogger.log.report(4, e);
+				fLogger.log.report(fLog.WARN, e);
 			}
 			return realm;
 		}

@@ -214,8 +214,7 @@ namespace com.lanritro.nirvana.nAdminAPI
             nNode top = getParent();
             while (top.myParent != null)
                 top = top.myParent;
-            nRealmNode res = locateRealm(name, (nContainer)top);
-            return res;
+            return locateRealm(name, (nContainer)top);
         }
 
         /// <summary>
@@ -301,12 +300,12 @@ namespace com.lanritro.nirvana.nAdminAPI
                 principals.Add(fp);
 
                 fSubject fs;
-                if ( ((nACLEntry)((KeyValuePair<string,object>)acls.myACL.ElementAt(x)).Value).mySubject is nSecurityGroup )
-                    fs = new fAclGroup( ((nACLEntry)((KeyValuePair<string,object>)acls.myACL.ElementAt(x)).Value).getSubject() );
+                if ( ((nACLEntry)acls.myACL.ElementAt(x).Value).mySubject is nSecurityGroup )
+                    fs = new fAclGroup( ((nACLEntry)acls.myACL.ElementAt(x).Value).getSubject() );
 			    else
                     fs = new fSubject(principals, null, null);
 
-                System.Collections.BitArray bs = ((nACLEntry)((KeyValuePair<string, object>)acls.myACL.ElementAt(x)).Value).getBitSet();
+                System.Collections.BitArray bs = ((nACLEntry)acls.myACL.ElementAt(x).Value).getBitSet();
 			    try
 			    {
                     fAcls.add(new fAclEntry(fs, convertBitMap(bs)));
@@ -424,8 +423,7 @@ namespace com.lanritro.nirvana.nAdminAPI
             fPrincipal pn = acl.getSubject().getPrincipals().ElementAt(0);
             try
             {
-                nACLEntry nentry = createACLEntry(pn.getName(), bs);
-                return nentry;
+                return createACLEntry(pn.getName(), bs);
             }
             catch (Exception es)
             {
@@ -501,9 +499,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 
             }
             // Uses culture-sensitive String.CompareTo, not an ordinal comparison.
-            int result = internalStr.CompareTo(oitem);
-
-            return result;
+            return internalStr.CompareTo(oitem);
         }//end of method
 
         internal virtual String getInternalName()
