@@ -394,8 +394,7 @@ namespace com.lanritro.nirvana.nAdminAPI{
 				{
 					tempString = ((nNode)item).getInternalName();
 				}
-				int result = first.CompareTo(tempString);
-				return result;
+				return first.CompareTo(tempString);
 		    }
 	}
 

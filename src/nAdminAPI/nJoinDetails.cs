@@ -1,5 +1,6 @@
 namespace com.lanritro.nirvana.nAdminAPI
 {
+	using com.lanritro.foundation.fbase;
 	using fLogger = com.lanritro.foundation.fbase.fLogger;
 	using Observable = com.lanritro.nirvana.client.Observable;
 	using System;
@@ -141,7 +142,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			}
 			catch (Exception e2)
 			{
-				fLogger.log.report(4, e2);
+				fLogger.log.report(fLog.WARN, e2);
 			}
 		}
 	}

@@ -325,8 +325,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			}
 			catch (System.Exception e)
 			{
-				nBaseAdminException exThrown = new nBaseAdminException("Failed to perform the ACL request:" + e.Message);
-				throw exThrown;
+				throw new nBaseAdminException("Failed to perform the ACL request:" + e.Message);
 			}
 		}
 
@@ -362,8 +361,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			}
 			catch (System.Exception e)
 			{
-				nBaseAdminException exThrown = new nBaseAdminException("Failed to perform the ACL request:" + e.Message);
-				throw exThrown;
+				throw new nBaseAdminException("Failed to perform the ACL request:" + e.Message);
 			}
 		}
 		/// <summary>
@@ -381,10 +379,10 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// Modify ACL Entries
 		/// </summary>
 		/// <param name="entries"> the ACL entries to modify </param>
-		public void modACLEntries(nACL entry)
+		public void modACLEntries(nACL entries)
 		{
 			// Changing entries is sent as an add request with the same entries.
-			addACLEntries(entry);
+			addACLEntries(entries);
 		}
 
 		public virtual void setACLs(nACL acl)
@@ -446,8 +444,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				}
 				else
 				{
-					nBaseAdminException exThrown = new nBaseAdminException("Realm:" + Name + " Exception : " + e.Message);
-					throw exThrown;
+					throw new nBaseAdminException("Realm:" + Name + " Exception : " + e.Message);
 				}
 			}
 		}
@@ -552,7 +549,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			nNode n = parent;
 			// Channel mode 101 marks the store as a queue; every other mode is treated as a
 			// channel, so isChannel and isQueue are always exact opposites.
-			_isChannel = !(myChannel.getAttributes().getChannelMode() == 101);
+			_isChannel = !(myChannel.getAttributes().getChannelMode() == nChannelAttributes.QUEUE_TYPE);
 			// Walks up the parents until the first realm node is found and registers for its close
 			// event, so closed() can later drop the realm, channel and ACL references.
 			while (n != null && myRealm == null)
@@ -1266,7 +1263,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 
 				bool purges = ji.allowPurgeRequests();
 				// Purge requests are never forwarded to a queue (channel mode 101).
-				if (other.getAttributes().getChannelMode() == 101)
+				if (other.getAttributes().getChannelMode() == nChannelAttributes.QUEUE_TYPE)
 				{
 					purges = false;
 				}

@@ -756,11 +756,11 @@ namespace com.lanritro.nirvana.nAdminAPI
                         }
                         else
                         {
-                            nACL myACLs3 = chan.getACLs();
-                            lock (myACLs3)
+                            nACL chanACLs = chan.getACLs();
+                            lock (chanACLs)
                             {
-                                myACLs3.merge(chan.convertToAdminAPI(acl));
-                                System.Threading.Monitor.PulseAll(myACLs3);
+                                chanACLs.merge(chan.convertToAdminAPI(acl));
+                                System.Threading.Monitor.PulseAll(chanACLs);
                             }
 
                         }
@@ -991,11 +991,11 @@ namespace com.lanritro.nirvana.nAdminAPI
                             {
                                 acl.add(fe);
                             }
-                            nACL myACLs3 = chan.getACLs();
-                            lock (myACLs3)
+                            nACL chanACLs = chan.getACLs();
+                            lock (chanACLs)
                             {
-                                myACLs3.merge(chan.convertToAdminAPI(acl));
-                                System.Threading.Monitor.Pulse(myACLs3);
+                                chanACLs.merge(chan.convertToAdminAPI(acl));
+                                System.Threading.Monitor.Pulse(chanACLs);
                                 return;
                             }
                         }

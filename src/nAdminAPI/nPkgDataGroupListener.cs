@@ -35,7 +35,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		public nDataGroupNode getDataGroup(long id)
 		{
 			// Not synchronized, so it can run alongside a handler that is changing the list.
-			return (nDataGroupNode) myDataGroups.find(id);
+			return myDataGroups.find(id);
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -53,7 +53,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			{
 				// If the group was never registered, node is null and the stream add fails into
 				// the log, with no listener told.
-				nDataGroupNode node = (nDataGroupNode) myDataGroups.find(group.getID());
+				nDataGroupNode node = myDataGroups.find(group.getID());
 				node.addNode(new nDataStreamNode(stream, node));
                 for (int i = 0; i < node.myListeners.Count; i++)
                 {
@@ -74,7 +74,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		{
 			try
 			{
-				nDataGroupNode node = (nDataGroupNode) myDataGroups.find(group.getID());
+				nDataGroupNode node = myDataGroups.find(group.getID());
 				// The stream node is found by name under its group node, so two streams with the
 				// same name under one group cannot be told apart.
 				nDataStreamNode streamNode = (nDataStreamNode) node.findNode(stream.Name);
@@ -103,7 +103,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                 {
                     // Only groups not yet known are parsed into the tree, so a repeated create
                     // event adds nothing.
-                    node = (nDataGroupNode)myDataGroups.find(group.getID());
+                    node = myDataGroups.find(group.getID());
                     if (node == null)
                     {
                         
@@ -134,7 +134,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				nDataGroupNode node;
                 lock (group)
                 {
-                    node = (nDataGroupNode)myDataGroups.find(group.getID());
+                    node = myDataGroups.find(group.getID());
                     
                     // A group added to itself is skipped; otherwise its node is moved from the
                     // container root to under the target group.
@@ -142,7 +142,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                     {
                         
                         myContainer.delNode(node);
-                        nDataGroupNode node2 = (nDataGroupNode)myDataGroups.find(to.getID());
+                        nDataGroupNode node2 = myDataGroups.find(to.getID());
                         // The group is parsed under the target only if no child of that name is
                         // there yet, so a repeated add makes no duplicate.
                         if (node2.findNode(node.Name) == null)
@@ -176,7 +176,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				nDataGroupNode node;
                 lock (group)
                 {
-                    node = (nDataGroupNode)myDataGroups.find(group.getID());
+                    node = myDataGroups.find(group.getID());
                     if (node != null)
                     {
                         // Every subgroup is unlinked from this group; getNodes walks a copy of the
@@ -184,10 +184,10 @@ namespace com.lanritro.nirvana.nAdminAPI
                         System.Collections.IEnumerator it = node.getNodes();
                         while (it.MoveNext())
                         {
-                            Object nNode = (Object)it.Current;
-                            if (nNode is nDataGroupNode)
+                            Object child = it.Current;
+                            if (child is nDataGroupNode)
                             {
-                                doRemove(group, ((nDataGroupNode)nNode).getDataGroup());
+                                doRemove(group, ((nDataGroupNode)child).getDataGroup());
                             }
                         }
                         // Remove this group from all groups it is a subgroup of
@@ -196,7 +196,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                         {
                             // Every containing group must be registered, or the indexer result is
                             // null and the delete stops in the catch.
-                            nDataGroupNode tmp = (nDataGroupNode)myDataGroups[dg.getID()];
+                            nDataGroupNode tmp = myDataGroups[dg.getID()];
                             tmp.delNode(node);
                         }
                         // Finally remove this group from the tree
@@ -228,10 +228,10 @@ namespace com.lanritro.nirvana.nAdminAPI
             {
                 nDataGroupNode node;
                 lock (group) {
-                    node = (nDataGroupNode)myDataGroups.find(group.getID());
+                    node = myDataGroups.find(group.getID());
                     if (node != null)
                     {
-                        nDataGroupNode fromNode = (nDataGroupNode)myDataGroups.find(from.getID());
+                        nDataGroupNode fromNode = myDataGroups.find(from.getID());
                         // Nothing happens unless the parent really holds a child of this name.
                         if (fromNode.findNode(node.Name) != null)
                         {

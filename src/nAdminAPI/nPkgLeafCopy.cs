@@ -198,10 +198,10 @@ namespace com.lanritro.nirvana.nAdminAPI
         }
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
-		public void  go(nConsumeEvent event_Renamed)
+		public void  go(nConsumeEvent evt)
 		{
 			// Detects gaps by comparing each event ID with the previous one.
-			currentEid = event_Renamed.getEventID();
+			currentEid = evt.getEventID();
             if (lastEid == -1)
             { // First event
                 try
@@ -220,7 +220,7 @@ namespace com.lanritro.nirvana.nAdminAPI
             {
                 if (events.Count > 0)
                 {
-                    fLogger.log.report(1, "Missed events, publishing " + events.Count
+                    fLogger.log.report(fLog.DEBUG, "Missed events, publishing " + events.Count
                                        + " events to channel, eid " + events[0].getEventID() + " to "
                                        + events[events.Count - 1].getEventID());
                     totalPublished += events.Count;
@@ -239,7 +239,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                     // We have events and we have missed events, thats not good
                     try
                     {
-                        fLogger.log.report(1, "Missed events, publishing " + events.Count
+                        fLogger.log.report(fLog.DEBUG, "Missed events, publishing " + events.Count
                                        + " events to channel, eid " + (destChannel.getLastEID() + 1) + " to "
                                        + (destChannel.getLastEID() + missedEvents));
                     }
@@ -252,14 +252,14 @@ namespace com.lanritro.nirvana.nAdminAPI
                 }
                 try
                 {
-                    fLogger.log.report(1, "Missed events, publishing " + missedEvents
+                    fLogger.log.report(fLog.DEBUG, "Missed events, publishing " + missedEvents
                                    + " events to channel, eid " + (destChannel.getLastEID() + 1) + " to "
                                    + (destChannel.getLastEID() + missedEvents));
                     totalPublished += (int) missedEvents;
                     // Filler events take up the missing IDs and are then purged, so the next real
                     // event lands on its own ID.
                     publishPurgedEvents(missedEvents);
-                    fLogger.log.report(1, "Purging " + missedEvents + " events from channel, eid "
+                    fLogger.log.report(fLog.DEBUG, "Purging " + missedEvents + " events from channel, eid "
                                        + (lastEid + 1) + " to " + destChannel.getLastEID());
                 }
                 catch (Exception)
@@ -269,14 +269,14 @@ namespace com.lanritro.nirvana.nAdminAPI
                 purgeEvents(lastEid + 1, (currentEid - 1));
                 missedEvents = 0;
             }
-            events.Add(event_Renamed);
+            events.Add(evt);
             // Flushes every ten events, or at once when the last known ID (or, that one gone, a
             // later one) arrives so the tail is not left behind.
             if (events.Count == 10 || currentEid >= lastKnownChanEid)
             {
                 try
                 {
-                    fLogger.log.report(1, "Publishing " + events.Count
+                    fLogger.log.report(fLog.DEBUG, "Publishing " + events.Count
                                    + " events to channel, eid " + (destChannel.getLastEID() + 1) + " to "
                                    + (destChannel.getLastEID() + events.Count));
                 }
@@ -292,7 +292,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                 { // We have completed copying recorded data
                     try
                     {
-                        fLogger.log.report(1, "Finished copying channel, removing subscriber");
+                        fLogger.log.report(fLog.DEBUG, "Finished copying channel, removing subscriber");
                         srcChannel.removeSubscriber(this);
                         
                         lock (waitObject)
@@ -324,12 +324,12 @@ namespace com.lanritro.nirvana.nAdminAPI
             {
                 // The status callback returning false stops the copy and wakes the waiter the same
                 // way as completion.
-                abort = !myCommandStatus.status((int)perc, (long)event_Renamed.getEventID());
+                abort = !myCommandStatus.status((int)perc, evt.getEventID());
                 if (abort)
                 {
                     try
                     {
-                        fLogger.log.report(1, "Aborting copy channel, removing subscriber");
+                        fLogger.log.report(fLog.DEBUG, "Aborting copy channel, removing subscriber");
                         srcChannel.removeSubscriber(this);
                     }
                     catch (Exception e)

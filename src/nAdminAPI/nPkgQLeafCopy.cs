@@ -3,6 +3,7 @@ using System.Threading;
 using System.Collections;
 using System.Runtime.CompilerServices;
 using com.lanritro.nirvana.client;
+using com.lanritro.foundation.fbase;
 namespace com.lanritro.nirvana.nAdminAPI
 {
 	/// <summary> Package Level
@@ -71,7 +72,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				attr = mySource.getAttributes();
 				nChannelAttributes d=setAttributes( attr, new nChannelAttributes());
 				// Mode 101 overrides whatever mode setAttributes copied from the source.
-				d.setChannelMode(101);
+				d.setChannelMode(nChannelAttributes.QUEUE_TYPE);
 				d.setName(p_destQueue);
 				nLeafNode l=p_toRealm.createQueue(d, acl);
 				destQueue=l.myClientQueue;
@@ -110,7 +111,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				srcQueue = rnSrc.getSession().findQueue(mySource.getAttributes());
 				attr = mySource.getAttributes();
 				p_attr.setName(p_destQueue);
-				p_attr.setChannelMode(101);
+				p_attr.setChannelMode(nChannelAttributes.QUEUE_TYPE);
 				destQueue=toRealm.createQueue(p_attr, acl).myClientQueue;
 				at.Start();
 				if (p_waitForComplete)
@@ -195,7 +196,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 								events.Clear();
 							}
 						}
-                        com.lanritro.foundation.fbase.fLogger.log.report(1, "Finished copying queue");
+                        com.lanritro.foundation.fbase.fLogger.log.report(fLog.DEBUG, "Finished copying queue");
 					    
 						lock (waitObject)
 						{
@@ -266,12 +267,12 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// of 10 here and a final 3 from run.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.Synchronized)]
-		public void  go(nConsumeEvent event_Renamed)
+		public void  go(nConsumeEvent evt)
 		{
-			events.Add(event_Renamed);
+			events.Add(evt);
 			if (events.Count >= 10)
 			{
-				com.lanritro.foundation.fbase.fLogger.log.report(1, "Publishing " + events.Count + " events to queue");
+				com.lanritro.foundation.fbase.fLogger.log.report(fLog.DEBUG, "Publishing " + events.Count + " events to queue");
 				publishEvents(events);
 				events.Clear();
 			}
@@ -289,7 +290,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			}
 			// The status callback returning false aborts the copy at the next event.
 			if (myCommandStatus != null)
-				abort=!myCommandStatus.status(result, event_Renamed.getEventID());
+				abort=!myCommandStatus.status(result, evt.getEventID());
 		}
 
 		/// <summary>
