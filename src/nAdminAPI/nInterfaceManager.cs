@@ -13,6 +13,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 	using fLoopConfig = com.lanritro.foundation.drivers.configuration.fLoopConfig;
 	using fMulticastConfig = com.lanritro.foundation.drivers.configuration.fMulticastConfig;
 	using com.lanritro.foundation.collections;
+	using com.lanritro.foundation.fbase;
 	using fLogger = com.lanritro.foundation.fbase.fLogger;
 
 	using nSessionNotConnectedException = com.lanritro.nirvana.client.nSessionNotConnectedException;
@@ -696,7 +697,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 						}
 						catch (Exception e1)
 						{
-							fLogger.log.report(4, e1);
+							fLogger.log.report(fLog.WARN, e1);
 						}
 					}
 				}
@@ -729,7 +730,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			}
 			catch (Exception e1)
 			{
-				fLogger.log.report(4, e1);
+				fLogger.log.report(fLog.WARN, e1);
 			}
 		}
 
@@ -757,7 +758,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			}
 			catch (Exception e1)
 			{
-				fLogger.log.report(4, e1);
+				fLogger.log.report(fLog.WARN, e1);
 			}
 		}
 
@@ -796,7 +797,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			}
 			catch (Exception e1)
 			{
-				fLogger.log.report(4, e1);
+				fLogger.log.report(fLog.WARN, e1);
 			}
 		}
 

@@ -7,6 +7,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 	using fSSLConfig = com.lanritro.foundation.drivers.configuration.fSSLConfig;
 	using fSharedMemoryConfig = com.lanritro.foundation.drivers.configuration.fSharedMemoryConfig;
 	using fSocketConfig = com.lanritro.foundation.drivers.configuration.fSocketConfig;
+	using com.lanritro.foundation.fbase;
 	using fLogger = com.lanritro.foundation.fbase.fLogger;
 	using Observable = com.lanritro.nirvana.client.Observable;
 	using nDriverStatus = com.lanritro.nirvana.nbase.nDriverStatus;
@@ -230,7 +231,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			}
 			catch (Exception e1)
 			{
-				fLogger.log.report(4, e1);
+				fLogger.log.report(fLog.WARN, e1);
 			}
 		}
 

@@ -104,7 +104,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                 this.connectToAll(this.mySession.getMasterRealm());
                 this.connectToMaster(this.mySession.getMasterRealm());
                 this.getMasterSession();
-                fLogger.log.report(1, "Master set to " + this.myMaster);
+                fLogger.log.report(fLog.DEBUG, "Master set to " + this.myMaster);
             }
         }
 
@@ -171,9 +171,9 @@ namespace com.lanritro.nirvana.nAdminAPI
                     nSessionFactory.close(this.mySession);
                 }
             }
-            catch (System.Exception nbase)
+            catch (System.Exception e)
             {
-                fLogger.log.report(3, nbase);
+                fLogger.log.report(3, e);
             }
 
             // The lock keeps other instances from adding sessions while the list is walked and
@@ -185,7 +185,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                 {
                     try
                     {
-                        nSession session = (nSession)(object)mySessionList.find(key);
+                        nSession session = mySessionList.find(key);
                         nSessionFactory.close(session);
                     }
                     catch (nIllegalArgumentException)
@@ -254,7 +254,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                                 mySessionList.Add(myName, mySession);
                                 myRealmList.Add(myName, myRealm);
                             }
-                            else if (!((nSession)mySessionList.find(myName)).isConnected())
+                            else if (!mySessionList.find(myName).isConnected())
                             {
                                 mySessionList.Remove(myName);
                                 myRealmList.Remove(myName);
@@ -464,8 +464,7 @@ namespace com.lanritro.nirvana.nAdminAPI
             }
             catch (System.Exception e)
             {
-                nBaseAdminException newE = new nBaseAdminException("Failed to perform the Add ACL Entries request on " + name + " : " + e.Message);
-                throw newE;
+                throw new nBaseAdminException("Failed to perform the Add ACL Entries request on " + name + " : " + e.Message);
             }
         }
 
@@ -493,8 +492,7 @@ namespace com.lanritro.nirvana.nAdminAPI
             }
             catch (System.Exception e)
             {
-                nBaseAdminException newE = new nBaseAdminException("Failed to perform the Remove ACL Entries request on " + name + " : " + e.Message);
-                throw newE;
+                throw new nBaseAdminException("Failed to perform the Remove ACL Entries request on " + name + " : " + e.Message);
             }
         }
 
@@ -989,7 +987,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                 {
                     mySession = ((nAdminSession)mySessionList.find(master));
                     myName = mySession.getServerRealmName();
-                    myRealm = (nRealm)myRealmList.find(master);
+                    myRealm = myRealmList.find(master);
                 }
                 ArrayList realms = mySession.getRealmStats();
                 lock (mySessionList)
@@ -1124,7 +1122,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                 {
                     if (masters.ContainsKey(t_member.getMaster()))
                     {
-                        int cnt = (int)masters.find(t_member.getMaster());
+                        int cnt = masters.find(t_member.getMaster());
                         masters.Remove(t_member.getMaster());
                         cnt++;
                         masters.Add(t_member.getMaster(), cnt);
@@ -1200,15 +1198,15 @@ namespace com.lanritro.nirvana.nAdminAPI
                 {
                     cn[x] = realm.getConnections()[x].ToString();
                     fConnectionDetails det = realm.getConnections()[x];
-                    if (det.getType() == 1)
+                    if (det.getType() == fConstants.sHTTPType)
                     {
                         extraCon.Add(det.ToString());
-                        cn[x] = fConnectionDetails.getProtocolString(0) + "://" + det.getHost() + ":" + det.getPort();
+                        cn[x] = fConnectionDetails.getProtocolString(fConstants.sSocketType) + "://" + det.getHost() + ":" + det.getPort();
                     }
-                    if (det.getType() == 3)
+                    if (det.getType() == fConstants.sHTTPSType)
                     {
                         extraCon.Add(det.ToString());
-                        cn[x] = fConnectionDetails.getProtocolString(2) + "://" + det.getHost() + ":" + det.getPort();
+                        cn[x] = fConnectionDetails.getProtocolString(fConstants.sSSLType) + "://" + det.getHost() + ":" + det.getPort();
                     }
                 }
                 try

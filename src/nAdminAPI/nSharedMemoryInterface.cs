@@ -145,8 +145,7 @@ namespace com.lanritro.nirvana.nAdminAPI
         internal override fDriverConfig convert()
         {
             // Only name, path, buffer size and timeout are carried into the config.
-            fSharedMemoryConfig cfg = new fSharedMemoryConfig(Name, getDirectoryPath(), getBufferSize(), getTimeout());
-            return cfg;
+            return new fSharedMemoryConfig(Name, getDirectoryPath(), getBufferSize(), getTimeout());
         }
     }
 }

@@ -46,9 +46,9 @@ namespace com.lanritro.nirvana.nAdminAPI
 		{
 		  // Builds the config from name, adapter and port, then lets the base class fill in the
 		  // shared interface settings.
-		  fSocketConfig self = new fSocketConfig(Name, getAdapter(), getPort());
-		  convert(self);
-		  return self;
+		  fSocketConfig cfg = new fSocketConfig(Name, getAdapter(), getPort());
+		  convert(cfg);
+		  return cfg;
 		}
 
 	   internal void convert(fSocketConfig cfg)
