@@ -148,7 +148,7 @@ namespace com.lanritro.nirvana.nAdminAPI{
 					}
 					catch (Exception e)
 					{
-						fLogger.log.report(4, e);
+						fLogger.log.report(fLog.WARN, e);
 					}
 	
 	
@@ -215,7 +215,7 @@ namespace com.lanritro.nirvana.nAdminAPI{
 					}
 					catch (Exception e)
 					{
-						fLogger.log.report(4, e);
+						fLogger.log.report(fLog.WARN, e);
 					}
 				}
 			}
@@ -300,7 +300,7 @@ namespace com.lanritro.nirvana.nAdminAPI{
 				}
 				catch (Exception e)
 				{
-					fLogger.log.report(4, e);
+					fLogger.log.report(fLog.WARN, e);
 				}
 
 				switch (type)
@@ -403,7 +403,7 @@ namespace com.lanritro.nirvana.nAdminAPI{
 						}
 						catch (Exception e)
 						{
-							fLogger.log.report(4, e);
+							fLogger.log.report(fLog.WARN, e);
 						}
 					}
 				}

@@ -35,8 +35,8 @@ namespace com.lanritro.nirvana.nAdminAPI{
 			IEnumerator it = co.getKeys();
 			while(it.MoveNext())
 			{
-					String an = it.Current.ToString();
-					myEntries.Add(an , new nConfigEntry(co, an));
+					String key = it.Current.ToString();
+					myEntries.Add(key , new nConfigEntry(co, key));
 			}
 		}
 
@@ -179,7 +179,7 @@ namespace com.lanritro.nirvana.nAdminAPI{
 							}
 							catch (Exception e)
 							{
-								fLogger.log.report(4, e);
+								fLogger.log.report(fLog.WARN, e);
 							}
 						}
 					}

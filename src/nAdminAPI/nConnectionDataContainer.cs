@@ -80,7 +80,7 @@ namespace com.lanritro.nirvana.nAdminAPI{
 				}
 				catch (Exception e)
 				{
-					foundation.fbase.fLogger.log.report(4, e);
+					foundation.fbase.fLogger.log.report(foundation.fbase.fLog.WARN, e);
 				}
 			}
 	}

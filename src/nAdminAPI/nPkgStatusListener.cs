@@ -88,7 +88,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 				System.String name = evt.getProperties().getString("Name");
 				if (name != null)
 				{
-					StatusHandler sh =(StatusHandler) myHandlers.find(name);
+					StatusHandler sh = myHandlers.find(name);
 					try
 					{
 						if (sh != null)
@@ -261,7 +261,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 					{
 						nDataGroupStatus dgs = new nDataGroupStatus();
 						dgs.readExternal(myInputStream);
-						nDataGroupNode dgn = (nDataGroupNode) myRealm.myDataGroupListener.getDataGroup(dgs.getUniqueId());
+						nDataGroupNode dgn = myRealm.myDataGroupListener.getDataGroup(dgs.getUniqueId());
 						if (dgn != null)
 						{
 							dgn.statusUpdate(dgs);

@@ -326,14 +326,14 @@ namespace com.lanritro.nirvana.nAdminAPI
                     try
                     {
                         //For joined realms we want to store the name as realm name not join path
-                        string tmp = myWorkingRealm.getRealm().getMountPoint();
-                        if (tmp != null)
+                        string mountPoint = myWorkingRealm.getRealm().getMountPoint();
+                        if (mountPoint != null)
                         {
-                            int lastSlash = tmp.LastIndexOf("/");
+                            int lastSlash = mountPoint.LastIndexOf("/");
                             // "/a/b" gives "/a". A mount point with no '/' makes Substring(0,-1)
                             // throw, and the catch skips the reparenting.
-                            string mountpoint = tmp.Substring(0, lastSlash);
-                            nNode node = ((nRealmNode)myWorkingRealm.getRootNode()).findNode(mountpoint, false);
+                            string parentPath = mountPoint.Substring(0, lastSlash);
+                            nNode node = ((nRealmNode)myWorkingRealm.getRootNode()).findNode(parentPath, false);
                             if (node != null)
                             {
                                 myWorkingRealm.myParent = node;

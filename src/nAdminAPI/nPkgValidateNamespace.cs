@@ -1,4 +1,5 @@
 using System.Collections;
+using com.lanritro.foundation.fbase;
 
 namespace com.lanritro.nirvana.nAdminAPI
 {
@@ -114,7 +115,7 @@ namespace com.lanritro.nirvana.nAdminAPI
                         }
                         catch (Exception ex)
                         {
-                            fLogger.log.report(4, ex);
+                            fLogger.log.report(fLog.WARN, ex);
                         }
                     }
                 }
@@ -156,7 +157,7 @@ namespace com.lanritro.nirvana.nAdminAPI
             }
             catch (Exception ex)
             {
-                fLogger.log.report(4, ex);
+                fLogger.log.report(fLog.WARN, ex);
             }
         }
     }

@@ -200,10 +200,10 @@ namespace com.lanritro.nirvana.nAdminAPI
 		{
 			// A single-name group list makes this the one-group case of the same ADD_GRP_MEMBER
 			// event the multi-group overload sends.
-			nGroupEvent newGroup = new nGroupEvent(nGroupEvent.ADD_GROUP_MEMBER);
-			newGroup.setGroupNames(new string[]{name});
-			newGroup.setMembers(members);
-			mySession.AddAclGroupMember(newGroup);
+			nGroupEvent ev = new nGroupEvent(nGroupEvent.ADD_GROUP_MEMBER);
+			ev.setGroupNames(new string[]{name});
+			ev.setMembers(members);
+			mySession.AddAclGroupMember(ev);
 		}
 
 		/// <summary>
@@ -278,7 +278,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		private List<nSecurityGroup> convertToAdminAPI(IList<fAclGroup> groups)
 		{
 			List<nSecurityGroup> nGroups = new List<nSecurityGroup>();
-			IEnumerator<fAclGroup> i = (IEnumerator<fAclGroup>)groups.GetEnumerator();
+			IEnumerator<fAclGroup> i = groups.GetEnumerator();
 			while (i.MoveNext())
 			{
 				fAclGroup grp = i.Current;

@@ -43,7 +43,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 			{
 				// If the lookup fails, the error is only logged and myZone stays null until
 				// setZone is called.
-				myZone = ((com.lanritro.nirvana.nAdmin.nAdminSession) myRealmNode.mySession).getZone();
+				myZone = myRealmNode.mySession.getZone();
 			}
 			catch (nBaseClientException)
 			{
@@ -81,9 +81,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// <param name="zoneName">The name for this Zone</param>
 		public static nZone createZone(System.String zoneName)
 		{
-			nZone zone = new nZone(zoneName);
-			
-			return zone;
+			return new nZone(zoneName);
 		}
 		
 		/// <summary> Gets back an instance of the zone this realm node is currently using
@@ -115,7 +113,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// <throws>  nAdminException If there is a communication problem </throws>
 		public bool joinZone(nZone zone)
 		{
-			((com.lanritro.nirvana.nAdmin.nAdminSession) myRealmNode.mySession).joinZone(zone);
+			myRealmNode.mySession.joinZone(zone);
 			// Always returns true; any failure surfaces only as an exception thrown by the session
 			// call.
 			return true;
@@ -130,7 +128,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 		/// </returns>
 		public bool leaveZone(nZone zone)
 		{
-			((com.lanritro.nirvana.nAdmin.nAdminSession) myRealmNode.mySession).leaveZone(zone);
+			myRealmNode.mySession.leaveZone(zone);
 			// Always returns true, as joinZone does; failures come out as exceptions.
 			return true;
 		}
